@@ -1,5 +1,3 @@
-using NendUnityPlugin.AD;
-using NendUnityPlugin.Platform;
 
 
 

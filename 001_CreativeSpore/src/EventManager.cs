@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System;
 using System.Text;
 using GameDataEditor;
-using UI_Common;
 
 /// <summary>
 /// The defaults give a step that does nothing, reports done at once and asks to wait for a click.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GlobalConst;
 using System;
 
 public class StageInfoItem : MonoBehaviour {

@@ -1,0 +1,196 @@
+// Stand-in for the Unity engine: GameObject, a named holder of components in the live world.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public sealed class GameObject : Object
+	{
+		internal readonly List<Component> m_Components = new List<Component>();
+		internal bool m_Active = true;
+		internal bool m_Keep;
+		internal bool m_Asset;
+		internal Transform m_Transform;
+		string m_Name;
+		string m_Tag = "Untagged";
+
+		public GameObject() : this("New Game Object") { }
+		public GameObject(string name) : this(name, new Type[0]) { }
+		public GameObject(string name, params Type[] components) : this(name, Engine.s_CreatingAsset, components) { }
+		internal GameObject(string name, bool asset, Type[] components)
+		{
+			m_Name = name;
+			m_Asset = asset;
+			if (!asset) Engine.s_Objects.Add(this);
+			m_Transform = new Transform();
+			Attach(m_Transform);
+			foreach (var t in components) AddComponent(t);
+		}
+
+		public override string name { get { return m_Name; } set { m_Name = value; } }
+		public Transform transform { get { return m_Transform; } }
+		public GameObject gameObject { get { return this; } }
+		public int layer { get; set; }
+		public bool isStatic { get; set; }
+		public string tag { get { return m_Tag; } set { m_Tag = value; } }
+		public bool CompareTag(string tag) { return m_Tag == tag; }
+		public bool activeSelf { get { return m_Active; } }
+		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
+		public bool activeInHierarchy { get { return m_Active && (m_Transform.parent == null || m_Transform.parent.gameObject.activeInHierarchy); } }
+		internal bool IsLive { get { return !m_Asset && !m_Destroyed; } }
+
+		public void SetActive(bool value)
+		{
+			if (m_Active == value) return;
+			bool was = activeInHierarchy;
+			m_Active = value;
+			if (IsLive && was != activeInHierarchy) Engine.ActiveChanged(this, !was);
+		}
+		public void SetActiveRecursively(bool state) { SetActive(state); foreach (Transform c in m_Transform) c.gameObject.SetActiveRecursively(state); }
+
+		internal void Attach(Component c)
+		{
+			c.m_GameObject = this;
+			m_Components.Add(c);
+		}
+
+		public Component AddComponent(Type type)
+		{
+			var c = (Component)Activator.CreateInstance(type, true);
+			Attach(c);
+			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
+				foreach (var t in new[] { r.m_Type0, r.m_Type1 })
+					if (t != null && GetComponent(t) == null) AddComponent(t);
+			if (IsLive && activeInHierarchy) Engine.Awaken(c);
+			return c;
+		}
+		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
+		public Component AddComponent(string className) { return AddComponent(Engine.FindType(className)); }
+
+		public Component GetComponent(Type type)
+		{
+			foreach (var c in m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) return c;
+			return null;
+		}
+		public T GetComponent<T>() { var c = GetComponent(typeof(T)); return c == null ? default(T) : (T)(object)c; }
+		public Component GetComponent(string type)
+		{
+			foreach (var c in m_Components) if (!c.m_Destroyed && c.GetType().Name == type) return c;
+			return null;
+		}
+		public Component[] GetComponents(Type type)
+		{
+			return m_Components.FindAll(c => !c.m_Destroyed && type.IsInstanceOfType(c)).ToArray();
+		}
+		public T[] GetComponents<T>() { return Array.ConvertAll(GetComponents(typeof(T)), c => (T)(object)c); }
+
+		public Component GetComponentInChildren(Type type) { return GetComponentInChildren(type, false); }
+		public Component GetComponentInChildren(Type type, bool includeInactive)
+		{
+			if (!includeInactive && !activeInHierarchy) return null;
+			var c = GetComponent(type);
+			if (c != null) return c;
+			foreach (Transform t in m_Transform)
+			{
+				c = t.gameObject.GetComponentInChildren(type, includeInactive);
+				if (c != null) return c;
+			}
+			return null;
+		}
+		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
+		public T GetComponentInChildren<T>(bool includeInactive) { var c = GetComponentInChildren(typeof(T), includeInactive); return c == null ? default(T) : (T)(object)c; }
+		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			var list = new List<T>();
+			Collect(this, typeof(T), includeInactive, list);
+			return list.ToArray();
+		}
+		static void Collect<T>(GameObject go, Type type, bool includeInactive, List<T> list)
+		{
+			if (!includeInactive && !go.activeInHierarchy) return;
+			foreach (var c in go.GetComponents(type)) list.Add((T)(object)c);
+			foreach (Transform t in go.m_Transform) Collect(t.gameObject, type, includeInactive, list);
+		}
+		public T GetComponentInParent<T>()
+		{
+			for (var t = m_Transform; t != null; t = t.parent)
+			{
+				var c = t.gameObject.GetComponent(typeof(T));
+				if (c != null) return (T)(object)c;
+			}
+			return default(T);
+		}
+
+		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
+		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		{
+			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("SendMessage " + methodName + " has no receiver!");
+		}
+		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
+		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
+		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
+		{
+			if (!Broadcast(this, methodName, parameter) && options == SendMessageOptions.RequireReceiver)
+				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
+		}
+		static bool Broadcast(GameObject go, string methodName, object parameter)
+		{
+			if (!go.activeInHierarchy) return false;
+			bool found = Engine.Send(go, methodName, parameter);
+			foreach (Transform t in go.m_Transform.Children()) found |= Broadcast(t.gameObject, methodName, parameter);
+			return found;
+		}
+		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
+		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
+		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
+		{
+			bool found = false;
+			for (var t = m_Transform; t != null; t = t.parent) found |= Engine.Send(t.gameObject, methodName, value);
+			if (!found && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessageUpwards " + methodName + " has no receiver!");
+		}
+
+		public static GameObject Find(string name)
+		{
+			if (name.Contains("/"))
+			{
+				var parts = name.TrimStart('/').Split(new[] { '/' }, 2);
+				foreach (var go in Engine.LiveObjects())
+					if (go.m_Transform.parent == null && go.name == parts[0] && go.activeInHierarchy)
+					{
+						var t = go.m_Transform.Find(parts[1]);
+						if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
+					}
+				return null;
+			}
+			foreach (var go in Engine.LiveObjects()) if (go.name == name && go.activeInHierarchy) return go;
+			return null;
+		}
+		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
+		public static GameObject FindGameObjectWithTag(string tag)
+		{
+			foreach (var go in Engine.LiveObjects()) if (go.m_Tag == tag && go.activeInHierarchy) return go;
+			return null;
+		}
+		public static GameObject[] FindGameObjectsWithTag(string tag)
+		{
+			var list = new List<GameObject>();
+			foreach (var go in Engine.LiveObjects()) if (go.m_Tag == tag && go.activeInHierarchy) list.Add(go);
+			return list.ToArray();
+		}
+
+		public Renderer renderer { get { return GetComponent<Renderer>(); } }
+		public Collider collider { get { return GetComponent<Collider>(); } }
+		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
+		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
+		public Camera camera { get { return GetComponent<Camera>(); } }
+		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+		public Animation animation { get { return GetComponent<Animation>(); } }
+		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+		public GUIText guiText { get { return GetComponent<GUIText>(); } }
+	}
+}
