@@ -277,3 +277,142 @@ internal class EventActorConfirmation : EventActor
 		}
 	}
 }
+
+/// <summary>
+/// 街マップのイベントを実行するクラス（"System" に付ける）
+/// イベントは Resources のテキスト（m_EventFileName）から読む
+///   [イベント名]
+///   コマンド名 パラメータ ...
+/// 1行が1つのアクターになり、上から順に実行する
+/// </summary>
+public class EventManager : MonoBehaviour
+{
+	public string m_EventFileName = "CityMapEvent";
+
+	/// <summary>
+	/// 文章を出すパネル（OkBtn, CharaNameFlame を子に持つ）
+	/// </summary>
+	public GameObject m_TextPanel;
+	public UILabel m_MessegeText;
+
+	private List<CityMapEvent> m_Events = new List<CityMapEvent>();
+
+	// 実行中のイベントのアクター（実行中でなければ null）
+	private List<EventActor> m_Actors = null;
+	private int m_ActorIndex;
+
+	// イベントの相手（タップされたオブジェクト）
+	private BaseObject m_Partner = null;
+
+	void Awake()
+	{
+		TextAsset eventText = Resources.Load<TextAsset>(m_EventFileName);
+		if (eventText == null)
+		{
+			return;
+		}
+		CityMapEvent ev = null;
+		foreach (string line in eventText.text.Split('\n'))
+		{
+			string command = line.Trim();
+			// 空行と # のコメントは飛ばす
+			if (command == string.Empty || command.StartsWith("#"))
+			{
+				continue;
+			}
+			if (command.StartsWith("[") && command.EndsWith("]"))
+			{
+				ev = new CityMapEvent(command.Substring(1, command.Length - 2));
+				m_Events.Add(ev);
+			}
+			else
+			{
+				ev.m_CommandLines.Add(command);
+			}
+		}
+	}
+
+	void Start()
+	{
+		// イベントが無い間はパネルを出さない
+		m_TextPanel.SetActive(false);
+	}
+
+	/// <summary>
+	/// イベント名から番号を返す。無ければ -1
+	/// </summary>
+	public int getEventIndexByName(string eventName)
+	{
+		return m_Events.FindIndex(ev => ev.m_Name == eventName);
+	}
+
+	/// <summary>
+	/// イベントを始める。実行中のイベントがあれば、そこから飛ぶ
+	/// </summary>
+	public void startEvent(int eventIndex)
+	{
+		// アクターはパネルの子を探すので、パネルを出してから作る
+		m_TextPanel.SetActive(true);
+		m_Actors = m_Events[eventIndex].createActors(gameObject);
+		m_ActorIndex = -1;
+		nextActor();
+	}
+
+	/// <summary>
+	/// タップされたオブジェクトを相手にしてイベントを始める
+	/// </summary>
+	public void startEvent(int eventIndex, BaseObject partner)
+	{
+		m_Partner = partner;
+		startEvent(eventIndex);
+	}
+
+	public bool isExecutingEvents()
+	{
+		return m_Actors != null;
+	}
+
+	/// <summary>
+	/// 実行中のイベントの相手の名前。相手がいなければ null
+	/// </summary>
+	public string getExecutingEventsPartner()
+	{
+		if (!isExecutingEvents() || m_Partner == null)
+		{
+			return null;
+		}
+		return m_Partner.name;
+	}
+
+	void Update()
+	{
+		if (m_Actors == null)
+		{
+			return;
+		}
+		EventActor actor = m_Actors[m_ActorIndex];
+		actor.execute(this);
+		actor.onGUI(this);
+		// 終わったアクターは、クリック待ちならクリックで次へ
+		if (!actor.isDone() || (actor.isWaitClick(this) && !Input.GetMouseButtonDown(0)))
+		{
+			return;
+		}
+		nextActor();
+	}
+
+	void nextActor()
+	{
+		m_ActorIndex++;
+		if (m_ActorIndex >= m_Actors.Count)
+		{
+			// イベント終了
+			m_Actors = null;
+			m_Partner = null;
+			m_MessegeText.text = string.Empty;
+			m_TextPanel.SetActive(false);
+			return;
+		}
+		m_Actors[m_ActorIndex].start(this);
+	}
+}

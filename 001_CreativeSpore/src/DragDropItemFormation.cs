@@ -1,0 +1,13 @@
+using UnityEngine;
+
+/// <summary>
+/// 編成に並べたキャラの項目
+/// </summary>
+public class DragDropItemFormation : MonoBehaviour {
+	public string m_KeyCharaName;
+
+	/// <summary>
+	/// 戻り先（置かれているスロットのItemBase）
+	/// </summary>
+	public GameObject ReturnObject;
+}
