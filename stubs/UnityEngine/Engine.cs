@@ -238,9 +238,9 @@ namespace UnityEngine
 			}
 			return go;
 		}
-		static void Remap(Component c, Dictionary<Object, Object> map)
+		static void Remap(object c, Dictionary<Object, Object> map)
 		{
-			for (var type = c.GetType(); type != typeof(Component) && type != null; type = type.BaseType)
+			for (var type = c.GetType(); type != typeof(Component) && type != typeof(object) && type != null; type = type.BaseType)
 				foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					var v = f.GetValue(c);
@@ -257,8 +257,17 @@ namespace UnityEngine
 						foreach (var e in gl) l2.Add(e is Object eo && map.TryGetValue(eo, out var en) ? en : e);
 						f.SetValue(c, l2);
 					}
+					else if (v is IList sl && f.FieldType.IsGenericType && IsData(f.FieldType.GetGenericArguments()[0]))
+					{
+						// serialized data (as NGUI's EventDelegate lists) is copied with the object, as Unity copies it
+						var l2 = (IList)Activator.CreateInstance(f.FieldType);
+						foreach (var e in sl) { var ec = e == null ? null : s_MemberwiseClone.Invoke(e, null); if (ec != null) Remap(ec, map); l2.Add(ec); }
+						f.SetValue(c, l2);
+					}
 				}
 		}
+		static readonly MethodInfo s_MemberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
+		static bool IsData(Type t) { return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(object).Assembly && !typeof(Object).IsAssignableFrom(t); }
 
 		// ---- messages ----
 		static readonly Dictionary<(Type, string), MethodInfo[]> s_Methods = new Dictionary<(Type, string), MethodInfo[]>();
