@@ -132,7 +132,8 @@ namespace UnityEngine
 	}
 	public class SpringJoint2D : Joint2D { public float distance { get; set; } public float frequency { get; set; } }
 	public class DistanceJoint2D : Joint2D { public float distance { get; set; } }
-	public class SliderJoint2D : Joint2D { public bool useMotor { get; set; } public JointMotor2D motor { get; set; } }
+	public enum JointLimitState2D { Inactive, LowerLimit, UpperLimit, EqualLimits }
+	public class SliderJoint2D : Joint2D { public bool useMotor { get; set; } public JointMotor2D motor { get; set; } public JointLimitState2D limitState { get; set; } }
 
 	public class Collision2D
 	{
@@ -179,15 +180,17 @@ namespace UnityEngine
 		public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
 		/// <summary>Finds the live 2D collider that stands at the ray's origin, if any.</summary>
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction) { return Raycast(origin, direction, float.PositiveInfinity); }
-		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance)
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance) { return Raycast(origin, direction, distance, -1); }
+		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
-			var c = OverlapPoint(origin);
+			var c = OverlapPoint(origin, layerMask);
 			return new RaycastHit2D { collider = c, point = origin };
 		}
-		public static Collider2D OverlapPoint(Vector2 point)
+		public static Collider2D OverlapPoint(Vector2 point) { return OverlapPoint(point, -1); }
+		public static Collider2D OverlapPoint(Vector2 point, int layerMask)
 		{
 			foreach (Collider2D c in Engine.AllComponents(typeof(Collider2D), false))
-				if (c.enabled && c.OverlapPoint(point)) return c;
+				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.OverlapPoint(point)) return c;
 			return null;
 		}
 		public static void IgnoreLayerCollision(int a, int b, bool ignore) { }
@@ -306,9 +309,10 @@ namespace UnityEngine
 		public static void Label(Rect position, string text) { }
 		public static bool Button(Rect position, string text) { return false; }
 	}
+	public sealed class GUILayoutOption { }
 	public static class GUILayout
 	{
-		public static void Label(string text, params object[] options) { }
+		public static void Label(string text, params GUILayoutOption[] options) { }
 	}
 
 	public class TextMesh : Component { public string text { get; set; } = ""; public Color color { get; set; } = Color.white; }

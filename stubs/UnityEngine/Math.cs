@@ -62,6 +62,15 @@ namespace UnityEngine
 			Vector3 d = target - current; float m = d.magnitude;
 			return m <= maxDelta || m == 0f ? target : current + d / m * maxDelta;
 		}
+		/// <summary>A critically damped spring towards the target over about smoothTime seconds.</summary>
+		public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime)
+		{
+			float omega = 2f / Math.Max(0.0001f, smoothTime), x = omega * Time.deltaTime;
+			float exp = 1f / (1f + x + 0.48f * x * x + 0.235f * x * x * x);
+			Vector3 change = current - target, temp = (currentVelocity + change * omega) * Time.deltaTime;
+			currentVelocity = (currentVelocity - temp * omega) * exp;
+			return target + (change + temp) * exp;
+		}
 		public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 		public static float Dot(Vector3 a, Vector3 b) { return a.x * b.x + a.y * b.y + a.z * b.z; }
 		public static Vector3 Cross(Vector3 a, Vector3 b) { return new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x); }
