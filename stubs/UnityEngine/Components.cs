@@ -133,13 +133,7 @@ namespace UnityEngine
 	public class SpringJoint2D : Joint2D { public float distance { get; set; } public float frequency { get; set; } }
 	public class DistanceJoint2D : Joint2D { public float distance { get; set; } }
 	public enum JointLimitState2D { Inactive, LowerLimit, UpperLimit, EqualLimits }
-	public class SliderJoint2D : Joint2D
-	{
-		public bool useMotor { get; set; }
-		public JointMotor2D motor { get; set; }
-		/// <summary>Nothing slides here: the state holds what the host or a test set.</summary>
-		public JointLimitState2D limitState { get; set; }
-	}
+	public class SliderJoint2D : Joint2D { public bool useMotor { get; set; } public JointMotor2D motor { get; set; } public JointLimitState2D limitState { get; set; } }
 
 	public class Collision2D
 	{
@@ -193,7 +187,7 @@ namespace UnityEngine
 			return new RaycastHit2D { collider = c, point = origin };
 		}
 		public static Collider2D OverlapPoint(Vector2 point) { return OverlapPoint(point, -1); }
-		static Collider2D OverlapPoint(Vector2 point, int layerMask)
+		public static Collider2D OverlapPoint(Vector2 point, int layerMask)
 		{
 			foreach (Collider2D c in Engine.AllComponents(typeof(Collider2D), false))
 				if (c.enabled && (layerMask & (1 << c.gameObject.layer)) != 0 && c.OverlapPoint(point)) return c;
