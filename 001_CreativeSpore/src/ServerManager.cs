@@ -9,7 +9,7 @@ using BackendlessAPI.Async;
 using BackendlessAPI.Exception;
 using BackendlessAPI.Data;
 using BackendlessAPI;
-using BackendlessConsts;
+using static BackendlessConsts;
 
 using System.Collections.Generic;
 using System;
