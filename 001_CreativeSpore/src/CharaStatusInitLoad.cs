@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using System;
 using System.Text.RegularExpressions;
+using GameDataEditor;
 
 //GDEのデータからキャラステータスを読み込み、辞書に登録するクラス
 public class CharaStatusInitLoad : GlobalDataManager {
