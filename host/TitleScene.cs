@@ -29,15 +29,15 @@ namespace Host
 			Button("PlayerNameOkButton", scene, "ExitCityMap").transform.parent = panel.transform;
 		}
 
-		/// <summary>The game's server as it stands before the first start: its operational status, with no maintenance and the app's version.</summary>
+		/// <summary>The game's server as it stands before the first start: its operational status, with no maintenance and the app's version; and the version of the app installed on this device.</summary>
 		public static void SeedServer()
 		{
+			AndroidJavaObject.Values["versionName"] = Application.version;
 			var status = Backendless.Persistence.Of<BackendlessConsts.GlobalOperationalStatus>();
 			try { status.FindFirst(); return; }
 			catch (BackendlessAPI.Exception.BackendlessException) { }
 			status.Save(new BackendlessConsts.GlobalOperationalStatus { CurrentVersion = Application.version, GameOperationalStatus = true,
 				MaintenanceDateStart = new DateTime(2000, 1, 1), MaintenanceDateEnd = new DateTime(2000, 1, 1), isAssetBundleDirMain = true });
-			AndroidJavaObject.Values["versionName"] = Application.version;
 		}
 
 		static GameObject Create(string name, params Type[] components)

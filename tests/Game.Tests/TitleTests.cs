@@ -1,0 +1,83 @@
+using System;
+using System.IO;
+using BackendlessAPI;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class TitleTests : IDisposable
+	{
+		readonly string m_Data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+		public void Dispose()
+		{
+			Application.persistentDataPath = "";
+			if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true);
+		}
+
+		/// <summary>Launches the game as the host does, up to the title with the server's login done.</summary>
+		static void Launch()
+		{
+			Engine.Reset();
+			Backendless.Reset();
+			TitleScene.SeedServer();
+			Engine.LevelLoaded = level => { if (level == "title1") TitleScene.Build(); };
+			new GameObject("SceneMain").AddComponent<SceneMain>();
+			Engine.RunFor(2f);
+		}
+
+		static void Press(string name)
+		{
+			GameObject.Find(name).SendMessage("OnClick");
+			Engine.RunFor(2f);
+		}
+
+		[Fact]
+		public void FirstStartRegistersTheUserAndShowsTheNamePanel()
+		{
+			Launch();
+			Press("StartButton");
+
+			Assert.Equal(SystemInfo.deviceUniqueIdentifier, Backendless.UserService.CurrentUser.GetProperty("localuserId"));
+			Assert.Equal(GlobalDataManager.gSaveGameData.DisplayUserID, Backendless.UserService.CurrentUser.GetProperty("displayUserID"));
+			Assert.NotNull(GameObject.Find("PlayerNamePanel"));
+			Assert.Equal("title1", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void SecondStartWithTheSaveLogsTheSameUserInAndGoesToTheWorldMap()
+		{
+			Application.persistentDataPath = m_Data;
+			Launch();
+			Press("StartButton");
+			Press("PlayerNamePanel/PlayerNameOkButton");
+			Assert.Equal("worldmap", Application.loadedLevelName);
+			string user = Backendless.UserService.CurrentUser.UserId;
+			Application.Quit();
+
+			Launch();
+			Press("StartButton");
+
+			Assert.Equal(user, Backendless.UserService.CurrentUser.UserId);
+			Assert.Single(Backendless.Persistence.Of<BackendlessConsts.Users>().Find(new BackendlessAPI.Persistence.BackendlessDataQuery()).Data);
+			Assert.Equal("worldmap", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void ActionPointsRiseByOneAMinuteUpToTheirMaximum()
+		{
+			Launch();
+			int max = GlobalDataManager.gSaveGameData.ActionPointMax;
+			GlobalDataManager.gSaveGameData.ActionPointNow = max - 2;
+
+			Engine.RunFor(57f, 0.5f);
+			Assert.Equal(max - 2, GlobalDataManager.gSaveGameData.ActionPointNow);
+			Engine.RunFor(2f, 0.5f);
+			Assert.Equal(max - 1, GlobalDataManager.gSaveGameData.ActionPointNow);
+			Engine.RunFor(120f, 0.5f);
+			Assert.Equal(max, GlobalDataManager.gSaveGameData.ActionPointNow);
+		}
+	}
+}
