@@ -16,6 +16,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void CharaStatusInitLoadFillsTheCharacterMasterFromTheTable()
+		{
+			Engine.Reset();
+			new GameObject("GlobalDataManager").AddComponent<CharaStatusInitLoad>();
+
+			List<string> keys;
+			GDEDataManager.GetAllDataKeysBySchema("CharaStatus", out keys);
+			Assert.Equal(keys.Count, GlobalDataManager.dictCharaStatus.Count);
+			var table = Load<GDECharaStatusData>("SupporterSR");
+			var master = GlobalDataManager.dictCharaStatus["SupporterSR"];
+			Assert.Equal(table.HitPoint, master.HitPoint);
+			Assert.Equal(table.CharaType, master.CharaType);
+		}
+
+		[Fact]
 		public void StageEntryGivesItsNextStagesAndTheChapterThatOpens()
 		{
 			Engine.Reset();
