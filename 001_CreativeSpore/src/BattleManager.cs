@@ -160,13 +160,13 @@ public class BattleManager : MonoBehaviour
 			float SlowFps = 0.5f;
 
 			// フレームレートに応じたゲーム速度制限
-			if ( 1f / Time.deltaTime < FpsDown )
+			if ( 1f / Time.unscaledDeltaTime < FpsDown )
 			{
 				// Below 10 fps the game runs at half speed so that one long frame doesn't advance
 				// too far.
 				Time.timeScale = SlowFps;
 			}
-			else if( 1f / Time.deltaTime < FpsUp )
+			else if( 1f / Time.unscaledDeltaTime < FpsUp )
 			{
 				Time.timeScale = 1.0f;
 			}
