@@ -24,6 +24,16 @@ public class BaseObject : MonoBehaviour {
 	}
 
 	/// <summary>
+	/// 主人公に触れたら、触っている相手として主人公に知らせる（イベント中に振り向かせるため）
+	/// </summary>
+	void OnCollisionEnter2D( Collision2D col ) {
+		PlayerMapController player = col.gameObject.GetComponent<PlayerMapController>();
+		if ( player != null ) {
+			player.addContactingObject( gameObject );
+		}
+	}
+
+	/// <summary>
 	/// イベントからのメッセージを受ける。処理中の間 true を返す
 	/// </summary>
 	public virtual bool updateMessage( string message, string[] parameters ) {

@@ -66,8 +66,6 @@ public class GimmickCityItemGet : MonoBehaviour {
 		m_EventManager.m_TextPanel.transform.FindChild ("CharaNameFlame").GetComponent<UISprite> ().alpha = 0f;
 
 
-		// クリックイベント
-		EventDelegate.Set (m_OkBtn.onClick, onPressOkBtn);
 	}
 	
 	/// <summary>
@@ -139,6 +137,8 @@ public class GimmickCityItemGet : MonoBehaviour {
 		m_EventManager.m_TextPanel.gameObject.SetActive (true);
 		m_OkBtn.gameObject.SetActive (true);
 		m_OkBtn.transform.FindChild("OkBtnBackground").gameObject.SetActive(true);
+		// クリックイベント（OKボタンは他のアイテムや会話と共用なので、拾う時に付け直す）
+		EventDelegate.Set (m_OkBtn.onClick, onPressOkBtn);
 		// Movement stays locked until the OK button runs onPressOkBtn.
 		m_PlayerMapController.setPlayerMoveFlgByCityItem(false);
 
