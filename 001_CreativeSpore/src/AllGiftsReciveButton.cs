@@ -71,7 +71,6 @@ public class AllGiftsReciveButton : MonoBehaviour {
 			acquisitionedItemName = "Charactor";
 		}
 
-		// Here platinum tickets add the gift quantity, while single claims in GiftItem add one.
 		if(GiftItem.GiftType == "PlatinumTicket"){
 			GlobalDataManager.gSaveGameData.Now_GachaTicketPlatinum += GiftItem.GiftQuantity;
 			acquisitionedItemName = "PlatinumTicket";

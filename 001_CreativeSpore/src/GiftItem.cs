@@ -52,9 +52,7 @@ public class GiftItem : MonoBehaviour {
 		m_isOnceFlg = true;
 		if(m_GiftItemData != null && m_GiftItemData.ObjectId != string.Empty){
 			getServerFlag = MonoSingleton<ServerManager>.Instance.AcquisitionedGifts(m_GiftItemData.ObjectId);
-			// Marked claimed locally even when the server refuses, but it is granted only on
-			// success.
-			m_GiftItemData.isLocalAcquisitioned = true;
+			m_GiftItemData.isLocalAcquisitioned = getServerFlag;
 		}
 
 		if(getServerFlag){
@@ -73,8 +71,7 @@ public class GiftItem : MonoBehaviour {
 		}
 		
 		if(m_GiftItemData.GiftType.Equals("PlatinumTicket")){
-			// Always one ticket, whatever the gift quantity.
-			GlobalDataManager.gSaveGameData.Now_GachaTicketPlatinum ++;
+			GlobalDataManager.gSaveGameData.Now_GachaTicketPlatinum += m_GiftItemData.GiftQuantity;
 			acquisitionedItemName = "PlatinumTicket";
 		}
 		

@@ -151,11 +151,6 @@ public class ServerManager : MonoSingleton<ServerManager>
             ServerDialogDisp();
         }
 
-        if(m_isGameStartOKFlg)
-        {
-            return;
-        }
-
         //サーバ接続前のゲームバージョン確認
         if (m_isGlobalOperationalStatusGet && m_isGlobalOperationalStatusGetComplate && !m_isGlobalOperationalStatusDisp)
         {
@@ -841,10 +836,9 @@ public class ServerManager : MonoSingleton<ServerManager>
 
         bool result = true;
 
-        UserPrivateGifts userPrivateGifts = Backendless.Data.Of<UserPrivateGifts>().FindById(objectId);
-
         try
         {
+            UserPrivateGifts userPrivateGifts = Backendless.Data.Of<UserPrivateGifts>().FindById(objectId);
             //贈り物取得済みフラグをON
             userPrivateGifts.isLocalAcquisitioned = true;
             //贈り物取得日を保存
@@ -1113,7 +1107,6 @@ public class ServerManager : MonoSingleton<ServerManager>
         }
 
         Debug.Log("sendBaseInfo Called");
-        m_getDailyTicketCalled = true;
 
         Coroutine fadeInCoroutine;
         fadeInCoroutine = StartCoroutine(DispLoading());

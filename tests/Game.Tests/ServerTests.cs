@@ -1,0 +1,323 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using BackendlessAPI;
+using BackendlessAPI.Persistence;
+using Host;
+using UnityEngine;
+using Xunit;
+using Gift = BackendlessConsts.UserPrivateGifts;
+using Info = BackendlessConsts.UserPrivateInfo;
+using Notice = BackendlessConsts.AllUserNotification;
+
+namespace Game.Tests
+{
+	/// <summary>The game's server as ServerManager joins it at the title: login, gifts, notices, daily ticket, serial numbers.</summary>
+	public class ServerTests : IDisposable
+	{
+		readonly string m_Data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+		public void Dispose()
+		{
+			Application.persistentDataPath = "";
+			if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true);
+		}
+
+		/// <summary>Launches the game as the host does, up to the title with the server's login done; `server` puts the server's rows and event handlers in place first.</summary>
+		static void Launch(Action server = null)
+		{
+			Engine.Reset();
+			Backendless.Reset();
+			TitleScene.SeedServer();
+			server?.Invoke();
+			Engine.LevelLoaded = level => { if (level == "title1") TitleScene.Build(); };
+			new GameObject("SceneMain").AddComponent<SceneMain>();
+			Engine.RunFor(2f);
+		}
+
+		static Info PrivateInfo() { return Backendless.Persistence.Of<Info>().Find(new BackendlessDataQuery()).Data.Single(); }
+		static Gift[] Gifts() { return Backendless.Persistence.Of<Gift>().Find(new BackendlessDataQuery()).Data.ToArray(); }
+		static DateTime Now { get { return Backendless.Clock(); } }
+
+		static void SaveGift(string type, string id, int quantity, string title, bool taken = false)
+		{
+			Backendless.Persistence.Of<Gift>().Save(new Gift { localuserId = SystemInfo.deviceUniqueIdentifier, GiftType = type, GiftId = id, GiftQuantity = quantity,
+				DispTitle = title, isActive = true, isLocalAcquisitioned = taken, StartDate = DateTime.UtcNow.AddDays(-1), DeadlineDate = DateTime.UtcNow.AddDays(7) });
+		}
+
+		static GameObject Create(string name, GameObject parent = null)
+		{
+			var go = new GameObject(name);
+			if (parent != null) go.transform.parent = parent.transform;
+			return go;
+		}
+
+		static void Click(string name)
+		{
+			GameObject.Find(name).SendMessage("OnClick");
+			Engine.RunFor(0.2f);
+		}
+
+		/// <summary>The gift box: the row prefab that GiftItemGrid loads, the scroll view with the grid, and the receive-all button.</summary>
+		static void BuildGiftBox()
+		{
+			var row = Engine.CreatePrefab("GiftItem");
+			var item = row.AddComponent<GiftItem>();
+			foreach (string part in new[] { "Info", "Day", "Name" })
+				Engine.CreatePrefab("GiftItem/" + part).transform.parent = row.transform;
+			item.m_InfoLabel = row.transform.Find("Info").gameObject.AddComponent<UILabel>();
+			item.m_DayLabel = row.transform.Find("Day").gameObject.AddComponent<UILabel>();
+			item.m_ItemNameLabel = row.transform.Find("Name").gameObject.AddComponent<UILabel>();
+			item.m_IconSprite = row.AddComponent<UISprite>();
+			row.AddComponent<BoxCollider>();
+			row.AddComponent<UIButton>().onClick.Add(new EventDelegate(item, "GiftItemOnclick"));
+
+			var view = Create("GiftScrollView");
+			view.AddComponent<UIScrollView>();
+			var grid = Create("GiftItemGrid", view);
+			grid.AddComponent<UIGrid>();
+			grid.AddComponent<GiftItemGrid>().m_NoGiftsLabel = Create("NoGiftsLabel", view);
+			Create("AllGiftsReciveButton").AddComponent<AllGiftsReciveButton>();
+			Engine.RunFor(0.2f);
+		}
+
+		static string[] Rows()
+		{
+			return GameObject.Find("GiftItemGrid").GetComponent<UIGrid>().GetChildList().Select(t => t.Find("Name").GetComponent<UILabel>().text).ToArray();
+		}
+
+		[Fact]
+		public void FirstStartRegistersTheUserAndSavesItsPrivateInfo()
+		{
+			Launch();
+
+			Info info = PrivateInfo();
+			Assert.Equal(info.ObjectId, Backendless.UserService.CurrentUser.GetProperty("InfoObjectId"));
+			Assert.Equal(SystemInfo.deviceUniqueIdentifier, info.localuserId);
+			Assert.Equal(GlobalDataManager.gSaveGameData.DisplayUserID, info.displayUserID);
+			Assert.Equal(1, info.TotalLoginCount);
+		}
+
+		[Fact]
+		public void SecondStartWithTheSaveLogsTheSameUserInAndCountsTheLogin()
+		{
+			Application.persistentDataPath = m_Data;
+			Launch();
+			Application.Quit();
+
+			Launch();
+
+			Assert.Equal(2, PrivateInfo().TotalLoginCount);
+		}
+
+		[Fact]
+		public void ServerDownShowsTheConnectionErrorAndOkRetries()
+		{
+			Launch(() => Backendless.ServerDown = true);
+
+			var dialog = ServerManager.Instance.m_CommonServerDialog;
+			Assert.True(dialog.activeSelf);
+			Assert.Equal("接続エラー", dialog.GetComponent<CommonYesNoDialog>().m_TitleLabel.text);
+			Assert.Null(Backendless.UserService.CurrentUser);
+
+			Backendless.ServerDown = false;
+			Click("CommonServerDialog/OkBtn");
+			Engine.RunFor(2f);
+
+			Assert.False(dialog.activeSelf);
+			Assert.Equal(1, PrivateInfo().TotalLoginCount);
+		}
+
+		[Fact]
+		public void GiftsAreListedAndEachOneReceivedIsGrantedAndMarkedTaken()
+		{
+			Launch(() => {
+				SaveGift("PlatinumTicket", "PlatinumTicket", 3, "プラチナチケット×3");
+				SaveGift("JewelyPresent", "Jewely", 50, "ジュエル×50");
+				SaveGift("JewelyPresent", "Jewely", 70, "受け取り済み", taken: true);
+			});
+			var save = GlobalDataManager.gSaveGameData;
+			int jewels = save.JewelyNow;
+			Assert.Equal(2, save.UnacquiredGiftsCount);
+			BuildGiftBox();
+			Assert.Equal(new[] { "プラチナチケット×3", "ジュエル×50" }, Rows());
+
+			Click("GiftScrollView/GiftItemGrid/GiftItem1");
+
+			Assert.Equal(3, save.Now_GachaTicketPlatinum);
+			Assert.True(Gifts()[0].isLocalAcquisitioned);
+			Assert.Equal(3, PrivateInfo().GachaTicketPlatinumCountNow);
+			Assert.Equal("ギフト取得", DialogManager.Instance.title);
+			Assert.Equal(new[] { "ジュエル×50" }, Rows());
+			Assert.Equal(1, save.UnacquiredGiftsCount);
+
+			Click("AllGiftsReciveButton");
+
+			Assert.Equal(jewels + 50, save.JewelyNow);
+			Assert.Equal(jewels + 50, PrivateInfo().JewelyNow);
+			Assert.All(Gifts(), g => Assert.True(g.isLocalAcquisitioned));
+			Assert.Empty(Rows());
+			Assert.True(GameObject.Find("NoGiftsLabel").activeSelf);
+			Assert.Equal(0, save.UnacquiredGiftsCount);
+		}
+
+		[Fact]
+		public void AGiftTheServerRefusesStaysToBeReceived()
+		{
+			Launch(() => SaveGift("PlatinumTicket", "PlatinumTicket", 2, "プラチナチケット×2"));
+			BuildGiftBox();
+
+			Backendless.ServerDown = true;
+			Click("GiftScrollView/GiftItemGrid/GiftItem1");
+			Backendless.ServerDown = false;
+
+			Assert.Equal(0, GlobalDataManager.gSaveGameData.Now_GachaTicketPlatinum);
+			Assert.False(Gifts()[0].isLocalAcquisitioned);
+			Click("AllGiftsReciveButton");
+			Assert.Equal(2, GlobalDataManager.gSaveGameData.Now_GachaTicketPlatinum);
+			Assert.True(Gifts()[0].isLocalAcquisitioned);
+		}
+
+		[Fact]
+		public void NoticeCountFollowsTheServersActivePresentsAndTheBadgeShowsIt()
+		{
+			Launch(() => {
+				var notices = Backendless.Persistence.Of<Notice>();
+				foreach (var (id, active) in new[] { ("P1", true), ("P2", true), ("P3", false) })
+					notices.Save(new Notice { NotificationType = "present", PresentID = id, isActive = active, PresentTargetDay = Now.AddDays(-1), DeadlineDate = Now.AddDays(1) });
+				notices.Save(new Notice { NotificationType = "present", PresentID = "P4", isActive = true, PresentTargetDay = Now.AddDays(-9), DeadlineDate = Now.AddDays(-2) });
+				Backendless.Events.Handle("AllUserSendPresent", args => new Hashtable { { "result", true }, { "PresentID_Count", args.Count } });
+			});
+			var mark = Create("GiftInfoMark").AddComponent<GiftInfoMark>();
+			mark.m_InfoMarkSprite = Create("InfoMarkSprite", mark.gameObject);
+			Engine.Step();
+
+			Assert.Equal(2, GlobalDataManager.gSaveGameData.AllUserNotificationNewInfoCount);
+			Assert.True(mark.m_InfoMarkSprite.activeSelf);
+
+			BuildGiftBox();
+			Assert.False(mark.m_InfoMarkSprite.activeSelf);
+		}
+
+		/// <summary>The daily ticket's dialog, its button, and the login bonus scene's close button when that scene is added.</summary>
+		static void BuildDailyTicketDialog()
+		{
+			var dialog = Create("CommonGiftsDialog").AddComponent<CommonGiftsDialog>();
+			dialog.m_TitleLabel = Create("Title", dialog.gameObject).AddComponent<UILabel>();
+			dialog.m_NomalticketSprite = Create("NomalTicket", dialog.gameObject);
+			dialog.m_PlatinumTicketSprite = Create("PlatinumTicket", dialog.gameObject);
+			dialog.m_OkBtn = Create("DailyTicketGetBtn", dialog.gameObject);
+			dialog.m_OkBtn.AddComponent<DailyTicketGetBtn>();
+			Engine.LevelLoaded = level => {
+				if (level != "SceneOptionLoginBonus") return;
+				var root = Create("SceneOptionLoginBonus");
+				Create("CloseBtn", root).AddComponent<SceneOptionLoginBonusCloseBtn>().m_closeObject = root;
+			};
+			Engine.Step();
+		}
+
+		[Fact]
+		public void DailyTicketIsGrantedOnceADay()
+		{
+			Application.persistentDataPath = m_Data;
+			Launch();
+			Assert.True(GlobalDataManager.Instance.isDailyTicketGet);
+			Assert.Equal(Now.Date, PrivateInfo().DailyTicketSendDay.Date);
+			Application.Quit();
+
+			Launch();
+			Assert.False(GlobalDataManager.Instance.isDailyTicketGet);
+			Application.Quit();
+
+			Launch(() => Backendless.Clock = () => DateTime.UtcNow.AddHours(9).AddDays(1));
+			Assert.True(GlobalDataManager.Instance.isDailyTicketGet);
+		}
+
+		[Fact]
+		public void ReceivingTheDailyTicketAddsItAndOpensTheLoginBonusUpToItsCap()
+		{
+			Launch();
+			PlayerPrefs.SetInt("EveryDayLoginBonusCount", 30);
+			BuildDailyTicketDialog();
+			Assert.True(GameObject.Find("CommonGiftsDialog/NomalTicket").activeSelf);
+
+			Click("CommonGiftsDialog/DailyTicketGetBtn");
+			Engine.RunFor(0.5f);
+
+			Assert.Equal(1, GlobalDataManager.gSaveGameData.Now_GachaTicketNomal);
+			Assert.Equal(1, PrivateInfo().GachaTicketNomalCountNow);
+			Assert.False(GlobalDataManager.Instance.isDailyTicketGet);
+			Assert.Null(GameObject.Find("CommonGiftsDialog"));
+			Assert.Equal("SceneOptionLoginBonus", Engine.Levels.Last());
+			Assert.Equal(31, PlayerPrefs.GetInt("EveryDayLoginBonusCount"));
+			Assert.False(GameObject.Find("StartButton").GetComponent<UIButton>().isEnabled);
+
+			Click("SceneOptionLoginBonus/CloseBtn");
+			Assert.NotNull(GameObject.Find("SceneOptionLoginBonus"));
+			Engine.RunFor(4f);
+			Click("SceneOptionLoginBonus/CloseBtn");
+			Assert.Null(GameObject.Find("SceneOptionLoginBonus"));
+			Assert.True(GameObject.Find("StartButton").GetComponent<UIButton>().isEnabled);
+
+			// at its cap the count stays and the bonus no longer opens
+			int levels = Engine.Levels.Count;
+			BuildDailyTicketDialog();
+			Click("CommonGiftsDialog/DailyTicketGetBtn");
+			Engine.RunFor(1f);
+			Assert.Equal(2, GlobalDataManager.gSaveGameData.Now_GachaTicketNomal);
+			Assert.Equal(levels, Engine.Levels.Count);
+			Assert.Equal(31, PlayerPrefs.GetInt("EveryDayLoginBonusCount"));
+		}
+
+		[Fact]
+		public void TestButtonOpensTheLoginBonusWithItsCountHeldAtTheCap()
+		{
+			Launch();
+			PlayerPrefs.SetInt("EveryDayLoginBonusCount", 31);
+			Create("test").AddComponent<test>();
+			Engine.Step();
+
+			Click("test");
+
+			Assert.Equal("SceneOptionLoginBonus", Engine.Levels.Last());
+			Assert.Equal(31, PlayerPrefs.GetInt("EveryDayLoginBonusCount"));
+		}
+
+		[Fact]
+		public void AValidSerialShowsItsTitleAndRaisesTheGiftCountAnEmptyOrUsedOneShowsTheError()
+		{
+			Launch(() => Backendless.Events.Handle("GetSerialNoPresent", args => (string)args["SerialNo"] == "GIFT-2024"
+				? new Hashtable { { "result", true }, { "DispTitle", "ジュエル×100" } }
+				: new Hashtable { { "result", false }, { "DispTitle", "AcquiredSerialNumber" } }));
+			var panel = Create("SerialNoPanel");
+			var send = Create("SerialNoSendBtn", panel);
+			send.AddComponent<BoxCollider>();
+			send.AddComponent<UIButton>();
+			var btn = send.AddComponent<SerialNoSendBtn>();
+			btn.m_Panel = panel;
+			btn.m_InputObjects = Create("Input", panel);
+			btn.m_InputField = btn.m_InputObjects.AddComponent<UnityEngine.UI.InputField>();
+			btn.m_ErrText = Create("ErrText", panel).AddComponent<UILabel>();
+			btn.m_ConfirmationObjects = Create("Confirmation", panel);
+			btn.m_ConfirmationText = Create("ConfirmationText", btn.m_ConfirmationObjects).AddComponent<UILabel>();
+			Engine.Step();
+
+			Click("SerialNoPanel/SerialNoSendBtn");
+			Assert.True(btn.m_ErrText.gameObject.activeSelf);
+			Assert.Equal("シリアルコードを入力してください。", btn.m_ErrText.text);
+
+			btn.m_InputField.text = "USED-0001";
+			Click("SerialNoPanel/SerialNoSendBtn");
+			Assert.Equal("既にご利用済みのシリアルコードです。", btn.m_ErrText.text);
+			Assert.Equal(0, GlobalDataManager.gSaveGameData.UnacquiredGiftsCount);
+
+			btn.m_InputField.text = "GIFT-2024";
+			Click("SerialNoPanel/SerialNoSendBtn");
+			Assert.True(btn.m_ConfirmationObjects.activeSelf);
+			Assert.False(btn.m_ErrText.gameObject.activeSelf);
+			Assert.Equal("ジュエル×100を受け取りました！", btn.m_ConfirmationText.text);
+			Assert.Equal(1, GlobalDataManager.gSaveGameData.UnacquiredGiftsCount);
+		}
+	}
+}
