@@ -10,4 +10,9 @@ public class DragDropItemFormation : MonoBehaviour {
 	/// 戻り先（置かれているスロットのItemBase）
 	/// </summary>
 	public GameObject ReturnObject;
+
+	// タップで置かれているスロットを選択
+	void OnClick(){
+		ReturnObject.SendMessage("OnClick");
+	}
 }

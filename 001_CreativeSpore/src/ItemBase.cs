@@ -5,4 +5,10 @@ using UnityEngine;
 /// </summary>
 public class ItemBase : MonoBehaviour {
 	public GameObject saveItem;
+
+	// タップでこのスロットを選択（置かれている項目があれば入れ替え対象）
+	void OnClick(){
+		MonoSingleton<GlobalDataManager>.Instance.g_SelectedItemBase = gameObject;
+		MonoSingleton<GlobalDataManager>.Instance.g_SelectedItem = saveItem;
+	}
 }

@@ -85,13 +85,10 @@ public class SceneCharaDialog : MonoBehaviour {
     // The name must have at least three characters, because Substring(0,3) throws on a shorter
     // name.
     if(currentCharaName.Substring(0,3) == "pow"){
-      // usePowerupItem raises the saved item level by one on every call and returns the level
-      // before the raise. Every run of dispStatus on an item therefore levels it up once and shows
-      // the old level. For example, a saved level of 4 shows "Lv.4" and stores 5.
-      dispLevel(usePowerupItem(currentCharaName));
+      // The item's level is raised only by the level-up button (GachaLevelupButton_onClick), so
+      // that converting the item to EXP instead does not grant both.
       m_LevelupBtnLabel.text = "レベルアップ！";
-      // When no prefab is found, the level is already written and shown, but the title,
-      // description and model are left empty.
+      // When no prefab is found, the title, description and model are left empty.
       if( Resources.Load<GameObject>(currentCharaName) == null ){
         return ;
       }
@@ -373,6 +370,9 @@ public void onClick_CharaToExpExchangeBtn()
         argDic.Add("Rarity",GlobalDataManager.dictCharaStatus[currentCharaName].Rarity.ToString());
       }
       MonoSingleton<ServerManager>.Instance.sendProgressInfo(argDic);
+    }else if(currentCharaName.Substring(0,3) == "pow"){
+      // A power-up item raises its power-up by one; usePowerupItem returns the level before.
+      dispLevel(usePowerupItem(currentCharaName) + 1);
     }else{
       // An unowned monster is claimed here. No progress request is sent from this method for that
       // case.

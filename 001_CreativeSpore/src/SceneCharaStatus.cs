@@ -103,15 +103,14 @@ public class SceneCharaStatus : MonoBehaviour {
 		//サポーターのステータスを算出
 		//ＨＰ
 		int smithHPTrePower = GlobalDataManager.gSaveGameData.treCharaHP;
-		// The integer division drops the fraction. treCharaHP 150 gives 150 / 100 = 1, so nowHP
-		// 200 shows as 200 * 2.5 = 500. Any value under 100 leaves HP unchanged.
-		int calcHP =(int)(GlobalDataManager.dictSaveCharaStatus[currentCharaName].nowHP * (1 + 1.5f * (smithHPTrePower / 100)));
+		// The same bonus as in battle: treCharaHP 20 shows nowHP 200 as 200 * 1.3 = 260.
+		int calcHP =(int)(GlobalDataManager.dictSaveCharaStatus[currentCharaName].nowHP * (1 + 1.5f * ((float)smithHPTrePower / 100)));
 		m_HPLabel.text = calcHP.ToString();
 
 		//攻撃
 		int smithATKTrePower = GlobalDataManager.gSaveGameData.treCharaAttack;
 		// Same rounding as HP, using treCharaAttack.
-		int calcAttackPoint =(int)(GlobalDataManager.dictSaveCharaStatus[currentCharaName].nowAttackPoint * (1 + 1.5f * (smithATKTrePower / 100)));
+		int calcAttackPoint =(int)(GlobalDataManager.dictSaveCharaStatus[currentCharaName].nowAttackPoint * (1 + 1.5f * ((float)smithATKTrePower / 100)));
 		m_AttackPointLabel.text = calcAttackPoint.ToString();
 
 
@@ -286,11 +285,11 @@ public class SceneCharaStatus : MonoBehaviour {
 		int nextExp = CalcNextExp(currentCharaName);
 		if((totalExp - nextExp) >= 0){
 			// Level must rise before CharaStatusLevelup, which reads it to recompute HP and
-			// attack.
+			// attack; the exp is spent first so that its redraw shows the new total.
 			GlobalDataManager.dictSaveCharaStatus[currentCharaName].Level++;
-			CharaStatusLevelup();
 			totalExp -= nextExp;
 			GlobalDataManager.gSaveGameData.TotalExpNow = totalExp;
+			CharaStatusLevelup();
 			sendCharaInfo();
 
 

@@ -59,11 +59,14 @@ public class SceneGachaCtrl : MonoBehaviour {
 		} else {
 			GachaType = DebugGachaSelect;
 		}
+		// Each draw spends one ticket of its type.
 		switch (GachaType) {
 		case (int)GlobalDataManager.enGachaType.NomalGacha:
+			GlobalDataManager.gSaveGameData.Now_GachaTicketNomal--;
 			GachaNomal();
 			break;
 		case (int)GlobalDataManager.enGachaType.RarityGacha:
+			GlobalDataManager.gSaveGameData.Now_GachaTicketPlatinum--;
 			GachaRarity();
 			break;
 		default:
