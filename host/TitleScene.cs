@@ -23,7 +23,7 @@ namespace Host
 			foreach (var t in new[] { dialog.m_TitleLabel.transform, dialog.m_InfoLabel.transform, dialog.m_YesBtn.transform, dialog.m_NoBtn.transform, dialog.m_OkBtn.transform })
 				t.parent = dialog.transform;
 			var scene = Create("SceneManager", typeof(SceneManager)).GetComponent<SceneManager>();
-			Create("ServerManager", typeof(ServerManager));
+			Create("ServerManager", typeof(ServerManager), typeof(DontDestroyOnLoad));
 			Button("StartButton", scene, "GameStart");
 			var panel = Create("PlayerNamePanel");
 			Button("PlayerNameOkButton", scene, "ExitCityMap").transform.parent = panel.transform;

@@ -38,8 +38,9 @@ public class BattleContinue : MonoBehaviour {
 		}else {
 			Application.LoadLevelAdditive( "SceneShopBillingBattleEnd" );
 			m_JewelyShopModeFlg = false;
-			// The default text is restored half a second after the shop scene loads.
-			Invoke("dispInitMsg", 0.5f);
+			// The default text is restored at once: the dialog keeps timeScale at 0, so a delayed
+			// Invoke would never fire.
+			dispInitMsg();
 		}
 	}
 	

@@ -47,10 +47,6 @@ public class BattlePauseFinish : MonoBehaviour
 		}
 
 		m_SceneManager = GameObject.Find("SceneManager").GetComponent<SceneManager>();
-
-		// The text is set after init has already built the label, so the debug time shows only
-		// when init runs again (for example after NO).
-		m_DispDebugTimeText = "(経過時間:" + time + ")";
 	}
 
 

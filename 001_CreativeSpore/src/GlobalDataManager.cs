@@ -647,6 +647,9 @@ public class GlobalDataManager : MonoSingleton<GlobalDataManager> {
 		g_CharaApperCountEnemy = 0;
 		g_ScoreEndless = 0;
 		dictEnemyAppearCount.Clear();
+		// 戦闘画面のダイアログ（リザルト・ポーズ）は閉じたので、マップのタップを受け付ける
+		g_isLocalDialogDispFlg = false;
+		g_isScenAddDialogDispFlg = false;
 	}
 
 	/// <summary>

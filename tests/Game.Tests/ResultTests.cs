@@ -1,0 +1,446 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using BackendlessAPI;
+using Host;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>After the battle: the result screens, the treasure, the continue dialog and the pause box.</summary>
+	public class ResultTests : IDisposable
+	{
+		readonly string m_Data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+		readonly List<Dictionary<string, string>> m_Progress = new List<Dictionary<string, string>>();
+		static GlobalDataManager Gdm { get { return MonoSingleton<GlobalDataManager>.Instance; } }
+		static GlobalDataManager.SaveGameData Save { get { return GlobalDataManager.gSaveGameData; } }
+
+		public void Dispose()
+		{
+			Application.persistentDataPath = "";
+			if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true);
+		}
+
+		/// <summary>The game started and logged in, the stage chosen on the world map as the stage select does, and its battle scene loaded.</summary>
+		void StartBattle(string stage)
+		{
+			Engine.Reset();
+			Backendless.Reset();
+			TitleScene.SeedServer();
+			Backendless.Events.Handle("ProgressInformation", args => { m_Progress.Add(new Dictionary<string, string>((Dictionary<string, string>)args)); return new Hashtable { { "result", "OK" } }; });
+			Engine.LevelLoaded = level => {
+				if (level == "title1") TitleScene.Build();
+				if (level == stage) BattleScene();
+				if (level == "SceneBattleEnd") ResultScene();
+				if (level == "SceneBattleResult") EndlessResultScene();
+				if (level == "SceneGetTreasure") TreasureScene();
+				if (level == "SceneContineDialog") ContinueDialog();
+				if (level == "SceneBattlePause") PauseBox();
+			};
+			new GameObject("SceneMain").AddComponent<SceneMain>();
+			Engine.RunFor(2f);
+			Press("StartButton");
+			Press("PlayerNamePanel/PlayerNameOkButton");
+
+			Save.ActionPointNow -= 5;
+			Gdm.g_BattleData.TargetStageActionPoint = 5;
+			Save.CurrentStageName = stage;
+			MonoSingleton<SceneManager>.Instance.AssetBundleSceneDownload(stage, Save.CurrentChapterName);
+			Engine.RunFor(3f);
+		}
+
+		/// <summary>What a finished battle leaves: its flags, and the castle's call for the result screen.</summary>
+		static void EndBattle(bool win, string scene = "SceneBattleEnd")
+		{
+			Gdm.g_BattleData.isBattleComplateFlg = true;
+			Gdm.g_BattleData.isBattleWinFlg = win;
+			MonoSingleton<SceneManager>.Instance.ShowPopupSceneAdd(scene);
+			Engine.Step();
+		}
+
+		/// <summary>On the world map, a tap on the first chapter's mark opens its stage select.</summary>
+		static void TapChapterMark()
+		{
+			var mark = New("MarkChapter001", null, typeof(SpriteRenderer)).AddComponent<MapMarkCtrl>();
+			mark.m_ChapterName = "Chapter001_Tutorial";
+			mark.m_InfoNewSprite = New("InfoNew", mark.gameObject);
+			mark.m_effect = New("Effect", mark.gameObject);
+			Engine.RunFor(5f);
+			mark.SendMessage("OnMouseDown");
+			Assert.Equal("SceneStageSelect", Engine.Levels[Engine.Levels.Count - 1]);
+		}
+
+		static void Press(string name, float seconds = 2f)
+		{
+			GameObject.Find(name).SendMessage("OnClick");
+			Engine.RunFor(seconds);
+		}
+
+		// ---- scenes: the objects the scripts look up by name and their Inspector fields ----
+
+		static GameObject New(string name, GameObject parent = null, params Type[] components)
+		{
+			var go = new GameObject(name, components);
+			if (parent != null) go.transform.parent = parent.transform;
+			return go;
+		}
+		static UILabel Label(string name, GameObject parent) { return New(name, parent).AddComponent<UILabel>(); }
+		static GameObject Button(string name, GameObject parent, MonoBehaviour target, string method)
+		{
+			var go = New(name, parent, typeof(BoxCollider), typeof(UIButton));
+			go.GetComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+			return go;
+		}
+		static void SetField(object target, string field, object value)
+		{
+			target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
+		}
+		static GameObject ServerDialog(GameObject parent)
+		{
+			var dialog = New("CommonServerDialog", parent).AddComponent<CommonYesNoDialog>();
+			dialog.m_YesBtn = New("YesBtn", dialog.gameObject);
+			dialog.m_NoBtn = New("NoBtn", dialog.gameObject);
+			dialog.m_OkBtn = New("OkBtn", dialog.gameObject);
+			return dialog.gameObject;
+		}
+
+		static void BattleScene()
+		{
+			var bm = New("BattleManager").AddComponent<BattleManager>();
+			bm.m_ManaLabelNow = Label("ManaLabel", bm.gameObject);
+			bm.m_CharaApperCountLbl = Label("CharaCountLabel", bm.gameObject);
+			bm.m_LevelLabel = Label("LevelLabel", bm.gameObject);
+			bm.m_ProductCostLabe = Label("CostLabel", bm.gameObject);
+			bm.m_PowerUpBtn = New("PowerUpBtn", bm.gameObject, typeof(BoxCollider)).AddComponent<UIButton>();
+			bm.m_MaskSprite = New("Mask", bm.gameObject).AddComponent<UISprite>();
+			bm.m_ManaEffect = New("ManaEffect", bm.gameObject);
+			bm.m_Background = New("Background", bm.gameObject, typeof(TweenScale));
+			New("CastleEnemy");
+			New("UICannonBtn", null, typeof(BoxCollider), typeof(UIButton), typeof(CannonController));
+			var castle = New("CastleSuppoter", null, typeof(SpriteRenderer)).AddComponent<CastleSupporterCtrl>();
+			castle.m_parentObject = castle.m_CameraPosObject = castle.gameObject;
+			castle.m_CastleLife = New("CastleLife", castle.gameObject).AddComponent<CastleLife>();
+			SetField(castle.m_CastleLife, "lifeSlider", New("LifeSlider", castle.gameObject).AddComponent<Slider>());
+			SetField(castle.m_CastleLife, "lifeSliderDelayed", New("LifeSliderDelayed", castle.gameObject).AddComponent<Slider>());
+			SetField(castle.m_CastleLife, "counterText", New("LifeText", castle.gameObject).AddComponent<Text>());
+		}
+
+		static void ResultScene()
+		{
+			var root = New("UIRootEnd");
+			var disp = New("Result", root).AddComponent<BattleResultDisp>();
+			disp.m_WinSprite = New("WinSprite", root);
+			disp.m_LoseSprite = New("LoseSprite", root);
+			disp.m_GetItemGrid = New("ItemGrid", root).AddComponent<UIGrid>();
+			disp.m_EXPlabel = Label("EXPLabel", root);
+			disp.m_CommonServerDialog = ServerDialog(root);
+			disp.m_ItemInvocationSprite = New("ItemInvocationSprite", root);
+			Label("ItemInvocationDisp", disp.m_ItemInvocationSprite);
+			var finish = New("FinishButton", root, typeof(BoxCollider)).AddComponent<BattleFinish>();
+			finish.m_CloseObject = root;
+			finish.m_TouchLabel = New("TouchLabel", root);
+		}
+
+		static void EndlessResultScene()
+		{
+			var root = New("UIRootEnd");
+			var disp = New("Result", root).AddComponent<BattleResultDispEndless>();
+			disp.m_ResultSprite = New("ResultSprite", root);
+			disp.m_GetItemGrid = New("ItemGrid", root).AddComponent<UIGrid>();
+			disp.m_EXPlabel = Label("EXPLabel", root);
+			disp.m_CommonServerDialog = ServerDialog(root);
+			disp.m_ItemInvocationSprite = New("ItemInvocationSprite", root);
+			var finish = New("FinishButton", root, typeof(BoxCollider)).AddComponent<BattleFinishEndless>();
+			finish.m_CloseObject = root;
+			finish.m_TouchLabel = New("TouchLabel", root);
+		}
+
+		static void TreasureScene()
+		{
+			var root = New("TreasureRoot");
+			var treasure = New("GetTreasure", root).AddComponent<SceneGetTreasure>();
+			treasure.m_GoldTreasureSprite = New("Gold", root);
+			treasure.m_SilverTreasureSprite = New("Silver", root);
+			treasure.m_CopperTreasureSprite = New("Copper", root);
+			treasure.m_InfoLabel = Label("TreasureInfo", root);
+			treasure.m_CloseObject = root;
+			treasure.m_HeaderSprite = New("Header", root);
+			treasure.m_TreasureInvocationSprite = New("TreasureInvocationSprite", root);
+			Label("TreasureInvocationDisp", treasure.m_TreasureInvocationSprite);
+		}
+
+		static void ItemIconPrefab()
+		{
+			var icon = Engine.CreatePrefab("GetItemStageResult");
+			icon.AddComponent<GetItemStageResult>();
+			New("GetItemSprite", icon).AddComponent<UISprite>();
+			New("FlashSprite", icon).AddComponent<TweenAlpha>();
+			New("TresureBoxSprite", icon);
+		}
+
+		const string ContinueText = "ジュエリーを20個使ってコンティニューしますか？";
+
+		static void ContinueDialog()
+		{
+			var root = New("ContineDialog");
+			var info = Label("ContinueInfo", root);
+			info.text = ContinueText;
+			var yes = New("ContinueYes", root, typeof(BoxCollider)).AddComponent<BattleContinue>();
+			yes.m_CloseScene = root;
+			yes.m_InfoLabel = info;
+			var ok = New("ContinueOk", root, typeof(BoxCollider)).AddComponent<BattleContineEnd>();
+			ok.m_CloseObject = root;
+			ok.gameObject.SetActive(false);
+			var no = New("ContinueNo", root, typeof(BoxCollider)).AddComponent<BattleContineNo>();
+			no.m_YesButton = yes.gameObject;
+			no.m_OkButton = ok.gameObject;
+			no.m_InfoLabel = info;
+		}
+
+		static void PauseBox()
+		{
+			var root = New("BattlePauseBox");
+			var finish = New("PauseFinish", root).AddComponent<BattlePauseFinish>();
+			finish.m_PauseInfoLabel = Label("PauseInfo", root);
+			finish.m_CloseObject = root;
+			finish.m_Btnworldmap = Button("BattleEndBtn", root, finish, "BattleEndBtn_OnClick");
+			finish.m_YesBtn = Button("PauseYesBtn", root, finish, "YesBtn_OnClick");
+			finish.m_NoBtn = Button("PauseNoBtn", root, finish, "NoBtn_OnClick");
+			New("PauseCancelBtn", root, typeof(BoxCollider)).AddComponent<BattlePauseCancel>().CloseObject = root;
+		}
+
+		// ---- jobs ----
+
+		[Fact]
+		public void FirstWinOfTheFirstStageOpensTheNextStageAndKeepsTheExperienceAndItems()
+		{
+			Application.persistentDataPath = m_Data;
+			StartBattle("BattleGrassland001_01_01");
+			Gdm.g_BattleData.getItems.Add("ItemShell");
+			Gdm.g_BattleData.getItemsUid.Add("uid-shell");
+			ItemIconPrefab();
+			EndBattle(true);
+
+			Assert.True(GameObject.Find("UIRootEnd/WinSprite").activeSelf);
+			Assert.Equal("100", GameObject.Find("UIRootEnd/EXPLabel").GetComponent<UILabel>().text);
+			Assert.Equal("1", m_Progress[0]["ClearTimes"]);
+			Engine.RunFor(2f);
+			Assert.Equal("ItemShell", GameObject.Find("UIRootEnd/ItemGrid").GetComponentInChildren<UISprite>().spriteName);
+			Assert.Equal(100, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().TotalExpNow);
+			Press("UIRootEnd/FinishButton");
+			Assert.Equal("worldmap", Application.loadedLevelName);
+			TapChapterMark();
+			Application.Quit();
+
+			Engine.Reset();
+			new GameObject("GlobalDataManager").AddComponent<CharaStatusInitLoad>();
+			Engine.Step();
+			Assert.Equal(1, Gdm.dictSaveMapStageData["BattleGrassland001_01_01"].CurrentStageClearTimes);
+			Assert.True(Gdm.dictSaveMapStageData.ContainsKey("BattleGrassland001_01_02"));
+			Assert.Equal(100, Save.TotalExpNow);
+			Assert.Equal(1, Gdm.dictSaveOwnedItems["ItemShell"].RetentionNumber);
+			Assert.Contains("uid-shell", Gdm.dictSaveMapStageData["BattleGrassland001_01_01"].PlacementItemUID);
+		}
+
+		[Fact]
+		public void LossCountsTheFailureAndOffersTheContinue()
+		{
+			StartBattle("BattleGrassland001_01_01");
+			EndBattle(false);
+
+			Assert.True(GameObject.Find("UIRootEnd/LoseSprite").activeSelf);
+			Assert.Equal(1, Gdm.dictSaveMapStageData["BattleGrassland001_01_01"].CurrentStageFaildTimes);
+			Assert.Equal("1", m_Progress[0]["FaildTimes"]);
+			Assert.Null(GameObject.Find("ContineDialog"));
+			Engine.RunFor(2.1f);
+			Assert.NotNull(GameObject.Find("ContineDialog"));
+			Assert.Equal(0f, Time.timeScale);
+		}
+
+		/// <summary>The battle lost: the castle fallen, the result shown, and the continue dialog offered 2 s later.</summary>
+		static void LoseBattle()
+		{
+			var castle = GameObject.Find("CastleSuppoter").GetComponent<CastleSupporterCtrl>();
+			castle.m_CastleHP_Now = 0;
+			castle.m_CastleLife.SetCastleLife(0, castle.m_CastleHP_Max);
+			EndBattle(false);
+			Engine.RunFor(2.1f);
+		}
+
+		static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
+
+		[Fact]
+		public void ContinueWithTwentyJewelsSpendsThemAndRestoresTheCastle()
+		{
+			StartBattle("BattleGrassland001_01_01");
+			LoseBattle();
+			int jewels = Save.JewelyNow;
+
+			Press("ContineDialog/ContinueYes");
+
+			Assert.Equal(jewels - 20, Save.JewelyNow);
+			Assert.Equal(jewels - 20, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().JewelyNow);
+			Assert.Null(GameObject.Find("ContineDialog"));
+			Assert.Null(GameObject.Find("UIRootEnd"));
+			Assert.Equal(1f, GameObject.Find("CastleSuppoter/LifeSlider").GetComponent<Slider>().value);
+			Assert.False(Gdm.g_BattleData.isBattleComplateFlg);
+			Assert.Equal(1.5f, Time.timeScale);
+		}
+
+		[Fact]
+		public void ContinueWithTooFewJewelsAsksForTheShop()
+		{
+			StartBattle("BattleGrassland001_01_01");
+			LoseBattle();
+			Save.JewelyNow = 10;
+
+			Press("ContineDialog/ContinueYes");
+			Assert.StartsWith("ジュエリーが不足しています。", Text("ContineDialog/ContinueInfo"));
+			Press("ContineDialog/ContinueYes");
+
+			Assert.Equal("SceneShopBillingBattleEnd", Engine.Levels[Engine.Levels.Count - 1]);
+			Assert.Equal(10, Save.JewelyNow);
+			Assert.Equal(ContinueText, Text("ContineDialog/ContinueInfo"));
+			Assert.NotNull(GameObject.Find("UIRootEnd"));
+		}
+
+		[Fact]
+		public void NoShowsATipAndOkReturnsToTheWorldMap()
+		{
+			StartBattle("BattleGrassland001_01_01");
+			LoseBattle();
+
+			Press("ContineDialog/ContinueNo");
+			Assert.StartsWith("【Ｔｉｐｓ】", Text("ContineDialog/ContinueInfo"));
+			Assert.Null(GameObject.Find("ContineDialog/ContinueYes"));
+			Press("ContineDialog/ContinueOk", 3f);
+
+			Assert.Equal("worldmap", Application.loadedLevelName);
+			Assert.Equal(0, Gdm.dictSaveMapStageData["BattleGrassland001_01_01"].CurrentStageClearTimes);
+		}
+
+		/// <summary>The app comes back from the background during the battle: Unity sends OnApplicationPause, the pause box opens.</summary>
+		static void PauseAfter(float seconds)
+		{
+			Engine.RunFor(seconds);
+			GameObject.Find("BattleManager").SendMessage("OnApplicationPause", true);
+			Engine.Step();
+		}
+
+		[Fact]
+		public void AbortFromThePauseWithinAMinuteRefundsTheActionPointsAndReturnsToTheWorldMap()
+		{
+			StartBattle("BattleGrassland001_01_01");
+			Save.useItemSpeedUpStock = 2;
+			Gdm.g_UseItemList.SpeedUp = 1;
+			PauseAfter(10f);
+			Assert.Equal(0f, Time.timeScale);
+			Assert.Equal(Save.ActionPointMax - 5, Save.ActionPointNow);
+
+			Press("BattlePauseBox/BattleEndBtn");
+			Assert.Contains("行動力が戻ります", Text("BattlePauseBox/PauseInfo"));
+			Press("BattlePauseBox/PauseYesBtn", 3f);
+
+			Assert.Equal(Save.ActionPointMax, Save.ActionPointNow);
+			Assert.Equal(1, Save.useItemSpeedUpStock);
+			Assert.Equal("worldmap", Application.loadedLevelName);
+			TapChapterMark();
+		}
+
+		[Fact]
+		public void AbortAfterAMinuteKeepsTheActionPointsSpent()
+		{
+			StartBattle("BattleGrassland001_01_01");
+			PauseAfter(61f);
+
+			Press("BattlePauseBox/BattleEndBtn");
+			Assert.DoesNotContain("行動力が戻ります", Text("BattlePauseBox/PauseInfo"));
+			int points = Save.ActionPointNow;
+			Press("BattlePauseBox/PauseYesBtn", 3f);
+
+			Assert.Equal(points, Save.ActionPointNow);
+			Assert.Equal("worldmap", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void NoThenCancelResumesTheBattleAtItsSpeed()
+		{
+			StartBattle("BattleGrassland001_01_01");
+			PauseAfter(5f);
+			string first = Text("BattlePauseBox/PauseInfo");
+
+			Press("BattlePauseBox/BattleEndBtn");
+			Press("BattlePauseBox/PauseNoBtn");
+			Assert.Equal(first, Text("BattlePauseBox/PauseInfo"));
+			Press("BattlePauseBox/PauseCancelBtn");
+
+			Assert.Null(GameObject.Find("BattlePauseBox"));
+			Assert.False(Gdm.g_isPauseFlg);
+			Assert.Equal(1.5f, Time.timeScale);
+		}
+
+		[Fact]
+		public void EndlessResultTurnsTheScoreIntoExperience()
+		{
+			StartBattle("BattleEndless001_01_01");
+			Gdm.dictSaveMapStageData.Add("BattleEndless001_01_01", new GlobalDataManager.MapStageData { StageName = "BattleEndless001_01_01" });
+			int exp = Save.TotalExpNow;
+			Gdm.g_ScoreEndless = 250.7f;
+			EndBattle(false, "SceneBattleResult");
+
+			Assert.Equal("250", Text("UIRootEnd/EXPLabel"));
+			Assert.Equal(exp + 250, Save.TotalExpNow);
+			Assert.Equal("1", m_Progress[0]["ClearTimes"]);
+			Engine.RunFor(2f);
+			Press("UIRootEnd/FinishButton", 3f);
+			Assert.Equal("worldmap", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void TreasureScreenRecordsTheMedalAndTheTreasureRate()
+		{
+			StartBattle("BattleGrassland001_01_01");
+			Gdm.dictSaveMapStageData.Add("BattleGrassland001_01_02", new GlobalDataManager.MapStageData { StageName = "BattleGrassland001_01_02", getTreasureType = 3 });
+			Gdm.g_UseItemList.TreasureHunter = 1;
+			EndBattle(true);
+			Engine.RunFor(4f);
+
+			Assert.Equal("金メダルＧＥＴ!!", Text("TreasureRoot/TreasureInfo"));
+			Assert.Equal(3, Gdm.dictSaveMapStageData["BattleGrassland001_01_01"].getTreasureType);
+			Assert.Equal(100, Save.treManaChargeSpeed);
+			Assert.Equal("お宝「Treasure 1」発動！！", Text("TreasureRoot/TreasureInvocationSprite/TreasureInvocationDisp"));
+			Assert.Equal("3", m_Progress[m_Progress.Count - 1]["TresureType"]);
+		}
+
+		[Fact]
+		public void ExperienceFallsWithRepeatClearsAndRisesWithPowerUpsAndTheExpItem()
+		{
+			StartBattle("BattleGrassland001_01_01");
+			Gdm.dictSaveMapStageData["BattleGrassland001_01_01"].CurrentStageClearTimes = 10;
+			Save.pwStageClearExpLv = 3;
+			Gdm.g_UseItemList.Exp = 1;
+			EndBattle(true);
+
+			// 100 × (1 + (3 - 1) / 20) − 100 / 12 × (10 − 1), doubled
+			Assert.Equal("76", Text("UIRootEnd/EXPLabel"));
+		}
+
+		[Fact]
+		public void EventStageWinGrantsItsPresent()
+		{
+			StartBattle("BattleEvent001_01_01");
+			var evt = new BackendlessConsts.EventStageList { EventStageSceneName = "BattleEvent001_01_01", StageClearExp = 300,
+				StageClearPresentName = "DropChara_SupporterSR", StageClearPresentQuantity = 1, StageClearPresentRate = 100, isEventActive = true };
+			MonoSingleton<ServerManager>.Instance.m_EventStageList.Add(evt);
+			Gdm.dictSaveMapStageData.Add(evt.EventStageSceneName, new GlobalDataManager.MapStageData { StageName = evt.EventStageSceneName, StageType = 1 });
+			EndBattle(true);
+
+			Assert.Equal("300", Text("UIRootEnd/EXPLabel"));
+			Assert.True(GlobalDataManager.dictSaveCharaStatus.ContainsKey("SupporterSR"));
+			Assert.Equal("モンスター「Supporter SR 1」ＧＥＴ！", Text("UIRootEnd/ItemInvocationSprite/ItemInvocationDisp"));
+		}
+	}
+}
