@@ -91,8 +91,7 @@ public class EventStageItem : MonoBehaviour {
 		m_isBattleDialog.setHeaderNameLabel(m_TitleLabel.text);
 		m_isBattleDialog.m_parentObject = this.gameObject;
 		m_isBattleDialog.setInfoLabel(m_DescriptionLabel.text);
-		// The row label already starts with a minus, so the dialog label gets two.
-		m_isBattleDialog.setActionPointLabel("-" + m_SutaminaLabel.text.ToString());
+		m_isBattleDialog.setActionPointLabel(m_SutaminaLabel.text.ToString());
 	}
 
 	/// <summary>

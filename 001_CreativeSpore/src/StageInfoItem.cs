@@ -85,7 +85,7 @@ public class StageInfoItem : MonoBehaviour {
 		m_isBattleDialog.setHeaderNameLabel (m_TitleLabel.text);
 		m_isBattleDialog.m_parentObject = this.gameObject;
 		m_isBattleDialog.setInfoLabel (m_DescriptionLabel.text);
-		m_isBattleDialog.setActionPointLabel ("-" + m_SutaminaLabel.text.ToString());
+		m_isBattleDialog.setActionPointLabel (m_SutaminaLabel.text.ToString());
 		
 		int SceneCont = PlayerPrefs.GetInt ("WorldMapNavi_No", 0);
 		//クエストが無い！

@@ -1,0 +1,207 @@
+using System;
+using BackendlessAPI;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>The world map, the stage select and event stage popups that it adds, and the action point refill.</summary>
+	public class WorldMapTests
+	{
+		static GlobalDataManager Gdm { get { return MonoSingleton<GlobalDataManager>.Instance; } }
+		static GlobalDataManager.SaveGameData Save { get { return GlobalDataManager.gSaveGameData; } }
+
+		/// <summary>The title's managers with the server's login done; the popups' scenes are put in place when the game adds them.</summary>
+		static void Launch()
+		{
+			Engine.Reset();
+			Backendless.Reset();
+			TitleScene.SeedServer();
+			TitleScene.Build();
+			Engine.LevelLoaded = level => {
+				if (level == "SceneStageSelect") StageSelectScene<StageSelectCtrl>();
+				if (level == "SceneEventStageSelect") StageSelectScene<EventStageSelect>();
+			};
+			Engine.RunFor(1f);
+			PlayerPrefs.SetString("isTutorial_Complate", "true");
+			PlayerPrefs.SetInt("WorldMapNavi_No", 10);
+		}
+
+		// ---- scene building ----
+		static GameObject Obj(string name, GameObject parent, params Type[] types)
+		{
+			var go = new GameObject(name);
+			if (parent != null) go.transform.parent = parent.transform;
+			foreach (var t in types) go.AddComponent(t);
+			return go;
+		}
+		static T Add<T>(string name, GameObject parent) where T : Component { return Obj(name, parent, typeof(T)).GetComponent<T>(); }
+		static GameObject Button(string name, GameObject parent, MonoBehaviour target, string method)
+		{
+			var go = Obj(name, parent, typeof(BoxCollider), typeof(UIButton));
+			go.GetComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
+			return go;
+		}
+		static void Press(string path, float seconds = 0.1f)
+		{
+			GameObject.Find(path).SendMessage("OnClick");
+			Engine.RunFor(seconds);
+		}
+
+		/// <summary>The world map: its panel, the city dialog, the chapter marks, and the action point button with its dialog.</summary>
+		static void WorldMap()
+		{
+			var panel = Obj("WorldPanel", Obj("UI Root", null));
+			var city = Add<CommonCityDialog>("CommonCityDialog", panel);
+			city.m_TitleLabel = Add<UILabel>("Title", city.gameObject);
+			city.m_InfoLabel = Add<UILabel>("Info", city.gameObject);
+			Button("EnterBtn", city.gameObject, city, "CityEnterBtnClick");
+			Button("NoBtn", city.gameObject, city, "NoBtnOnClick");
+
+			var join = Engine.CreatePrefab("MonsterJoinDialog");
+			var joinDialog = join.AddComponent<MonsterJoinDialog>();
+			joinDialog.m_CharaSprite = Add<UISprite>("Chara", join);
+			Button("CloseBtn", join, joinDialog, "MonsterJoinDialogClose");
+			foreach (var chapter in new[] { "Chapter001_Tutorial", "Chapter002_Grassland", "City001" }) {
+				var go = Obj(chapter, panel, typeof(SpriteRenderer), typeof(BoxCollider2D));
+				go.tag = "UIButton";
+				var mark = go.AddComponent<MapMarkCtrl>();
+				mark.m_ChapterName = chapter;
+				mark.m_OpenMode = chapter == "City001" ? MapMarkCtrl.OpenMode.city : MapMarkCtrl.OpenMode.Battle;
+				mark.m_InfoNewSprite = Obj("InfoNew", go);
+				mark.m_ClearedSprite = Obj("Cleared", go);
+				mark.m_effect = Obj("Effect", go);
+				mark.m_MonsterJoinDialog = join;
+			}
+
+			var apButton = Obj("ActionPointButton", panel, typeof(BoxCollider)).AddComponent<ActionPointCommonDialogOpen>();
+			apButton.m_CommonYesNoDialog = YesNoDialog("ActionPointDialog", panel).gameObject;
+			var eventButton = Obj("EventStageButton", panel, typeof(BoxCollider)).AddComponent<EventStageCtrl>();
+			eventButton.m_InfoNewSprite = Obj("InfoNew", eventButton.gameObject);
+			Engine.Step();
+		}
+
+		static CommonYesNoDialog YesNoDialog(string name, GameObject parent)
+		{
+			var dialog = Add<CommonYesNoDialog>(name, parent);
+			dialog.m_TitleLabel = Add<UILabel>("Title", dialog.gameObject);
+			dialog.m_InfoLabel = Add<UILabel>("Info", dialog.gameObject);
+			dialog.m_YesBtn = Button("YesBtn", dialog.gameObject, dialog, "YesBtn_OnClick");
+			dialog.m_NoBtn = Button("NoBtn", dialog.gameObject, dialog, "NoBtn_OnClick");
+			dialog.m_OkBtn = Button("OkBtn", dialog.gameObject, dialog, "OkBtn_OnClick");
+			return dialog;
+		}
+
+		/// <summary>A stage select popup (StageSelectCtrl or EventStageSelect): header, a scrolled grid of rows made from a row prefab,
+		/// the battle dialog prefab that a row opens, the refill dialog shown through its camera, a close button and the training navi.</summary>
+		static void StageSelectScene<T>() where T : MonoBehaviour
+		{
+			var popup = Obj("StageSelectPopup", null);
+			var panel = Obj("StageSelectPanel", popup);
+			var grid = Add<UIGrid>("Grid", Obj("ScrollView", panel, typeof(UIScrollView)));
+
+			var battle = Engine.CreatePrefab("isBattleDialog");
+			var battleDialog = battle.AddComponent<isBattleDialog>();
+			battleDialog.m_HeaderNameLabel = Add<UILabel>("Header", battle);
+			battleDialog.m_InfoLabel = Add<UILabel>("Info", battle);
+			battleDialog.m_ActionPointLabel = Add<UILabel>("ActionPoint", battle);
+			Button("YesBtn", battle, battleDialog, "YesBtn_OnClick");
+			Button("NoBtn", battle, battleDialog, "NoBtn_OnClick");
+
+			var row = Engine.CreatePrefab("StageInfoItem");
+			row.AddComponent<BoxCollider>();
+			row.tag = "PopupButton1";
+			if (typeof(T) == typeof(StageSelectCtrl)) {
+				var item = row.AddComponent<StageInfoItem>();
+				item.m_TitleLabel = Add<UILabel>("Title", row);
+				item.m_DescriptionLabel = Add<UILabel>("Description", row);
+				item.m_StatusNewLabel = Obj("New", row);
+				item.m_StatusClearLabel = Obj("Clear", row);
+				item.m_SutaminaLabel = Add<UILabel>("Sutamina", row);
+				item.m_MedalSprite = Add<UISprite>("Medal", row);
+				item.isBattleDialogOrg = battleDialog;
+			} else {
+				var item = row.AddComponent<EventStageItem>();
+				item.m_TitleLabel = Add<UILabel>("Title", row);
+				item.m_DescriptionLabel = Add<UILabel>("Description", row);
+				item.m_StatusNewLabel = Obj("New", row);
+				item.m_StatusClearLabel = Obj("Clear", row);
+				item.m_SutaminaLabel = Add<UILabel>("Sutamina", row);
+				item.m_DeadlineLabel = Add<UILabel>("Deadline", row);
+				item.isBattleDialogOrg = battleDialog;
+			}
+
+			var refill = YesNoDialog("ActionPointMaxDialog", popup);
+			var camera = Obj("ActionPointCamera", refill.gameObject);
+			foreach (var part in new Component[] { refill.m_TitleLabel, refill.m_InfoLabel, refill.m_YesBtn.transform, refill.m_NoBtn.transform, refill.m_OkBtn.transform })
+				part.transform.parent = camera.transform;
+			camera.SetActive(false);
+
+			var select = Obj("StageSelect", panel).AddComponent<T>();
+			var header = Add<UILabel>("Header", panel);
+			var clear = Obj("ClearLabel", panel);
+			var crown = Obj("ClownSprite", panel);
+			if (select is StageSelectCtrl s) {
+				s.m_HeaderLabel = header; s.m_ItemGrid = grid.gameObject; s.m_StageInfoItemPrefabs_org = row; s.m_ClearLabel = clear; s.m_ClownSprite = crown;
+			} else if (select is EventStageSelect e) {
+				e.m_HeaderLabel = header; e.m_ItemGrid = grid.gameObject; e.m_EventStageItemBtnPrefabs_org = row; e.m_ClearLabel = clear; e.m_ClownSprite = crown;
+			}
+			Obj("CloseBtn", panel, typeof(BoxCollider)).AddComponent<CloseStageSelectPopup>().CloseObject = popup;
+			Obj("TrainingNavi", panel).AddComponent<TutorialDisp>().m_DispMode = TutorialDisp.DispMode.TutorialPlayNow;
+		}
+
+		static GameObject[] Rows() { return Array.ConvertAll(GameObject.Find("StageSelectPopup/StageSelectPanel/ScrollView/Grid").GetComponent<UIGrid>().GetChildList().ToArray(), t => t.gameObject); }
+		static string Label(GameObject go, string child) { return go.transform.Find(child).GetComponent<UILabel>().text; }
+		static bool Shown(string path) { var go = GameObject.Find(path); return go != null && go.activeInHierarchy; }
+
+		static void Tap(string chapter)
+		{
+			GameObject.Find("UI Root/WorldPanel/" + chapter).SendMessage("OnMouseDown");
+			Engine.RunFor(0.1f);
+		}
+
+		// ---- world map ----
+
+		[Fact]
+		public void ChapterMarkOpensItsStageSelectAndCityMarkEntersTheCity()
+		{
+			Launch();
+			Gdm.dictSaveChapterOpendList.Add("City001", new GlobalDataManager.ChapterOpendList { ChapterName = "City001", isChapterNewFlg = false });
+			WorldMap();
+
+			Tap("Chapter001_Tutorial");
+			Assert.Contains("SceneStageSelect", Engine.Levels);
+			Assert.Equal("Tutorial", GameObject.Find("StageSelectPopup/StageSelectPanel/Header").GetComponent<UILabel>().text);
+
+			Press("StageSelectPopup/StageSelectPanel/CloseBtn");
+			Assert.Null(GameObject.Find("StageSelectPopup"));
+			Tap("City001");
+			Assert.Equal("【City】に移動しますか？", GameObject.Find("UI Root/WorldPanel/CommonCityDialog/Info").GetComponent<UILabel>().text);
+			Engine.RunFor(0.5f);
+			Press("UI Root/WorldPanel/CommonCityDialog/EnterBtn", 1f);
+			Assert.Equal("TransInfo", Application.loadedLevelName);
+			Assert.Equal("City001", Save.CurrentChapterName);
+		}
+
+		// ---- stage select ----
+
+		[Fact]
+		public void StartingAStageSpendsItsPointsAndLoadsItsScene()
+		{
+			Launch();
+			WorldMap();
+			Tap("Chapter001_Tutorial");
+			int points = Save.ActionPointNow;
+
+			Press("StageSelectPopup/StageSelectPanel/ScrollView/Grid/99_StageInfoItem");
+			Assert.Equal("-5", Label(GameObject.Find("StageSelectPopup/StageSelectPanel/isBattleDialog(Clone)"), "ActionPoint"));
+			Press("StageSelectPopup/StageSelectPanel/isBattleDialog(Clone)/YesBtn", 1.2f);
+
+			Assert.Equal(points - 5, Save.ActionPointNow);
+			Assert.Equal("BattleGrassland001_01_01", Save.CurrentStageName);
+			Assert.Equal("Chapter001_Tutorial", Save.CurrentChapterName);
+			Assert.Equal("BattleGrassland001_01_01", Application.loadedLevelName);
+		}
+	}
+}
