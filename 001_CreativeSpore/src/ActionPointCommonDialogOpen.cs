@@ -106,6 +106,8 @@ public class ActionPointCommonDialogOpen :  MonoBehaviour {
 						m_CommonYesNoDialog.SetActive(false);
 						//ショップへボタンを押したならシーン切り替え処理
 						Application.LoadLevelAdditive("SceneShopBillingBattleEnd");
+						UnLock();
+						init();
 					}
 					
 					break;

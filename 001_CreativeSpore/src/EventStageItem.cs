@@ -191,6 +191,7 @@ public class EventStageItem : MonoBehaviour {
 					}
 				} else {
 					Application.LoadLevelAdditive("SceneShopBillingBattleEnd");
+					m_Checktimes = 0;
 					m_ActionPointCamera.SetActive (false);
 				}
 

@@ -55,7 +55,7 @@ public class EventStageSelect : MonoBehaviour {
 		
 		DateTime tempNow = MonoSingleton<ServerManager>.Instance.GetServerTime();
 		
-		string todayDateTime = tempNow.ToString ("yyyy/MM/dd HH:mm");
+		string todayDateTime = tempNow.ToString ("yyyy/MM/dd HH:mm:ss");
 		string week = tempNow.DayOfWeek.ToString ();
 		
 		foreach (BackendlessConsts.EventStageList tempESL in MonoSingleton<ServerManager>.Instance.m_EventStageList) {
@@ -66,8 +66,7 @@ public class EventStageSelect : MonoBehaviour {
 			string endDate = tempESL.EventEndDateTime.ToString("yyyy/MM/dd HH:mm:ss");
 			
 			// The dates are compared as strings. This works only because the year-first
-			// fixed-width format sorts the same way as time; the minute-precision now sorts before
-			// the same minute with seconds.
+			// fixed-width format sorts the same way as time.
 			if(tempESL.EventType.Equals("DesignatedDate") && startDate.CompareTo(todayDateTime) <= 0 && endDate.CompareTo(todayDateTime) >= 0){
 				
 				createEventStageItem(tempESL, localEventStageKeys);

@@ -79,7 +79,7 @@ namespace Game.Tests
 			apButton.m_CommonYesNoDialog = YesNoDialog("ActionPointDialog", panel).gameObject;
 			var eventButton = Obj("EventStageButton", panel, typeof(BoxCollider)).AddComponent<EventStageCtrl>();
 			eventButton.m_InfoNewSprite = Obj("InfoNew", eventButton.gameObject);
-			Engine.Step();
+			Engine.Run(2);
 		}
 
 		static CommonYesNoDialog YesNoDialog(string name, GameObject parent)
@@ -184,7 +184,70 @@ namespace Game.Tests
 			Assert.Equal("City001", Save.CurrentChapterName);
 		}
 
+		[Fact]
+		public void NewChapterFadesInOnce()
+		{
+			Launch();
+			Gdm.dictSaveChapterOpendList.Add("Chapter002_Grassland", new GlobalDataManager.ChapterOpendList { ChapterName = "Chapter002_Grassland", ChapterOpenOrder = 1 });
+			WorldMap();
+			var mark = GameObject.Find("UI Root/WorldPanel/Chapter002_Grassland");
+			Assert.Equal(0f, mark.GetComponent<SpriteRenderer>().color.a);
+
+			Engine.RunFor(5f);
+			Assert.Equal(1f, mark.GetComponent<SpriteRenderer>().color.a);
+			Assert.True(Shown("UI Root/WorldPanel/Chapter002_Grassland/InfoNew"));
+
+			Application.LoadLevel("worldmap");
+			WorldMap();
+			Assert.Equal(1f, GameObject.Find("UI Root/WorldPanel/Chapter002_Grassland").GetComponent<SpriteRenderer>().color.a);
+			Assert.False(Shown("UI Root/WorldPanel/Chapter002_Grassland/InfoNew"));
+		}
+
+		[Fact]
+		public void MonsterJoiningOnTheMapIsAddedOnce()
+		{
+			Launch();
+			Save.CurrentStageName = "BattleGrassland001_01_02";
+			Gdm.dictSaveMapStageData.Add("BattleGrassland001_01_02", new GlobalDataManager.MapStageData { StageName = "BattleGrassland001_01_02", CurrentStageClearTimes = 1 });
+			Gdm.dictSaveChapterOpendList.Add("Chapter002_Grassland", new GlobalDataManager.ChapterOpendList { ChapterName = "Chapter002_Grassland", isChapterNewFlg = false });
+			WorldMap();
+
+			Assert.Equal("SupporterR", GameObject.Find("UI Root/WorldPanel/MonsterJoinDialog(Clone)/Chara").GetComponent<UISprite>().spriteName);
+			Assert.True(GlobalDataManager.dictSaveCharaStatus["SupporterR"].isTeamJoin);
+			Press("UI Root/WorldPanel/MonsterJoinDialog(Clone)/CloseBtn");
+			Assert.Null(GameObject.Find("UI Root/WorldPanel/MonsterJoinDialog(Clone)"));
+
+			Application.LoadLevel("worldmap");
+			WorldMap();
+			Assert.Null(GameObject.Find("UI Root/WorldPanel/MonsterJoinDialog(Clone)"));
+			Assert.Single(Gdm.g_CharaLine.Values, "SupporterR".Equals);
+		}
+
 		// ---- stage select ----
+
+		[Fact]
+		public void StageSelectListsTheChapterOpenedStagesWithTheirMarks()
+		{
+			Launch();
+			Gdm.dictSaveMapStageData["BattleGrassland001_01_01"].CurrentStageClearTimes = 1;
+			Gdm.dictSaveMapStageData["BattleGrassland001_01_01"].getTreasureType = 2;
+			Gdm.dictSaveMapStageData.Add("BattleGrassland001_01_02", new GlobalDataManager.MapStageData { StageName = "BattleGrassland001_01_02" });
+			Gdm.dictSaveMapStageData.Add("BattleGrassland001_02_01", new GlobalDataManager.MapStageData { StageName = "BattleGrassland001_02_01" });
+			WorldMap();
+			Tap("Chapter001_Tutorial");
+			Engine.Step();
+
+			var rows = Rows();
+			Assert.Equal(new[] { "Stage 1-2", "Stage 1-1" }, Array.ConvertAll(rows, r => Label(r, "Title")));
+			Assert.Equal("-5", Label(rows[0], "Sutamina"));
+			Assert.True(rows[0].transform.Find("New").gameObject.activeSelf);
+			Assert.False(rows[0].transform.Find("Medal").gameObject.activeSelf);
+			Assert.True(rows[1].transform.Find("Clear").gameObject.activeSelf);
+			Assert.Equal("SilverMedal", rows[1].transform.Find("Medal").GetComponent<UISprite>().spriteName);
+			Assert.True(Shown("StageSelectPopup/StageSelectPanel/ClownSprite"));
+			Assert.True(Shown("StageSelectPopup/StageSelectPanel/TrainingNavi"));
+		}
+
 
 		[Fact]
 		public void StartingAStageSpendsItsPointsAndLoadsItsScene()
@@ -202,6 +265,119 @@ namespace Game.Tests
 			Assert.Equal("BattleGrassland001_01_01", Save.CurrentStageName);
 			Assert.Equal("Chapter001_Tutorial", Save.CurrentChapterName);
 			Assert.Equal("BattleGrassland001_01_01", Application.loadedLevelName);
+		}
+
+		// ---- action points ----
+
+		const string Refill = "StageSelectPopup/ActionPointMaxDialog/ActionPointCamera/";
+
+		[Fact]
+		public void TooFewPointsOfferARefillThatSpends20JewelsAndFillsThePoints()
+		{
+			Launch();
+			Save.ActionPointNow = 2;
+			int jewels = Save.JewelyNow;
+			WorldMap();
+			Tap("Chapter001_Tutorial");
+			Press("StageSelectPopup/StageSelectPanel/ScrollView/Grid/99_StageInfoItem");
+			Press("StageSelectPopup/StageSelectPanel/isBattleDialog(Clone)/YesBtn");
+
+			Assert.StartsWith("ジュエリー２０個で", Label(GameObject.Find("StageSelectPopup/ActionPointMaxDialog"), "ActionPointCamera/Info"));
+			Press(Refill + "YesBtn");
+			Assert.Equal(Save.ActionPointMax, Save.ActionPointNow);
+			Assert.Equal(jewels - 20, Save.JewelyNow);
+			Assert.Equal("行動力全回復完了", Label(GameObject.Find("StageSelectPopup/ActionPointMaxDialog"), "ActionPointCamera/Title"));
+			Press(Refill + "OkBtn");
+			Assert.False(Shown(Refill + "OkBtn"));
+			Assert.DoesNotContain("BattleGrassland001_01_01", Engine.Levels);
+		}
+
+		[Fact]
+		public void PointsButtonTellsWhenFullAndOffersTheShopWhenJewelsAreShortThenRefillsOnceBought()
+		{
+			Launch();
+			WorldMap();
+			const string Dialog = "UI Root/WorldPanel/ActionPointDialog";
+			Press("UI Root/WorldPanel/ActionPointButton");
+			Assert.Equal("行動力は満タンです。", Label(GameObject.Find(Dialog), "Info"));
+			Press(Dialog + "/OkBtn");
+			Assert.False(Shown(Dialog));
+
+			Save.ActionPointNow = 3;
+			Save.JewelyNow = 10;
+			Press("UI Root/WorldPanel/ActionPointButton");
+			Press(Dialog + "/YesBtn");
+			Assert.Equal("ジュエリー不足", Label(GameObject.Find(Dialog), "Title"));
+			Press(Dialog + "/YesBtn");
+			Assert.Contains("SceneShopBillingBattleEnd", Engine.Levels);
+			Assert.False(Shown(Dialog));
+
+			Tap("Chapter001_Tutorial");
+			Assert.Contains("SceneStageSelect", Engine.Levels);
+			Press("StageSelectPopup/StageSelectPanel/CloseBtn");
+
+			Save.JewelyNow = 30;
+			Press("UI Root/WorldPanel/ActionPointButton");
+			Press(Dialog + "/YesBtn");
+			Assert.Equal(Save.ActionPointMax, Save.ActionPointNow);
+			Assert.Equal(10, Save.JewelyNow);
+		}
+
+		// ---- event stages ----
+
+		static void ServerEvent(string title, string scene, DateTime start, DateTime end)
+		{
+			Backendless.Persistence.Of<BackendlessConsts.EventStageList>().Save(new BackendlessConsts.EventStageList {
+				EventType = "DesignatedDate", EventChapterName = "EventStage", EventStageSceneName = scene, DispTitle = title, DispDescription = title,
+				ActionPointCost = 5, StageClearExp = 100, EventStartDateTime = start, EventEndDateTime = end, isEventActive = true });
+		}
+
+		[Fact]
+		public void EventStageOfTheServerAndTheLocalTableIsListedWithinItsDatesAndStarts()
+		{
+			Launch();
+			var start = new DateTime(2030, 5, 1, 10, 0, 0);
+			Backendless.Clock = () => start.AddSeconds(30);
+			ServerEvent("May event", "BattleEvent001_01_01", start, start.AddDays(30));
+			ServerEvent("April event", "BattleEvent001_01_01", start.AddDays(-30), start.AddDays(-1));
+			ServerEvent("Unknown event", "BattleEvent999_01_01", start, start.AddDays(30));
+			WorldMap();
+			int points = Save.ActionPointNow;
+
+			Press("UI Root/WorldPanel/EventStageButton");
+			var rows = Rows();
+			Assert.Equal(new[] { "May event" }, Array.ConvertAll(rows, r => Label(r, "Title")));
+
+			Press("StageSelectPopup/StageSelectPanel/ScrollView/Grid/99_StageInfoItem");
+			Press("StageSelectPopup/StageSelectPanel/isBattleDialog(Clone)/YesBtn", 1.2f);
+			Assert.Equal(points - 5, Save.ActionPointNow);
+			Assert.Equal("BattleEvent001_01_01", Application.loadedLevelName);
+		}
+
+		[Fact]
+		public void EventStageShopOfferGivesWayToTheRefillOnceJewelsAreBought()
+		{
+			Launch();
+			var start = new DateTime(2030, 5, 1);
+			Backendless.Clock = () => start.AddDays(1);
+			ServerEvent("May event", "BattleEvent001_01_01", start, start.AddDays(30));
+			Save.ActionPointNow = 1;
+			Save.JewelyNow = 10;
+			WorldMap();
+			Press("UI Root/WorldPanel/EventStageButton");
+			Action startShort = () => {
+				Press("StageSelectPopup/StageSelectPanel/ScrollView/Grid/99_StageInfoItem");
+				Press("StageSelectPopup/StageSelectPanel/isBattleDialog(Clone)/YesBtn");
+				Press(Refill + "YesBtn");
+			};
+			startShort();
+			Press(Refill + "YesBtn");
+			Assert.Contains("SceneShopBillingBattleEnd", Engine.Levels);
+
+			Save.JewelyNow = 30;
+			startShort();
+			Assert.Equal(Save.ActionPointMax, Save.ActionPointNow);
+			Assert.Equal(10, Save.JewelyNow);
 		}
 	}
 }
