@@ -223,6 +223,59 @@ namespace Game.Tests
 			Assert.Single(Gdm.g_CharaLine.Values, "SupporterR".Equals);
 		}
 
+		[Fact]
+		public void CameraFliesToTheCurrentChapterThenScrollsAndZooms()
+		{
+			Launch();
+			WorldMap();
+			GameObject.Find("UI Root/WorldPanel/Chapter001_Tutorial").transform.position = new Vector3(5f, 3f, 0f);
+			var map = Obj("BaseUI", null, typeof(SpriteRenderer), typeof(ObjectUtil));
+			map.GetComponent<SpriteRenderer>().bounds = new Bounds(Vector3.zero, new Vector3(40f, 30f, 0f));
+			var cam = Obj("Main Camera", null, typeof(Camera));
+			cam.tag = "MainCamera";
+			cam.GetComponent<Camera>().orthographicSize = 11f;
+			cam.transform.position = new Vector3(0f, 0f, -10f);
+			cam.AddComponent<WorldMapCameraCtrl>();
+
+			Engine.RunFor(2.5f);
+			Assert.Equal(new Vector3(5f, 3f, -10f), cam.transform.position);
+			Assert.Equal(2f, cam.GetComponent<Camera>().orthographicSize);
+
+			Gesture.DraggingStart(new DragInfo { isMouse = true, pos = new Vector2(400f, 300f) });
+			Gesture.Dragging(new DragInfo { isMouse = true, pos = new Vector2(300f, 300f), delta = new Vector2(-100f, 0f) });
+			Assert.True(cam.transform.position.x > 5f);
+			for (int i = 0; i < 5; i++) { Gesture.Pinch(new PinchInfo { magnitude = 20f }); Engine.Step(); }
+			Assert.True(cam.GetComponent<Camera>().orthographicSize > 3f);
+			UnityEngine.Object.Destroy(cam);
+			Engine.Step();
+		}
+
+		[Fact]
+		public void MapSignsShowTheirNamesOrHideAndTheSubQuestNaviShowsUntilPressed()
+		{
+			Launch();
+			PlayerPrefs.SetInt("CityTutorial", 1);
+			WorldMap();
+			var label = Obj("MapLabel", null, typeof(UILabel)).AddComponent<MapLabelCtrl>();
+			label.setParam("Grassland");
+			Obj("SubQuestNavi", GameObject.Find("UI Root/WorldPanel"), typeof(BoxCollider)).AddComponent<NaviBtnCtrl>().m_Mode = NaviBtnCtrl.Mode.SubQuestInfo;
+			Obj("CityName", null).AddComponent<CityNameSprite>();
+			Obj("CityGuide", null).AddComponent<CityPlayerPrefsCheck>().m_KeyName = "CityTutorial";
+			Obj("CityGuideReverse", null).AddComponent<CityPlayerPrefsCheck>().m_KeyName = "CityTutorialNotPlayed";
+			Engine.Step();
+
+			Assert.Equal("Grassland", GameObject.Find("UI Root/WorldPanel/MapLabel").GetComponent<UILabel>().text);
+			Assert.True(Shown("CityGuide"));
+			Assert.False(Shown("CityGuideReverse"));
+			Press("UI Root/WorldPanel/SubQuestNavi", 5.5f);
+			Assert.False(Shown("UI Root/WorldPanel/SubQuestNavi"));
+			Assert.False(Shown("CityName"));
+			Application.LoadLevel("worldmap");
+			Obj("SubQuestNavi", null, typeof(BoxCollider)).AddComponent<NaviBtnCtrl>().m_Mode = NaviBtnCtrl.Mode.SubQuestInfo;
+			Engine.Step();
+			Assert.False(Shown("SubQuestNavi"));
+		}
+
 		// ---- stage select ----
 
 		[Fact]
