@@ -43,6 +43,10 @@ namespace Game.Tests
 			go.GetComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
 			return go;
 		}
+
+		const string Map = "UI Root/WorldPanel/", Panel = "StageSelectPopup/StageSelectPanel/", Row = Panel + "ScrollView/Grid/99_StageInfoItem",
+			Battle = Panel + "isBattleDialog(Clone)/", Refill = "StageSelectPopup/ActionPointMaxDialog/ActionPointCamera/";
+
 		static void Press(string path, float seconds = 0.1f)
 		{
 			GameObject.Find(path).SendMessage("OnClick");
@@ -70,7 +74,6 @@ namespace Game.Tests
 				mark.m_ChapterName = chapter;
 				mark.m_OpenMode = chapter == "City001" ? MapMarkCtrl.OpenMode.city : MapMarkCtrl.OpenMode.Battle;
 				mark.m_InfoNewSprite = Obj("InfoNew", go);
-				mark.m_ClearedSprite = Obj("Cleared", go);
 				mark.m_effect = Obj("Effect", go);
 				mark.m_MonsterJoinDialog = join;
 			}
@@ -151,13 +154,13 @@ namespace Game.Tests
 			Obj("TrainingNavi", panel).AddComponent<TutorialDisp>().m_DispMode = TutorialDisp.DispMode.TutorialPlayNow;
 		}
 
-		static GameObject[] Rows() { return Array.ConvertAll(GameObject.Find("StageSelectPopup/StageSelectPanel/ScrollView/Grid").GetComponent<UIGrid>().GetChildList().ToArray(), t => t.gameObject); }
+		static GameObject[] Rows() { return Array.ConvertAll(GameObject.Find(Panel + "ScrollView/Grid").GetComponent<UIGrid>().GetChildList().ToArray(), t => t.gameObject); }
 		static string Label(GameObject go, string child) { return go.transform.Find(child).GetComponent<UILabel>().text; }
 		static bool Shown(string path) { var go = GameObject.Find(path); return go != null && go.activeInHierarchy; }
 
 		static void Tap(string chapter)
 		{
-			GameObject.Find("UI Root/WorldPanel/" + chapter).SendMessage("OnMouseDown");
+			GameObject.Find(Map + chapter).SendMessage("OnMouseDown");
 			Engine.RunFor(0.1f);
 		}
 
@@ -172,14 +175,14 @@ namespace Game.Tests
 
 			Tap("Chapter001_Tutorial");
 			Assert.Contains("SceneStageSelect", Engine.Levels);
-			Assert.Equal("Tutorial", GameObject.Find("StageSelectPopup/StageSelectPanel/Header").GetComponent<UILabel>().text);
+			Assert.Equal("Tutorial", GameObject.Find(Panel + "Header").GetComponent<UILabel>().text);
 
-			Press("StageSelectPopup/StageSelectPanel/CloseBtn");
+			Press(Panel + "CloseBtn");
 			Assert.Null(GameObject.Find("StageSelectPopup"));
 			Tap("City001");
-			Assert.Equal("【City】に移動しますか？", GameObject.Find("UI Root/WorldPanel/CommonCityDialog/Info").GetComponent<UILabel>().text);
+			Assert.Equal("【City】に移動しますか？", GameObject.Find(Map + "CommonCityDialog/Info").GetComponent<UILabel>().text);
 			Engine.RunFor(0.5f);
-			Press("UI Root/WorldPanel/CommonCityDialog/EnterBtn", 1f);
+			Press(Map + "CommonCityDialog/EnterBtn", 1f);
 			Assert.Equal("TransInfo", Application.loadedLevelName);
 			Assert.Equal("City001", Save.CurrentChapterName);
 		}
@@ -190,17 +193,17 @@ namespace Game.Tests
 			Launch();
 			Gdm.dictSaveChapterOpendList.Add("Chapter002_Grassland", new GlobalDataManager.ChapterOpendList { ChapterName = "Chapter002_Grassland", ChapterOpenOrder = 1 });
 			WorldMap();
-			var mark = GameObject.Find("UI Root/WorldPanel/Chapter002_Grassland");
+			var mark = GameObject.Find(Map + "Chapter002_Grassland");
 			Assert.Equal(0f, mark.GetComponent<SpriteRenderer>().color.a);
 
 			Engine.RunFor(5f);
 			Assert.Equal(1f, mark.GetComponent<SpriteRenderer>().color.a);
-			Assert.True(Shown("UI Root/WorldPanel/Chapter002_Grassland/InfoNew"));
+			Assert.True(Shown(Map + "Chapter002_Grassland/InfoNew"));
 
 			Application.LoadLevel("worldmap");
 			WorldMap();
-			Assert.Equal(1f, GameObject.Find("UI Root/WorldPanel/Chapter002_Grassland").GetComponent<SpriteRenderer>().color.a);
-			Assert.False(Shown("UI Root/WorldPanel/Chapter002_Grassland/InfoNew"));
+			Assert.Equal(1f, GameObject.Find(Map + "Chapter002_Grassland").GetComponent<SpriteRenderer>().color.a);
+			Assert.False(Shown(Map + "Chapter002_Grassland/InfoNew"));
 		}
 
 		[Fact]
@@ -212,14 +215,14 @@ namespace Game.Tests
 			Gdm.dictSaveChapterOpendList.Add("Chapter002_Grassland", new GlobalDataManager.ChapterOpendList { ChapterName = "Chapter002_Grassland", isChapterNewFlg = false });
 			WorldMap();
 
-			Assert.Equal("SupporterR", GameObject.Find("UI Root/WorldPanel/MonsterJoinDialog(Clone)/Chara").GetComponent<UISprite>().spriteName);
+			Assert.Equal("SupporterR", GameObject.Find(Map + "MonsterJoinDialog(Clone)/Chara").GetComponent<UISprite>().spriteName);
 			Assert.True(GlobalDataManager.dictSaveCharaStatus["SupporterR"].isTeamJoin);
-			Press("UI Root/WorldPanel/MonsterJoinDialog(Clone)/CloseBtn");
-			Assert.Null(GameObject.Find("UI Root/WorldPanel/MonsterJoinDialog(Clone)"));
+			Press(Map + "MonsterJoinDialog(Clone)/CloseBtn");
+			Assert.Null(GameObject.Find(Map + "MonsterJoinDialog(Clone)"));
 
 			Application.LoadLevel("worldmap");
 			WorldMap();
-			Assert.Null(GameObject.Find("UI Root/WorldPanel/MonsterJoinDialog(Clone)"));
+			Assert.Null(GameObject.Find(Map + "MonsterJoinDialog(Clone)"));
 			Assert.Single(Gdm.g_CharaLine.Values, "SupporterR".Equals);
 		}
 
@@ -228,7 +231,7 @@ namespace Game.Tests
 		{
 			Launch();
 			WorldMap();
-			GameObject.Find("UI Root/WorldPanel/Chapter001_Tutorial").transform.position = new Vector3(5f, 3f, 0f);
+			GameObject.Find(Map + "Chapter001_Tutorial").transform.position = new Vector3(5f, 3f, 0f);
 			var map = Obj("BaseUI", null, typeof(SpriteRenderer), typeof(ObjectUtil));
 			map.GetComponent<SpriteRenderer>().bounds = new Bounds(Vector3.zero, new Vector3(40f, 30f, 0f));
 			var cam = Obj("Main Camera", null, typeof(Camera));
@@ -264,11 +267,11 @@ namespace Game.Tests
 			Obj("CityGuideReverse", null).AddComponent<CityPlayerPrefsCheck>().m_KeyName = "CityTutorialNotPlayed";
 			Engine.Step();
 
-			Assert.Equal("Grassland", GameObject.Find("UI Root/WorldPanel/MapLabel").GetComponent<UILabel>().text);
+			Assert.Equal("Grassland", GameObject.Find(Map + "MapLabel").GetComponent<UILabel>().text);
 			Assert.True(Shown("CityGuide"));
 			Assert.False(Shown("CityGuideReverse"));
-			Press("UI Root/WorldPanel/SubQuestNavi", 5.5f);
-			Assert.False(Shown("UI Root/WorldPanel/SubQuestNavi"));
+			Press(Map + "SubQuestNavi", 5.5f);
+			Assert.False(Shown(Map + "SubQuestNavi"));
 			Assert.False(Shown("CityName"));
 			Application.LoadLevel("worldmap");
 			Obj("SubQuestNavi", null, typeof(BoxCollider)).AddComponent<NaviBtnCtrl>().m_Mode = NaviBtnCtrl.Mode.SubQuestInfo;
@@ -297,10 +300,9 @@ namespace Game.Tests
 			Assert.False(rows[0].transform.Find("Medal").gameObject.activeSelf);
 			Assert.True(rows[1].transform.Find("Clear").gameObject.activeSelf);
 			Assert.Equal("SilverMedal", rows[1].transform.Find("Medal").GetComponent<UISprite>().spriteName);
-			Assert.True(Shown("StageSelectPopup/StageSelectPanel/ClownSprite"));
-			Assert.True(Shown("StageSelectPopup/StageSelectPanel/TrainingNavi"));
+			Assert.True(Shown(Panel + "ClownSprite"));
+			Assert.True(Shown(Panel + "TrainingNavi"));
 		}
-
 
 		[Fact]
 		public void StartingAStageSpendsItsPointsAndLoadsItsScene()
@@ -310,9 +312,9 @@ namespace Game.Tests
 			Tap("Chapter001_Tutorial");
 			int points = Save.ActionPointNow;
 
-			Press("StageSelectPopup/StageSelectPanel/ScrollView/Grid/99_StageInfoItem");
-			Assert.Equal("-5", Label(GameObject.Find("StageSelectPopup/StageSelectPanel/isBattleDialog(Clone)"), "ActionPoint"));
-			Press("StageSelectPopup/StageSelectPanel/isBattleDialog(Clone)/YesBtn", 1.2f);
+			Press(Row);
+			Assert.Equal("-5", Label(GameObject.Find(Panel + "isBattleDialog(Clone)"), "ActionPoint"));
+			Press(Battle + "YesBtn", 1.2f);
 
 			Assert.Equal(points - 5, Save.ActionPointNow);
 			Assert.Equal("BattleGrassland001_01_01", Save.CurrentStageName);
@@ -322,8 +324,6 @@ namespace Game.Tests
 
 		// ---- action points ----
 
-		const string Refill = "StageSelectPopup/ActionPointMaxDialog/ActionPointCamera/";
-
 		[Fact]
 		public void TooFewPointsOfferARefillThatSpends20JewelsAndFillsThePoints()
 		{
@@ -332,8 +332,8 @@ namespace Game.Tests
 			int jewels = Save.JewelyNow;
 			WorldMap();
 			Tap("Chapter001_Tutorial");
-			Press("StageSelectPopup/StageSelectPanel/ScrollView/Grid/99_StageInfoItem");
-			Press("StageSelectPopup/StageSelectPanel/isBattleDialog(Clone)/YesBtn");
+			Press(Row);
+			Press(Battle + "YesBtn");
 
 			Assert.StartsWith("ジュエリー２０個で", Label(GameObject.Find("StageSelectPopup/ActionPointMaxDialog"), "ActionPointCamera/Info"));
 			Press(Refill + "YesBtn");
@@ -350,15 +350,15 @@ namespace Game.Tests
 		{
 			Launch();
 			WorldMap();
-			const string Dialog = "UI Root/WorldPanel/ActionPointDialog";
-			Press("UI Root/WorldPanel/ActionPointButton");
+			const string Dialog = Map + "ActionPointDialog";
+			Press(Map + "ActionPointButton");
 			Assert.Equal("行動力は満タンです。", Label(GameObject.Find(Dialog), "Info"));
 			Press(Dialog + "/OkBtn");
 			Assert.False(Shown(Dialog));
 
 			Save.ActionPointNow = 3;
 			Save.JewelyNow = 10;
-			Press("UI Root/WorldPanel/ActionPointButton");
+			Press(Map + "ActionPointButton");
 			Press(Dialog + "/YesBtn");
 			Assert.Equal("ジュエリー不足", Label(GameObject.Find(Dialog), "Title"));
 			Press(Dialog + "/YesBtn");
@@ -367,10 +367,10 @@ namespace Game.Tests
 
 			Tap("Chapter001_Tutorial");
 			Assert.Contains("SceneStageSelect", Engine.Levels);
-			Press("StageSelectPopup/StageSelectPanel/CloseBtn");
+			Press(Panel + "CloseBtn");
 
 			Save.JewelyNow = 30;
-			Press("UI Root/WorldPanel/ActionPointButton");
+			Press(Map + "ActionPointButton");
 			Press(Dialog + "/YesBtn");
 			Assert.Equal(Save.ActionPointMax, Save.ActionPointNow);
 			Assert.Equal(10, Save.JewelyNow);
@@ -397,12 +397,12 @@ namespace Game.Tests
 			WorldMap();
 			int points = Save.ActionPointNow;
 
-			Press("UI Root/WorldPanel/EventStageButton");
+			Press(Map + "EventStageButton");
 			var rows = Rows();
 			Assert.Equal(new[] { "May event" }, Array.ConvertAll(rows, r => Label(r, "Title")));
 
-			Press("StageSelectPopup/StageSelectPanel/ScrollView/Grid/99_StageInfoItem");
-			Press("StageSelectPopup/StageSelectPanel/isBattleDialog(Clone)/YesBtn", 1.2f);
+			Press(Row);
+			Press(Battle + "YesBtn", 1.2f);
 			Assert.Equal(points - 5, Save.ActionPointNow);
 			Assert.Equal("BattleEvent001_01_01", Application.loadedLevelName);
 		}
@@ -417,10 +417,10 @@ namespace Game.Tests
 			Save.ActionPointNow = 1;
 			Save.JewelyNow = 10;
 			WorldMap();
-			Press("UI Root/WorldPanel/EventStageButton");
+			Press(Map + "EventStageButton");
 			Action startShort = () => {
-				Press("StageSelectPopup/StageSelectPanel/ScrollView/Grid/99_StageInfoItem");
-				Press("StageSelectPopup/StageSelectPanel/isBattleDialog(Clone)/YesBtn");
+				Press(Row);
+				Press(Battle + "YesBtn");
 				Press(Refill + "YesBtn");
 			};
 			startShort();
