@@ -300,6 +300,11 @@ public class SceneCharaStatus : MonoBehaviour {
 				MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData[TutorialStageName].isTutorialComplate = true;
 			}
 
+			// パワーアップ画面のナビ：パワーアップできたら次の案内へ
+			if(PlayerPrefs.GetInt("PoweupNavi_No", 0) == 4){
+				PlayerPrefs.SetInt("PoweupNavi_No", 5);
+			}
+
 		}
 	}
 

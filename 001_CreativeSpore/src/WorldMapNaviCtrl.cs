@@ -33,7 +33,7 @@ public class WorldMapNaviCtrl : MonoBehaviour {
 	
 	private bool m_nextMsg;
 	/// <summary>
-	/// While true, a tap that hides the message leaves the UI buttons locked. Step 8 clears it.
+	/// While true, a tap that hides the message leaves the UI buttons locked. Steps 0, 3 and 8 clear it.
 	/// </summary>
 	private bool m_isBtnRockFlg = true;
 	
@@ -161,6 +161,7 @@ public class WorldMapNaviCtrl : MonoBehaviour {
 				
 			case 11: 
 				m_NaviDispSprite.SetActive(false);
+				BtnCtrlOn(false);
 				
 				// This flag makes the battle tutorial and TutrialCheckDisp hide themselves on
 				// their next Start too.
@@ -211,6 +212,7 @@ public class WorldMapNaviCtrl : MonoBehaviour {
 					MonoSingleton<GlobalDataManager>.Instance.g_isPauseFlg = true;
 					
 					gameObject.GetComponent<BoxCollider>().enabled = true;
+					m_isBtnRockFlg = false;
 					break;
 				
 				case 3:
@@ -234,6 +236,7 @@ public class WorldMapNaviCtrl : MonoBehaviour {
 					WorldMapNavi_No = 0;
 					PlayerPrefs.SetInt("WorldMapNavi_No", WorldMapNavi_No);
 					gameObject.GetComponent<BoxCollider>().enabled = true;
+					m_isBtnRockFlg = false;
 					break;
 				
 				case 4: 

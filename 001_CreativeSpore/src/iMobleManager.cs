@@ -8,9 +8,11 @@ public class iMobleManager {
 	private static iMobleManager m_Instance = null;
 
 	/// <summary>
-	/// 広告枠（SceneName で探す）
+	/// 広告枠（SceneName で探す）。バナーのあるシーン：ガチャ結果（SceneCharaDialog が表示を切り替える）
 	/// </summary>
-	public List<AdInfo> SPAds = new List<AdInfo>();
+	public List<AdInfo> SPAds = new List<AdInfo>() {
+		new AdInfo { SceneName = "SceneCharaDialog", DisplayName = "ガチャ結果", AdType = IMobileSdkAdsUnityPlugin.AdType.RECTANGLE },
+	};
 
 	public static iMobleManager GetInstance( ) {
 		if ( m_Instance == null ) {
