@@ -101,8 +101,6 @@ public class BattleWindowCtrl : MonoBehaviour {
 				// Keeps the inertial scroll going only while the window edge is still past the
 				// screen edge, so the field never leaves a gap.
 				if(windowRightTopPosition.x + TrnsSpeedLR * Time.deltaTime > 1){
-					// windowPos is a copy of the position and is never written back, so this
-					// scroll does not move the window.
 					windowPos.x += TrnsSpeedLR * Time.deltaTime;
 				}
 			} else if (scroll_directionLR.Equals(directionLR.left)){
@@ -110,6 +108,7 @@ public class BattleWindowCtrl : MonoBehaviour {
 				 	windowPos.x += TrnsSpeedLR * Time.deltaTime;
 				}
 			}
+			window.transform.position = windowPos;
 		}
 		
 		// Decays the zoom speed by 4 per second of frame time, e.g. at 60 fps it keeps about 93%

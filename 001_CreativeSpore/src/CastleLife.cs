@@ -81,12 +81,11 @@ public class CastleLife : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The tweened value is a float; iTween hands it to this int parameter when calling the method
-	/// by name.
+	/// The tweened value is a float; it is shown as a whole number.
 	/// </summary>
-	private void OnTextUpdate(int life)
+	private void OnTextUpdate(float life)
 	{
 		string format = "{0,4} / {1,4}";
-		counterText.text = string.Format(format, life, maxLife);
+		counterText.text = string.Format(format, (int)life, maxLife);
 	}
 }

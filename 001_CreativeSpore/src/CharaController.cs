@@ -288,9 +288,8 @@ public class CharaController : MonoBehaviour {
         //ノックバック値
         if (this.m_CharaStatus.NockBack > 1)
         {
-            // Integer division runs before Ceil, so the result is the floor plus one; HitPoint 100
-            // with NockBack 3 gives 100/3 = 33, so 34.
-            this.m_KnockBackVal = (int)Mathf.Ceil((float)(m_CharaStatus.HitPoint / this.m_CharaStatus.NockBack)) + 1;
+            // HitPoint 100 with NockBack 3 gives ceil(33.3) + 1 = 35.
+            this.m_KnockBackVal = (int)Mathf.Ceil((float)m_CharaStatus.HitPoint / this.m_CharaStatus.NockBack) + 1;
         }
         else
         {
@@ -298,8 +297,8 @@ public class CharaController : MonoBehaviour {
         }
 
         // The first knockback threshold comes from the base status HitPoint, not the boosted
-        // m_HitPoint. With 100 and a step of 34 it is 66, so the first knockback lands once HP
-        // falls to 66 or below.
+        // m_HitPoint. With 100 and a step of 35 it is 65, so the first knockback lands once HP
+        // falls to 65 or below.
         this.m_KnockBackPoint = this.m_CharaStatus.HitPoint - m_KnockBackVal;
 
         ChangeAnime(m_SpriteWalkAnime.name);

@@ -90,7 +90,7 @@ public class TonBall : MonoBehaviour {
 			if (target != null)
 			{
 				try{
-					target.gameObject.SendMessage("ReceiveNockBack", m_AttackPoint, SendMessageOptions.DontRequireReceiver);
+					target.gameObject.SendMessage("ReceiveNockBack", (float)m_AttackPoint, SendMessageOptions.DontRequireReceiver);
 
 				}catch(System.Exception e){
 				}

@@ -1,0 +1,497 @@
+using System;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class BattleTests
+	{
+		// ---- the battle scene, as the scripts look it up ----
+
+		/// <summary>The title's managers (kept across levels), then the battle scene's objects; one frame runs their Start.</summary>
+		static BattleManager Battle(bool endless = false, int enemyCastleHP = 20, Action scene = null)
+		{
+			Engine.Reset();
+			new GameObject("GlobalDataManager").AddComponent<CharaStatusInitLoad>();
+			new GameObject("SoundManager").AddComponent<SoundManager>();
+			new GameObject("SceneManager").AddComponent<SceneManager>();
+			Engine.Step();
+			Application.LoadLevel(GlobalDataManager.gSaveGameData.CurrentStageName);
+
+			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
+			new GameObject("BaseUI");
+			new GameObject("SpriteStudioDatabase").AddComponent<SsAssetDatabase>();
+			var bm = new GameObject("BattleManager").AddComponent<BattleManager>();
+			bm.m_ManaLabelNow = Widget<UILabel>("ManaLabel");
+			bm.m_CharaApperCountLbl = Widget<UILabel>("CharaApperCountLbl");
+			bm.m_LevelLabel = Widget<UILabel>("LevelLabel");
+			bm.m_ProductCostLabe = Widget<UILabel>("ProductCostLabel");
+			bm.m_MaskSprite = Widget<UISprite>("Mask");
+			bm.m_ManaEffect = new GameObject("ManaEffect");
+			bm.m_Background = Widget<TweenScale>("Tank").gameObject;
+			bm.m_PowerUpBtn = Button("PowerUpBtn");
+			bm.m_PowerUpBtn.onClick.Add(new EventDelegate(bm, "ClickPowerUpBtn"));
+
+			var enemyCastle = Castle(endless ? typeof(CastleEnemyCtrlEndless) : typeof(CastleEnemyCtrl), "CastleEnemy", "enemy");
+			Set(enemyCastle, "m_CastleHP_Max", enemyCastleHP);
+			if (endless) { Set(enemyCastle, "m_ScoreLabel", Widget<UILabel>("ScoreLabel")); Set(enemyCastle, "m_WaitCountMax", 10); }
+			Castle(endless ? typeof(CastleSupporterCtrlEndless) : typeof(CastleSupporterCtrl), "CastleSuppoter", "supporter");
+
+			var cannon = Button("UICannonBtn").gameObject.AddComponent<CannonController>();
+			cannon.m_CannonBallPrefab = CannonBallPrefab();
+			cannon.m_FirePoint = cannon.transform;
+
+			var spawner = new GameObject("SupporterObject").AddComponent<SpawnerSupporter>();
+			spawner.supporters = new GameObject[6];
+			UnitPrefab("zonbi_1", "zonbi", "supporter");	// the new game's team
+			var btn = Button("CharaBtn0").gameObject.AddComponent<CharaBtnCtrl>();
+			btn.tag = "UIButton";
+			btn.m_charaBtn = btn.GetComponent<UIButton>();
+			btn.m_pregressBar = Widget<UIProgressBar>("ProgressBar");
+			btn.m_ProductCostLabel = Widget<UILabel>("CostLabel");
+			btn.m_ManaLabel = Widget<UILabel>("ManaIconLabel");
+			btn.m_ManaSprite = Widget<UISprite>("ManaSprite");
+			btn.m_BackGround = Widget<UISprite>("BackGround");
+			btn.m_FlameSprite = Widget<UISprite>("FlameSprite");
+			btn.m_CharaBtnNo = 0;
+			if (scene != null) scene();
+			Engine.Step();
+			return bm;
+		}
+
+		/// <summary>The enemy wave: one entry of the stage's spawner, sending the given enemy.</summary>
+		static void Wave(bool endless, string enemy, int count, bool infinite = false)
+		{
+			var prefab = UnitPrefab(enemy + "_1", enemy, "enemy");
+			var spawner = new GameObject("EnemyObject").AddComponent(endless ? typeof(SpawnerEnemyEndless) : typeof(SpawnerEnemy));
+			Set(spawner, "ShockWaveEffects", new GameObject[0]);
+			if (endless)
+				Set(spawner, "m_enemies", new[] { new SpawnerEnemyEndless.enemiesStatus {
+					SpCount = count, isInfiniteFlg = infinite, SpFirstFlame = 1, SpRebornFlameMin = 1, enemyObject = prefab } });
+			else
+				Set(spawner, "m_enemies", new[] { new SpawnerEnemy.enemiesStatus {
+					SpCount = count, isInfiniteFlg = infinite, SpFirstFlame = 1, SpRebornFlameMin = 1, enemyObject = prefab } });
+		}
+
+		static T Widget<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
+
+		static UIButton Button(string name)
+		{
+			var go = new GameObject(name);
+			go.AddComponent<BoxCollider>();
+			return go.AddComponent<UIButton>();
+		}
+
+		static MonoBehaviour Castle(Type type, string name, string tag)
+		{
+			var go = new GameObject(name) { tag = tag };
+			go.AddComponent<BoxCollider2D>();
+			go.AddComponent<SpriteRenderer>();
+			var life = Widget<CastleLife>(name + "Life");
+			life.transform.parent = go.transform;
+			Set(life, "lifeSlider", Child<Slider>(life.gameObject, "Slider"));
+			Set(life, "lifeSliderDelayed", Child<Slider>(life.gameObject, "SliderDelayed"));
+			Set(life, "counterText", Child<Text>(life.gameObject, "Counter"));
+			var castle = (MonoBehaviour)go.AddComponent(type);
+			Set(castle, "m_CastleLife", life);
+			Set(castle, "m_parentObject", go);
+			Set(castle, "m_CameraPosObject", go);
+			return castle;
+		}
+
+		/// <summary>A unit prefab as Resources holds it: body, rigidbody, and its SpriteStudio walk/attack/damage/wait sprites.</summary>
+		static GameObject UnitPrefab(string path, string key, string tag)
+		{
+			var go = Engine.CreatePrefab(path);
+			go.tag = tag;
+			go.AddComponent<Rigidbody2D>();
+			go.AddComponent<BoxCollider2D>();
+			var chara = go.AddComponent<CharaController>();
+			chara.m_key_CharaName = key;
+			chara.m_SpriteWalkAnime = Child<SsSprite>(go, key + "_walk_ssa");
+			chara.m_SpriteAttackAnime = Child<SsSprite>(go, key + "_attack_ssa");
+			chara.m_SpriteDamageAnime = Child<SsSprite>(go, key + "_damage_ssa");
+			chara.m_SpriteWaitAnime = Child<SsSprite>(go, key + "_wait_ssa");
+			return go;
+		}
+
+		static GameObject CannonBallPrefab()
+		{
+			var go = Engine.CreatePrefab("CannonBall");
+			go.AddComponent<Rigidbody2D>();
+			go.AddComponent<CircleCollider2D>().isTrigger = true;
+			var ball = go.AddComponent<GimmickCannonBall>();
+			ball.m_EffectObj = go.AddComponent<ParticleSystem>();
+			ball.m_CannonBallSprite = Child<Transform>(go, "Sprite").gameObject;
+			ball.m_DestryEffectObj = Child<Transform>(go, "2D_Hit_06_Lv1").gameObject;
+			var bottom = Child<CircleCollider2D>(go, "Base");
+			bottom.gameObject.AddComponent<GimmickCannonBallBase>().m_CanonBall = ball;
+			return go;
+		}
+
+		static T Child<T>(GameObject parent, string name) where T : Component
+		{
+			var go = new GameObject(name);
+			go.transform.parent = parent.transform;
+			return go.GetComponent<T>() ?? go.AddComponent<T>();
+		}
+
+		static void Set(object o, string field, object value)
+		{
+			for (var t = o.GetType(); t != null; t = t.BaseType)
+			{
+				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+				if (f != null) { f.SetValue(o, value); return; }
+			}
+			throw new ArgumentException(field);
+		}
+
+		// ---- what the player does and sees ----
+
+		static int Mana() { return int.Parse(GameObject.Find("ManaLabel").GetComponent<UILabel>().text.Split('/')[0]); }
+		static GameObject[] Units(string tag) { return GameObject.FindGameObjectsWithTag(tag).Where(u => u.GetComponent<CharaController>() != null).ToArray(); }
+		static string Bgm() { var s = SoundManager.Instance.CurrentAudioSource; return s.isPlaying ? s.clip.name : null; }
+		static string SE() { var se = SoundManager.Instance.GetComponents<AudioSource>()[1].lastOneShot; return se == null ? null : se.name; }
+		static string HP(string castle) { return GameObject.Find(castle).GetComponentInChildren<Text>().text; }
+
+		static void RunUntil(Func<bool> done, int maxFrames = 6000)
+		{
+			for (int i = 0; i < maxFrames && !done(); i++) Engine.Step();
+		}
+
+		/// <summary>Waits for the mana, then taps the first summon button.</summary>
+		static GameObject Summon()
+		{
+			RunUntil(() => Mana() >= 100);
+			Engine.Step();
+			GameObject.Find("CharaBtn0").SendMessage("OnClick");
+			Engine.Step();
+			return Units("supporter").Last();
+		}
+
+		/// <summary>Unity reports each physics step that the unit's attack area overlaps its target; the fight runs until done.</summary>
+		static void Fight(GameObject unit, GameObject target, Func<bool> done, int maxFrames = 6000)
+		{
+			var area = unit.GetComponent<CharaController>().AttackEreaObject;
+			for (int i = 0; i < maxFrames && !done(); i++)
+			{
+				if (area != null && target != null) area.SendMessage("OnTriggerStay2D", target.GetComponent<Collider2D>());
+				Engine.Step();
+			}
+		}
+
+		static bool Asked(string level) { return Engine.Levels.Contains(level); }
+
+		// ---- jobs ----
+
+		[Fact]
+		public void SummoningASupporterSpendsItsCostAndPutsItOnTheFieldAndIsRefusedWithoutTheMana()
+		{
+			Battle();
+			Assert.Equal("BattleMainRockBGM", Bgm());
+
+			var button = GameObject.Find("CharaBtn0");
+			Assert.False(button.GetComponent<UIButton>().isEnabled);
+			button.SendMessage("OnClick");
+			Engine.Step();
+			Assert.Empty(Units("supporter"));
+
+			RunUntil(() => Mana() >= 100);
+			Engine.Step();
+			Assert.True(button.GetComponent<UIButton>().isEnabled);
+			int before = Mana();
+			button.SendMessage("OnClick");
+			Engine.Step();
+
+			var unit = Assert.Single(Units("supporter"));
+			Assert.Equal("zonbi_1", unit.name);
+			Assert.Equal("BaseUI", unit.transform.parent.name);
+			Assert.InRange(Mana(), before - 100, before - 99);
+			Assert.Equal("SE_06", SE());
+			Assert.False(button.GetComponent<UIButton>().isEnabled);
+			Assert.Equal(1, MonoSingleton<GlobalDataManager>.Instance.g_CharaApperCountSupporter);
+		}
+
+		[Fact]
+		public void SupportersThatBeatTheEnemyCastleWinTheStage()
+		{
+			Battle(enemyCastleHP: 20);
+			var unit = Summon();
+			Assert.Equal("  20 /   20", HP("CastleEnemy"));
+
+			Fight(unit, GameObject.Find("CastleEnemy"), () => Asked("SceneBattleEnd"));
+
+			Assert.True(Asked("SceneBattleEnd"));
+			Assert.True(MonoSingleton<GlobalDataManager>.Instance.g_BattleData.isBattleWinFlg);
+			Assert.Equal("   0 /   20", HP("CastleEnemy"));
+		}
+
+		[Fact]
+		public void EnemiesThatBeatTheOwnCastleLoseTheStage()
+		{
+			Battle();
+			Wave(false, "EnemyBoss", 1);
+			RunUntil(() => Units("enemy").Length > 0);
+			var boss = Assert.Single(Units("enemy"));
+
+			Fight(boss, GameObject.Find("CastleSuppoter"), () => Asked("SceneBattleEnd"));
+
+			Assert.True(Asked("SceneBattleEnd"));
+			Assert.True(MonoSingleton<GlobalDataManager>.Instance.g_BattleData.isBattleComplateFlg);
+			Assert.False(MonoSingleton<GlobalDataManager>.Instance.g_BattleData.isBattleWinFlg);
+			Assert.Equal("   0 / 1000", HP("CastleSuppoter"));
+		}
+
+		[Fact]
+		public void AnEndlessBattleScoresAndEndsInTheResult()
+		{
+			Battle(endless: true, enemyCastleHP: 9999999);
+			Wave(true, "EnemyBoss", 1);
+			RunUntil(() => Units("enemy").Length > 0);
+			Engine.Run(30);
+			var score = GameObject.Find("ScoreLabel").GetComponent<UILabel>();
+			Assert.StartsWith("Score:", score.text);
+			Assert.True(int.Parse(score.text.Substring(6)) > 0);
+
+			Fight(Units("enemy")[0], GameObject.Find("CastleSuppoter"), () => Asked("SceneBattleResult"));
+
+			Assert.True(Asked("SceneBattleResult"));
+			Assert.False(MonoSingleton<GlobalDataManager>.Instance.g_BattleData.isBattleWinFlg);
+			string final = score.text;
+			Engine.Run(60);
+			Assert.Equal(final, score.text);
+		}
+
+		[Fact]
+		public void TheCannonChargesAndATapFiresABallThatKillsTheEnemiesInItsRange()
+		{
+			Battle();
+			Wave(false, "EnemyNormal", 3);
+			var cannon = GameObject.Find("UICannonBtn");
+			cannon.SendMessage("OnClick");
+			Engine.Step();
+			Assert.Null(GameObject.Find("CannonBall(Clone)"));
+
+			RunUntil(() => cannon.GetComponent<UIButton>().isEnabled);
+			cannon.SendMessage("OnClick");
+			Engine.Step();
+			var ball = GameObject.Find("CannonBall(Clone)");
+			Assert.False(cannon.GetComponent<UIButton>().isEnabled);
+
+			// two enemies stand in the blast range; the ball's base lands on the first
+			var enemies = Units("enemy");
+			Assert.Equal(3, enemies.Length);
+			ball.SendMessage("OnTriggerEnter2D", enemies[0].GetComponent<Collider2D>());
+			ball.SendMessage("OnTriggerEnter2D", enemies[1].GetComponent<Collider2D>());
+			ball.transform.Find("Base").SendMessage("OnCollisionEnter2D", new Collision2D { collider = enemies[0].GetComponent<Collider2D>() });
+			RunUntil(() => Units("enemy").Length < 3, 300);
+			Engine.Run(10);
+
+			Assert.Null(GameObject.Find("CannonBall(Clone)"));
+			Assert.Equal(new[] { enemies[2] }, Units("enemy"));
+			Assert.Equal(3, MonoSingleton<GlobalDataManager>.Instance.dictEnemyAppearCount["EnemyNormal"]);
+			Assert.Equal(1, MonoSingleton<GlobalDataManager>.Instance.g_CharaApperCountEnemy);
+		}
+
+		[Fact]
+		public void TheTonBallBreaksABreakableRock()
+		{
+			Battle();
+			var rock = new GameObject("Rock") { tag = "BreakObjects" };
+			rock.AddComponent<BoxCollider2D>();
+			var life = Child<CastleLife>(rock, "RockLife");
+			Set(life, "lifeSlider", Child<Slider>(life.gameObject, "Slider"));
+			Set(life, "lifeSliderDelayed", Child<Slider>(life.gameObject, "SliderDelayed"));
+			Set(life, "counterText", Child<Text>(life.gameObject, "Counter"));
+			var breakable = rock.AddComponent<BreakObjects>();
+			breakable.m_BreakObjectsHP_Max = 50;
+			breakable.m_CastleLife = life;
+			breakable.m_Canvas_Life = life.gameObject;
+			breakable.m_parentObject = rock;
+			var ton = new GameObject("TonBall");
+			ton.AddComponent<Rigidbody2D>();
+			var tonBall = ton.AddComponent<TonBall>();
+			tonBall.m_EffectObj = ton.AddComponent<ParticleSystem>();
+			tonBall.m_CannonBallSprite = Child<Transform>(ton, "Sprite").gameObject;
+			tonBall.m_DestryEffectObj = Child<Transform>(ton, "Explosion").gameObject;
+			Engine.Step();
+
+			ton.SendMessage("OnTriggerEnter2D", rock.GetComponent<Collider2D>());
+			Engine.RunFor(1f);
+			Assert.Equal("   0 /   50", HP("Rock"));
+			Assert.Equal("SE_12", SE());
+			Engine.RunFor(2f);
+			Assert.Null(GameObject.Find("Rock"));
+		}
+
+		[Fact]
+		public void AnAxeHazardKillsASupporterItHits()
+		{
+			Battle();
+			var unit = Summon();
+			var axe = new GameObject("Axe");
+			axe.AddComponent<BoxCollider2D>().isTrigger = true;
+			axe.AddComponent<GimmickAxe>();
+			Engine.Step();
+
+			axe.SendMessage("OnTriggerEnter2D", unit.GetComponent<Collider2D>());
+			RunUntil(() => Units("supporter").Length == 0, 300);
+
+			Assert.Empty(Units("supporter"));
+			Assert.Equal(0, MonoSingleton<GlobalDataManager>.Instance.g_CharaApperCountSupporter);
+		}
+
+		// ---- rules the battle rests on ----
+
+		[Fact]
+		public void ManaLevelsUpForItsCostAndStaysUnderItsCap()
+		{
+			var bm = Battle();
+			var powerUp = GameObject.Find("PowerUpBtn");
+			Assert.Equal("Lv.1", bm.m_LevelLabel.text);
+			Assert.Equal("50", bm.m_ProductCostLabe.text);
+			Assert.EndsWith("/150 ", bm.m_ManaLabelNow.text);
+			Assert.True(bm.m_MaskSprite.gameObject.activeSelf);
+
+			RunUntil(() => Mana() >= 50);
+			Engine.Step();
+			Assert.False(bm.m_MaskSprite.gameObject.activeSelf);
+			int before = Mana();
+			powerUp.SendMessage("OnClick");
+			Engine.Step();
+
+			Assert.Equal("Lv.2", bm.m_LevelLabel.text);
+			Assert.Equal("100", bm.m_ProductCostLabe.text);
+			Assert.InRange(Mana(), before - 50, before - 49);
+			Assert.EndsWith("/200 ", bm.m_ManaLabelNow.text);
+			Assert.Equal("SE_07", SE());
+
+			RunUntil(() => Mana() >= 200);
+			Engine.Run(60);
+			Assert.Equal("200/200 ", bm.m_ManaLabelNow.text);
+		}
+
+		[Fact]
+		public void AUnitIsKnockedBackAtEachThirdOfItsLifeAndTakesNoHitsWhileKnockedBack()
+		{
+			Battle();
+			Wave(false, "EnemyNormal", 1);
+			RunUntil(() => Units("enemy").Length > 0);
+			Engine.Step();
+			var enemy = Units("enemy")[0];
+			var sprite = enemy.GetComponent<CharaController>().m_SpriteWalkAnime;
+			var axe = new GameObject("Axe").AddComponent<GimmickAxe>();
+			axe.m_AttackPoint = 340;	// a tenth of it, 34, to an enemy
+			Action hit = () => { axe.SendMessage("OnTriggerEnter2D", enemy.GetComponent<Collider2D>()); Engine.Step(); };
+
+			hit();	// 100 -> 66: a step is ceil(100 / 3) + 1 = 35, so the first knockback is at 65
+			Assert.Equal("EnemyNormal_walk_ssa", sprite.Animation.name);
+			hit();	// 66 -> 32
+			Assert.Equal("EnemyNormal_damage_ssa", sprite.Animation.name);
+			Assert.True(enemy.GetComponent<Rigidbody2D>().velocity.x < 0);
+			hit();	// ignored while knocked back
+			Engine.RunFor(3f);
+			Assert.False(enemy == null);
+			Assert.Equal("EnemyNormal_walk_ssa", sprite.Animation.name);
+
+			hit();	// 32 -> -2
+			RunUntil(() => enemy == null, 300);
+			Assert.True(enemy == null);
+		}
+
+		[Fact]
+		public void EnemyWavesStopAtTheAppearCap()
+		{
+			Battle();
+			Wave(false, "EnemyNormal", 1, infinite: true);
+			Engine.Run(40);
+
+			int cap = MonoSingleton<GlobalDataManager>.Instance.g_CharaApperCountMax - 10;
+			Assert.Equal(cap, Units("enemy").Length);
+			UnityEngine.Object.Destroy(Units("enemy")[0]);
+			Engine.Run(2);
+			Assert.Equal(cap, Units("enemy").Length);
+		}
+
+		[Fact]
+		public void TheItemsBroughtInShowOnTheHudAndTakeEffect()
+		{
+			var bm = Battle(scene: () => {
+				var items = MonoSingleton<GlobalDataManager>.Instance.g_UseItemList;
+				items.SpeedUp = 1;
+				items.ManaMax = 1;
+				Widget<ItemDisp>("ItemSpeedUp").m_ItemName = ItemDisp.ItemName.SpeedUp;
+				Widget<ItemDisp>("ItemManaMax").m_ItemName = ItemDisp.ItemName.ManaMax;
+				Widget<ItemDisp>("ItemBomb").m_ItemName = ItemDisp.ItemName.Bomb;
+			});
+
+			Assert.True(GameObject.Find("ItemSpeedUp").activeSelf);
+			Assert.True(GameObject.Find("ItemManaMax").activeSelf);
+			Assert.Null(GameObject.Find("ItemBomb"));
+			Assert.Equal(3f, Time.timeScale);
+			Assert.Equal("Lv.Max", bm.m_LevelLabel.text);
+			Assert.EndsWith("/500 ", bm.m_ManaLabelNow.text);
+		}
+
+		[Fact]
+		public void TheFirstTimeHintShowsForTenSecondsOnlyOnTheFirstPlay()
+		{
+			Battle(scene: () => new GameObject("BattleInfoPanel").AddComponent<BattleInfoPanel>());
+			Assert.NotNull(GameObject.Find("BattleInfoPanel"));
+			Engine.RunFor(9f / 1.5f, 1f / 60f);
+			Assert.NotNull(GameObject.Find("BattleInfoPanel"));
+			Engine.RunFor(2f / 1.5f, 1f / 60f);
+			Assert.Null(GameObject.Find("BattleInfoPanel"));
+
+			Application.LoadLevel(Application.loadedLevelName);
+			new GameObject("BattleInfoPanel").AddComponent<BattleInfoPanel>();
+			Engine.Step();
+			Assert.Null(GameObject.Find("BattleInfoPanel"));
+		}
+
+		/// <summary>The field (BaseUI) with its bounds, 60 by 20 around the origin.</summary>
+		static void Field()
+		{
+			var field = GameObject.Find("BaseUI");
+			field.AddComponent<SpriteRenderer>().bounds = new Bounds(Vector3.zero, new Vector3(60, 20, 0));
+			field.AddComponent<ObjectUtil>();
+		}
+
+		[Fact]
+		public void DraggingMovesTheBattleCameraAndAPinchZoomsIt()
+		{
+			BattleCameraCtrl cam = null;
+			Battle(scene: () => { Field(); cam = Camera.main.gameObject.AddComponent<BattleCameraCtrl>(); });
+			try {
+				Gesture.DraggingStart(new DragInfo { isMouse = true, pos = new Vector2(640, 360) });
+				Gesture.Dragging(new DragInfo { isMouse = true, pos = new Vector2(540, 360), delta = new Vector2(-100, 0) });
+				Gesture.DraggingEnd(new DragInfo { isMouse = true });
+				Assert.True(Camera.main.transform.position.x > 0f);
+
+				float size = Camera.main.orthographicSize;
+				Gesture.Pinch(new PinchInfo { magnitude = 20f });
+				Engine.Step();
+				Assert.Equal(size + 0.7f, Camera.main.orthographicSize, 3);
+			} finally {
+				UnityEngine.Object.DestroyImmediate(cam);	// leaves the gestures, as the scene's end does
+			}
+		}
+
+		[Fact]
+		public void ASwipeGlidesTheField()
+		{
+			BattleWindowCtrl window = null;
+			Battle(scene: () => { Field(); window = new GameObject("BattleWindow").AddComponent<BattleWindowCtrl>(); });
+			try {
+				Gesture.Swipe(new SwipeInfo { speed = 1000f, direction = Vector2.right, startPoint = new Vector2(400, 360), endPoint = new Vector2(700, 360) });
+				Engine.RunFor(0.5f, 1f / 60f);
+				Assert.True(GameObject.Find("BaseUI").transform.position.x > 1f);
+			} finally {
+				UnityEngine.Object.DestroyImmediate(window);
+			}
+		}
+	}
+}
