@@ -107,8 +107,6 @@ public class GimmickRockfallBigCtrl : MonoBehaviour {
 					m_contactingObjects[0].gameObject.SendMessage("ReceiveDamage", m_AttackParam, SendMessageOptions.DontRequireReceiver);
 					
 					if (isSingleAttackDestroy) {
-						// DestroyAnime only deactivates the rock, so OnDestroy and its spawner
-						// notice do not run on this path.
 						DestroyAnime();
 					}
 				}
@@ -125,6 +123,7 @@ public class GimmickRockfallBigCtrl : MonoBehaviour {
 			GameObject obj = Instantiate(m_DestryEffectObj, this.transform.position, Quaternion.identity) as GameObject;
 			Destroy(obj, 1.0f);
 		}
+		Destroy(gameObject);
 	}
 	
 	public void DestroyBigRock (float delayTime) {

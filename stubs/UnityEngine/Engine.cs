@@ -188,9 +188,10 @@ namespace UnityEngine
 		static void DestroyComponent(Component c, bool live)
 		{
 			if (c.m_Destroyed) return;
-			if (live && s_Awake.Contains(c))
+			// OnDestroy reaches every component that has woken, also on an object deactivated since
+			if (s_Awake.Contains(c))
 			{
-				if (c is Behaviour b && b.m_Enabled) Call(c, "OnDisable");
+				if (live && c is Behaviour b && b.m_Enabled) Call(c, "OnDisable");
 				Call(c, "OnDestroy");
 			}
 			if (c is MonoBehaviour m) { StopCoroutines(m, null, null); CancelInvoke(m, null); }

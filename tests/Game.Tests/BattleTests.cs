@@ -493,5 +493,26 @@ namespace Game.Tests
 				UnityEngine.Object.DestroyImmediate(window);
 			}
 		}
+
+		[Fact]
+		public void ABigRockSpawnerSendsTheNextRockWhenTheLastOneIsGone()
+		{
+			Battle();
+			var prefab = Engine.CreatePrefab("BigRock");
+			prefab.AddComponent<Rigidbody2D>();
+			prefab.AddComponent<CircleCollider2D>().isTrigger = true;
+			prefab.AddComponent<GimmickRockfallBigCtrl>().m_LifeTime = 1f;
+			var spawner = new GameObject("RockSpawner").AddComponent<GimmickSpawnerBigRocks>();
+			spawner.m_rocksSettings = new[] { new GimmickSpawnerBigRocks.rocksStatus {
+				SpawnMode = GimmickSpawnerBigRocks.SpawnMode.GimmickBigRockMode, isInfiniteFlg = true, SpRebornFlameMin = 30, rocksObjectPrefabs = prefab } };
+			Engine.Step();
+			var first = GameObject.Find("BigRock");
+			Assert.NotNull(first);
+
+			RunUntil(() => first == null, 300);
+			Assert.Null(GameObject.Find("BigRock"));
+			RunUntil(() => GameObject.Find("BigRock") != null, 60);
+			Assert.NotNull(GameObject.Find("BigRock"));
+		}
 	}
 }
