@@ -89,6 +89,7 @@ namespace Game.Tests
 		{
 			var go = new GameObject(name) { tag = tag };
 			go.AddComponent<BoxCollider2D>();
+			go.AddComponent<Rigidbody2D>().isKinematic = true;
 			go.AddComponent<SpriteRenderer>();
 			var life = Widget<CastleLife>(name + "Life");
 			life.transform.parent = go.transform;
@@ -227,6 +228,25 @@ namespace Game.Tests
 			Assert.True(Asked("SceneBattleEnd"));
 			Assert.True(MonoSingleton<GlobalDataManager>.Instance.g_BattleData.isBattleWinFlg);
 			Assert.Equal("   0 /   20", HP("CastleEnemy"));
+		}
+
+		[Fact]
+		public void TheBossComesAfterAShockwaveOnceTheEnemyCastleIsHalfDown()
+		{
+			Battle(enemyCastleHP: 20);
+			var spawner = new GameObject("EnemyObject").AddComponent<SpawnerEnemy>();
+			spawner.ShockWaveEffects = new GameObject[0];
+			spawner.m_enemies = new[] { new SpawnerEnemy.enemiesStatus { SpawnMode = SpawnerEnemy.SpawnMode.Castle,
+				SpCastleDamegeRate = 0.5f, useShockWave = true, enemyObject = UnitPrefab("EnemyBoss_1", "EnemyBoss", "enemy") } };
+			var unit = Summon();
+			Engine.Run(30);
+			Assert.Empty(Units("enemy"));
+
+			Fight(unit, GameObject.Find("CastleEnemy"), () => Units("enemy").Length > 0, 1000);
+
+			Assert.Equal("EnemyBoss_1(Clone)", Assert.Single(Units("enemy")).name);
+			Assert.True(unit.GetComponent<Rigidbody2D>().velocity.x > 0f);	// the supporter was thrown back
+			Assert.Equal("  10 /   20", HP("CastleEnemy"));
 		}
 
 		[Fact]
