@@ -192,7 +192,7 @@ namespace Game.Tests
 		public void SummoningASupporterSpendsItsCostAndPutsItOnTheFieldAndIsRefusedWithoutTheMana()
 		{
 			Battle();
-			Assert.Equal("BattleMainRockBGM", Bgm());
+			Assert.Equal("BattleMainRockBGM", Bgm());	// the stage's BGM, asked for by BattleManager's start
 
 			var button = GameObject.Find("CharaBtn0");
 			Assert.False(button.GetComponent<UIButton>().isEnabled);
