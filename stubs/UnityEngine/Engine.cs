@@ -29,6 +29,9 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// the world ends as a scene does: each object gets OnDisable and OnDestroy
+			LevelLoaded = null;
+			foreach (var go in LiveObjects()) if (go.m_Transform.parent == null) DestroyNow(go);
 			foreach (var go in s_Objects.ToArray()) { go.m_Destroyed = true; foreach (var c in go.m_Components) c.m_Destroyed = true; }
 			s_Objects.Clear(); s_DestroyQueue.Clear(); s_Awake.Clear(); s_Started.Clear();
 			s_Coroutines.Clear(); s_Invokes.Clear(); s_Resources.Clear(); Levels.Clear();

@@ -483,35 +483,25 @@ namespace Game.Tests
 		[Fact]
 		public void DraggingMovesTheBattleCameraAndAPinchZoomsIt()
 		{
-			BattleCameraCtrl cam = null;
-			Battle(scene: () => { Field(); cam = Camera.main.gameObject.AddComponent<BattleCameraCtrl>(); });
-			try {
-				Gesture.DraggingStart(new DragInfo { isMouse = true, pos = new Vector2(640, 360) });
-				Gesture.Dragging(new DragInfo { isMouse = true, pos = new Vector2(540, 360), delta = new Vector2(-100, 0) });
-				Gesture.DraggingEnd(new DragInfo { isMouse = true });
-				Assert.True(Camera.main.transform.position.x > 0f);
+			Battle(scene: () => { Field(); Camera.main.gameObject.AddComponent<BattleCameraCtrl>(); });
+			Gesture.DraggingStart(new DragInfo { isMouse = true, pos = new Vector2(640, 360) });
+			Gesture.Dragging(new DragInfo { isMouse = true, pos = new Vector2(540, 360), delta = new Vector2(-100, 0) });
+			Gesture.DraggingEnd(new DragInfo { isMouse = true });
+			Assert.True(Camera.main.transform.position.x > 0f);
 
-				float size = Camera.main.orthographicSize;
-				Gesture.Pinch(new PinchInfo { magnitude = 20f });
-				Engine.Step();
-				Assert.Equal(size + 0.7f, Camera.main.orthographicSize, 3);
-			} finally {
-				UnityEngine.Object.DestroyImmediate(cam);	// leaves the gestures, as the scene's end does
-			}
+			float size = Camera.main.orthographicSize;
+			Gesture.Pinch(new PinchInfo { magnitude = 20f });
+			Engine.Step();
+			Assert.Equal(size + 0.7f, Camera.main.orthographicSize, 3);
 		}
 
 		[Fact]
 		public void ASwipeGlidesTheField()
 		{
-			BattleWindowCtrl window = null;
-			Battle(scene: () => { Field(); window = new GameObject("BattleWindow").AddComponent<BattleWindowCtrl>(); });
-			try {
-				Gesture.Swipe(new SwipeInfo { speed = 1000f, direction = Vector2.right, startPoint = new Vector2(400, 360), endPoint = new Vector2(700, 360) });
-				Engine.RunFor(0.5f, 1f / 60f);
-				Assert.True(GameObject.Find("BaseUI").transform.position.x > 1f);
-			} finally {
-				UnityEngine.Object.DestroyImmediate(window);
-			}
+			Battle(scene: () => { Field(); new GameObject("BattleWindow").AddComponent<BattleWindowCtrl>(); });
+			Gesture.Swipe(new SwipeInfo { speed = 1000f, direction = Vector2.right, startPoint = new Vector2(400, 360), endPoint = new Vector2(700, 360) });
+			Engine.RunFor(0.5f, 1f / 60f);
+			Assert.True(GameObject.Find("BaseUI").transform.position.x > 1f);
 		}
 
 		[Fact]

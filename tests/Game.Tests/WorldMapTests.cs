@@ -249,8 +249,6 @@ namespace Game.Tests
 			Assert.True(cam.transform.position.x > 5f);
 			for (int i = 0; i < 5; i++) { Gesture.Pinch(new PinchInfo { magnitude = 20f }); Engine.Step(); }
 			Assert.True(cam.GetComponent<Camera>().orthographicSize > 3f);
-			UnityEngine.Object.Destroy(cam);
-			Engine.Step();
 		}
 
 		[Fact]
