@@ -16,8 +16,6 @@ namespace UnityEngine
 		public static bool isLoadingLevel { get { return false; } }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name, false); }
 		public static void LoadLevelAdditive(string name) { Engine.LoadLevel(name, true); }
-		public static AsyncOperation LoadLevelAsync(string name) { Engine.LoadLevel(name, false); return new AsyncOperation(); }
-		public static AsyncOperation LoadLevelAdditiveAsync(string name) { Engine.LoadLevel(name, true); return new AsyncOperation(); }
 
 		/// <summary>Where PlayerPrefs and the server's tables are kept; set by the host, left unset by the tests.</summary>
 		public static string persistentDataPath { get; set; } = "";

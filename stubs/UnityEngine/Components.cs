@@ -19,12 +19,10 @@ namespace UnityEngine
 		public virtual int width { get; set; }
 		public virtual int height { get; set; }
 	}
-	public enum TextureFormat { ARGB32 = 5, RGBA32 = 4, RGB24 = 3 }
 	public class Texture2D : Texture
 	{
 		Color[] m_Pixels;
 		public Texture2D(int width, int height) { this.width = width; this.height = height; m_Pixels = new Color[Math.Max(0, width * height)]; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
 		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = color; }
 		public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < width && y < height ? m_Pixels[y * width + x] : Color.clear; }
 		public void Apply() { }
@@ -52,7 +50,6 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 		public bool flipX { get; set; }
 	}
-	public class MeshRenderer : Renderer { }
 
 	public class Collider : Component
 	{
@@ -63,11 +60,6 @@ namespace UnityEngine
 	{
 		public Vector3 size { get; set; } = Vector3.one;
 		public Vector3 center { get; set; }
-	}
-	public class Rigidbody : Component
-	{
-		public Vector3 velocity { get; set; }
-		public bool isKinematic { get; set; }
 	}
 
 	public class Collider2D : Behaviour
@@ -92,8 +84,6 @@ namespace UnityEngine
 		public Vector2 center { get; set; }
 		internal override Vector3 LocalSize { get { return new Vector3(radius * 2f, radius * 2f, 1f); } }
 	}
-	public class PolygonCollider2D : Collider2D { }
-	public class EdgeCollider2D : Collider2D { }
 
 	public enum ForceMode2D { Force, Impulse }
 	public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezeRotation = 4, FreezePosition = 3, FreezeAll = 7 }
@@ -122,16 +112,6 @@ namespace UnityEngine
 		public Vector2 connectedAnchor { get; set; }
 	}
 	public struct JointMotor2D { public float motorSpeed { get; set; } public float maxMotorTorque { get; set; } }
-	public struct JointAngleLimits2D { public float min { get; set; } public float max { get; set; } }
-	public class HingeJoint2D : Joint2D
-	{
-		public bool useMotor { get; set; }
-		public bool useLimits { get; set; }
-		public JointMotor2D motor { get; set; }
-		public JointAngleLimits2D limits { get; set; }
-	}
-	public class SpringJoint2D : Joint2D { public float distance { get; set; } public float frequency { get; set; } }
-	public class DistanceJoint2D : Joint2D { public float distance { get; set; } }
 	public enum JointLimitState2D { Inactive, LowerLimit, UpperLimit, EqualLimits }
 	public class SliderJoint2D : Joint2D { public bool useMotor { get; set; } public JointMotor2D motor { get; set; } public JointLimitState2D limitState { get; set; } }
 
@@ -196,7 +176,6 @@ namespace UnityEngine
 		public static void IgnoreLayerCollision(int a, int b, bool ignore) { }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 	public class Camera : Behaviour
 	{
 		public float orthographicSize { get; set; } = 5f;
@@ -205,7 +184,6 @@ namespace UnityEngine
 		public float depth { get; set; }
 		public int cullingMask { get; set; } = -1;
 		public Color backgroundColor { get; set; }
-		public CameraClearFlags clearFlags { get; set; }
 		public Rect rect { get; set; } = new Rect(0, 0, 1, 1);
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
@@ -240,7 +218,6 @@ namespace UnityEngine
 	{
 		public float length { get; set; }
 	}
-	public class AudioListener : Behaviour { public static float volume { get; set; } = 1f; }
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip { get; set; }
@@ -260,28 +237,6 @@ namespace UnityEngine
 		public void PlayOneShot(AudioClip c, float volumeScale) { lastOneShot = c; }
 	}
 
-	public class Animator : Behaviour
-	{
-		readonly Dictionary<string, object> m_Params = new Dictionary<string, object>();
-		public float speed { get; set; } = 1f;
-		public string currentState { get; private set; }
-		public void Play(string stateName) { currentState = stateName; }
-		public void SetTrigger(string name) { m_Params[name] = true; }
-		public void SetBool(string name, bool value) { m_Params[name] = value; }
-		public bool GetBool(string name) { return m_Params.TryGetValue(name, out var v) && v is bool b && b; }
-		public void SetInteger(string name, int value) { m_Params[name] = value; }
-		public int GetInteger(string name) { return m_Params.TryGetValue(name, out var v) && v is int i ? i : 0; }
-		public void SetFloat(string name, float value) { m_Params[name] = value; }
-		public float GetFloat(string name) { return m_Params.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-	}
-	public class Animation : Behaviour
-	{
-		public bool isPlaying { get; private set; }
-		public string clipPlaying { get; private set; }
-		public bool Play() { isPlaying = true; return true; }
-		public bool Play(string name) { clipPlaying = name; isPlaying = true; return true; }
-		public void Stop() { isPlaying = false; }
-	}
 
 	public class ParticleSystem : Component
 	{
@@ -300,7 +255,6 @@ namespace UnityEngine
 		public Color color { get; set; } = Color.white;
 		public int fontSize { get; set; }
 	}
-	public class GUIStyle { public int fontSize { get; set; } }
 	public static class GUI
 	{
 		public static Color color { get; set; } = Color.white;
@@ -314,6 +268,4 @@ namespace UnityEngine
 	{
 		public static void Label(string text, params GUILayoutOption[] options) { }
 	}
-
-	public class TextMesh : Component { public string text { get; set; } = ""; public Color color { get; set; } = Color.white; }
 }
