@@ -21,15 +21,10 @@ namespace Game.Tests
 		/// <summary>Starts the game as the host does, up to the title with the first start's login done; scenes asked for later are built from s_Scenes, and the progress the server receives is kept.</summary>
 		static void StartGame()
 		{
-			Engine.Reset();
-			Backendless.Reset();
-			TitleScene.SeedServer();
 			s_Scenes.Clear();
 			s_Progress.Clear();
-			Backendless.Events.Handle("ProgressInformation", args => { s_Progress.Add(new Hashtable(args)); return new Hashtable { { "result", "ok" } }; });
-			Engine.LevelLoaded = level => { if (level == "title1") TitleScene.Build(); else if (s_Scenes.ContainsKey(level)) s_Scenes[level](); };
-			new GameObject("SceneMain").AddComponent<SceneMain>();
-			Engine.RunFor(2f);
+			Launcher.Launch(() => Backendless.Events.Handle("ProgressInformation", args => { s_Progress.Add(new Hashtable(args)); return new Hashtable { { "result", "ok" } }; }),
+				level => { if (s_Scenes.ContainsKey(level)) s_Scenes[level](); });
 			Click("StartButton", 2f);
 			PlayerPrefs.SetInt("PoweupNavi_No", 11);	// the power-up guide is done
 		}

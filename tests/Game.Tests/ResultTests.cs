@@ -27,21 +27,14 @@ namespace Game.Tests
 		/// <summary>The game started and logged in, the stage chosen on the world map as the stage select does, and its battle scene loaded.</summary>
 		void StartBattle(string stage)
 		{
-			Engine.Reset();
-			Backendless.Reset();
-			TitleScene.SeedServer();
-			Backendless.Events.Handle("ProgressInformation", args => { m_Progress.Add(new Dictionary<string, string>((Dictionary<string, string>)args)); return new Hashtable { { "result", "OK" } }; });
-			Engine.LevelLoaded = level => {
-				if (level == "title1") TitleScene.Build();
+			Launcher.Launch(() => Backendless.Events.Handle("ProgressInformation", args => { m_Progress.Add(new Dictionary<string, string>((Dictionary<string, string>)args)); return new Hashtable { { "result", "OK" } }; }), level => {
 				if (level == stage) BattleScene();
 				if (level == "SceneBattleEnd") ResultScene();
 				if (level == "SceneBattleResult") EndlessResultScene();
 				if (level == "SceneGetTreasure") TreasureScene();
 				if (level == "SceneContineDialog") ContinueDialog();
 				if (level == "SceneBattlePause") PauseBox();
-			};
-			new GameObject("SceneMain").AddComponent<SceneMain>();
-			Engine.RunFor(2f);
+			});
 			Press("StartButton");
 			Press("PlayerNamePanel/PlayerNameOkButton");
 

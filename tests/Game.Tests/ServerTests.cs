@@ -24,17 +24,6 @@ namespace Game.Tests
 			if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true);
 		}
 
-		/// <summary>Launches the game as the host does, up to the title with the server's login done; `server` puts the server's rows and event handlers in place first.</summary>
-		static void Launch(Action server = null)
-		{
-			Engine.Reset();
-			Backendless.Reset();
-			TitleScene.SeedServer();
-			server?.Invoke();
-			Engine.LevelLoaded = level => { if (level == "title1") TitleScene.Build(); };
-			new GameObject("SceneMain").AddComponent<SceneMain>();
-			Engine.RunFor(2f);
-		}
 
 		static Info PrivateInfo() { return Backendless.Persistence.Of<Info>().Find(new BackendlessDataQuery()).Data.Single(); }
 		static Gift[] Gifts() { return Backendless.Persistence.Of<Gift>().Find(new BackendlessDataQuery()).Data.ToArray(); }
@@ -90,7 +79,7 @@ namespace Game.Tests
 		[Fact]
 		public void FirstStartRegistersTheUserAndSavesItsPrivateInfo()
 		{
-			Launch();
+			Launcher.Launch();
 
 			Info info = PrivateInfo();
 			Assert.Equal(info.ObjectId, Backendless.UserService.CurrentUser.GetProperty("InfoObjectId"));
@@ -103,10 +92,10 @@ namespace Game.Tests
 		public void SecondStartWithTheSaveLogsTheSameUserInAndCountsTheLogin()
 		{
 			Application.persistentDataPath = m_Data;
-			Launch();
+			Launcher.Launch();
 			Application.Quit();
 
-			Launch();
+			Launcher.Launch();
 
 			Assert.Equal(2, PrivateInfo().TotalLoginCount);
 		}
@@ -114,7 +103,7 @@ namespace Game.Tests
 		[Fact]
 		public void ServerDownShowsTheConnectionErrorAndOkRetries()
 		{
-			Launch(() => Backendless.ServerDown = true);
+			Launcher.Launch(() => Backendless.ServerDown = true);
 
 			var dialog = ServerManager.Instance.m_CommonServerDialog;
 			Assert.True(dialog.activeSelf);
@@ -132,7 +121,7 @@ namespace Game.Tests
 		[Fact]
 		public void GiftsAreListedAndEachOneReceivedIsGrantedAndMarkedTaken()
 		{
-			Launch(() => {
+			Launcher.Launch(() => {
 				SaveGift("PlatinumTicket", "PlatinumTicket", 3, "プラチナチケット×3");
 				SaveGift("JewelyPresent", "Jewely", 50, "ジュエル×50");
 				SaveGift("JewelyPresent", "Jewely", 70, "受け取り済み", taken: true);
@@ -165,7 +154,7 @@ namespace Game.Tests
 		[Fact]
 		public void AGiftTheServerRefusesStaysToBeReceived()
 		{
-			Launch(() => SaveGift("PlatinumTicket", "PlatinumTicket", 2, "プラチナチケット×2"));
+			Launcher.Launch(() => SaveGift("PlatinumTicket", "PlatinumTicket", 2, "プラチナチケット×2"));
 			BuildGiftBox();
 
 			Backendless.ServerDown = true;
@@ -182,7 +171,7 @@ namespace Game.Tests
 		[Fact]
 		public void NoticeCountFollowsTheServersActivePresentsAndTheBadgeShowsIt()
 		{
-			Launch(() => {
+			Launcher.Launch(() => {
 				var notices = Backendless.Persistence.Of<Notice>();
 				foreach (var (id, active) in new[] { ("P1", true), ("P2", true), ("P3", false) })
 					notices.Save(new Notice { NotificationType = "present", PresentID = id, isActive = active, PresentTargetDay = Now.AddDays(-1), DeadlineDate = Now.AddDays(1) });
@@ -221,23 +210,23 @@ namespace Game.Tests
 		public void DailyTicketIsGrantedOnceADay()
 		{
 			Application.persistentDataPath = m_Data;
-			Launch();
+			Launcher.Launch();
 			Assert.True(GlobalDataManager.Instance.isDailyTicketGet);
 			Assert.Equal(Now.Date, PrivateInfo().DailyTicketSendDay.Date);
 			Application.Quit();
 
-			Launch();
+			Launcher.Launch();
 			Assert.False(GlobalDataManager.Instance.isDailyTicketGet);
 			Application.Quit();
 
-			Launch(() => Backendless.Clock = () => DateTime.UtcNow.AddHours(9).AddDays(1));
+			Launcher.Launch(() => Backendless.Clock = () => DateTime.UtcNow.AddHours(9).AddDays(1));
 			Assert.True(GlobalDataManager.Instance.isDailyTicketGet);
 		}
 
 		[Fact]
 		public void ReceivingTheDailyTicketAddsItAndOpensTheLoginBonusUpToItsCap()
 		{
-			Launch();
+			Launcher.Launch();
 			PlayerPrefs.SetInt("EveryDayLoginBonusCount", 30);
 			BuildDailyTicketDialog();
 			Assert.True(GameObject.Find("CommonGiftsDialog/NomalTicket").activeSelf);
@@ -273,7 +262,7 @@ namespace Game.Tests
 		[Fact]
 		public void TestButtonOpensTheLoginBonusWithItsCountHeldAtTheCap()
 		{
-			Launch();
+			Launcher.Launch();
 			PlayerPrefs.SetInt("EveryDayLoginBonusCount", 31);
 			Create("test").AddComponent<test>();
 			Engine.Step();
@@ -287,7 +276,7 @@ namespace Game.Tests
 		[Fact]
 		public void AValidSerialShowsItsTitleAndRaisesTheGiftCountAnEmptyOrUsedOneShowsTheError()
 		{
-			Launch(() => Backendless.Events.Handle("GetSerialNoPresent", args => (string)args["SerialNo"] == "GIFT-2024"
+			Launcher.Launch(() => Backendless.Events.Handle("GetSerialNoPresent", args => (string)args["SerialNo"] == "GIFT-2024"
 				? new Hashtable { { "result", true }, { "DispTitle", "ジュエル×100" } }
 				: new Hashtable { { "result", false }, { "DispTitle", "AcquiredSerialNumber" } }));
 			var panel = Create("SerialNoPanel");

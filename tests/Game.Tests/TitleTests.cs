@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using BackendlessAPI;
-using Host;
 using UnityEngine;
 using Xunit;
 
@@ -17,17 +16,6 @@ namespace Game.Tests
 			if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true);
 		}
 
-		/// <summary>Launches the game as the host does, up to the title with the server's login done.</summary>
-		static void Launch()
-		{
-			Engine.Reset();
-			Backendless.Reset();
-			TitleScene.SeedServer();
-			Engine.LevelLoaded = level => { if (level == "title1") TitleScene.Build(); };
-			new GameObject("SceneMain").AddComponent<SceneMain>();
-			Engine.RunFor(2f);
-		}
-
 		static void Press(string name)
 		{
 			GameObject.Find(name).SendMessage("OnClick");
@@ -37,7 +25,7 @@ namespace Game.Tests
 		[Fact]
 		public void FirstStartRegistersTheUserAndShowsTheNamePanel()
 		{
-			Launch();
+			Launcher.Launch();
 			Press("StartButton");
 
 			Assert.Equal(SystemInfo.deviceUniqueIdentifier, Backendless.UserService.CurrentUser.GetProperty("localuserId"));
@@ -50,14 +38,14 @@ namespace Game.Tests
 		public void SecondStartWithTheSaveLogsTheSameUserInAndGoesToTheWorldMap()
 		{
 			Application.persistentDataPath = m_Data;
-			Launch();
+			Launcher.Launch();
 			Press("StartButton");
 			Press("PlayerNamePanel/PlayerNameOkButton");
 			Assert.Equal("worldmap", Application.loadedLevelName);
 			string user = Backendless.UserService.CurrentUser.UserId;
 			Application.Quit();
 
-			Launch();
+			Launcher.Launch();
 			Press("StartButton");
 
 			Assert.Equal(user, Backendless.UserService.CurrentUser.UserId);
@@ -68,7 +56,7 @@ namespace Game.Tests
 		[Fact]
 		public void ActionPointsRiseByOneAMinuteUpToTheirMaximum()
 		{
-			Launch();
+			Launcher.Launch();
 			int max = GlobalDataManager.gSaveGameData.ActionPointMax;
 			GlobalDataManager.gSaveGameData.ActionPointNow = max - 2;
 
