@@ -1,10 +1,14 @@
-// Stand-in for the native dialog plug-in: a dialog records its title and no button is ever pressed.
+// Stand-in for the native dialog plug-in: a dialog records its title and text and waits until the host or a test presses a button.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public class DialogManager : MonoBehaviour
 {
+	class Dialog { public string title, text; public Action<bool> callback; }
+
 	static DialogManager s_Instance;
+	readonly List<Dialog> m_Open = new List<Dialog>();
 
 	public static DialogManager Instance
 	{
@@ -20,17 +24,30 @@ public class DialogManager : MonoBehaviour
 		}
 	}
 
-	// not the plug-in's API: the title of the last dialog opened, if any
-	public string title { get; private set; }
+	// not the plug-in's API: the button labels, and the dialog on top, if any
+	public string decideLabel { get; private set; }
+	public string cancelLabel { get; private set; }
+	public string closeLabel { get; private set; }
+	public bool isOpen { get { return m_Open.Count > 0; } }
+	public string title { get { return isOpen ? m_Open[m_Open.Count - 1].title : null; } }
+	public string text { get { return isOpen ? m_Open[m_Open.Count - 1].text : null; } }
 
-	public void SetLabel(string decide, string cancel, string close) { }
-	public void ShowSubmitDialog(string message, Action<bool> callback) { Open(null, message); }
-	public void ShowSubmitDialog(string title, string message, Action<bool> callback) { Open(title, message); }
-	public void ShowSelectDialog(string title, string message, Action<bool> callback) { Open(title, message); }
-
-	void Open(string title, string text)
+	/// <summary>Not the plug-in's API: presses a button of the dialog on top (true: yes or close, false: no).</summary>
+	public void Press(bool result)
 	{
-		this.title = title;
+		var d = m_Open[m_Open.Count - 1];
+		m_Open.RemoveAt(m_Open.Count - 1);
+		if (d.callback != null) d.callback(result);
+	}
+
+	public void SetLabel(string decide, string cancel, string close) { decideLabel = decide; cancelLabel = cancel; closeLabel = close; }
+	public void ShowSubmitDialog(string message, Action<bool> callback) { Open(null, message, callback); }
+	public void ShowSubmitDialog(string title, string message, Action<bool> callback) { Open(title, message, callback); }
+	public void ShowSelectDialog(string title, string message, Action<bool> callback) { Open(title, message, callback); }
+
+	void Open(string title, string text, Action<bool> callback)
+	{
+		m_Open.Add(new Dialog { title = title, text = text, callback = callback });
 		Debug.Log("[DialogManager] " + title + ": " + text);
 	}
 }
