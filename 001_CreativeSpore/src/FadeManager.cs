@@ -17,14 +17,9 @@ public class FadeManager : MonoSingleton<FadeManager> {
 	/// </summary>
 	public bool m_isFading = false;
 
-	private Texture2D m_BlackTexture;
-
 	public override void OnInitialize( ) {
 		// シーンを読み込んだ後もフェードインを続ける
 		DontDestroyOnLoad( gameObject );
-		m_BlackTexture = new Texture2D( 1, 1 );
-		m_BlackTexture.SetPixel( 0, 0, Color.black );
-		m_BlackTexture.Apply();
 	}
 
 	/// <summary>
@@ -72,12 +67,5 @@ public class FadeManager : MonoSingleton<FadeManager> {
 		m_FadeAlpha = 0.0f;
 
 		m_isFading = false;
-	}
-
-	void OnGUI( ) {
-		if ( m_FadeAlpha <= 0.0f ) return;
-		GUI.color = new Color( 0.0f, 0.0f, 0.0f, m_FadeAlpha );
-		GUI.depth = -1000;
-		GUI.DrawTexture( new Rect( 0, 0, Screen.width, Screen.height ), m_BlackTexture );
 	}
 }
