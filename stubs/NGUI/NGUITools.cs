@@ -41,8 +41,8 @@ public static class NGUITools
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
-	public enum Sorting { None, Alphabetic }
+	public enum Arrangement { Horizontal }
+	public enum Sorting { Alphabetic }
 
 	public Arrangement arrangement = Arrangement.Horizontal;
 	/// <summary>The game's grids keep their rows in name order (the scripts number the rows' names for it).</summary>

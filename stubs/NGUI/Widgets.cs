@@ -26,7 +26,6 @@ public class UISprite : UIWidget
 public class UIPanel : MonoBehaviour
 {
 	public float alpha { get; set; } = 1f;
-	public int depth { get; set; }
 }
 
 public class UIProgressBar : MonoBehaviour

@@ -5,15 +5,13 @@ using System.IO;
 
 namespace UnityEngine
 {
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
-	public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
+	public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
 	public static class Application
 	{
 		internal static string s_LoadedLevel = "";
 		public static string loadedLevelName { get { return s_LoadedLevel; } }
-		public static int loadedLevel { get { return 0; } }
-		public static bool isLoadingLevel { get { return false; } }
 		public static void LoadLevel(string name) { Engine.LoadLevel(name, false); }
 		public static void LoadLevelAdditive(string name) { Engine.LoadLevel(name, true); }
 
@@ -21,13 +19,9 @@ namespace UnityEngine
 		public static string persistentDataPath { get; set; } = "";
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-		public static string temporaryCachePath { get { return Path.GetTempPath(); } }
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
-		public static bool isEditor { get { return false; } }
-		public static bool isPlaying { get { return true; } }
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate { get; set; } = 30;
-		public static bool runInBackground { get; set; }
 		public static string version { get { return "1.0"; } }
 
 		/// <summary>True once the game has asked to quit.</summary>
@@ -38,7 +32,6 @@ namespace UnityEngine
 			foreach (var go in Engine.LiveObjects()) Engine.Send(go, "OnApplicationQuit", null);
 			PlayerPrefs.Save();
 		}
-		public static void OpenURL(string url) { Debug.Log("[Application] OpenURL " + url); }
 		internal static void ResetQuit() { hasQuit = false; }
 	}
 
@@ -49,7 +42,6 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
@@ -95,13 +87,11 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out var v) && v is int i ? i : defaultValue; }
-		public static float GetFloat(string key) { return GetFloat(key, 0f); }
 		public static float GetFloat(string key, float defaultValue) { return Values.TryGetValue(key, out var v) && v is float f ? f : defaultValue; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { return Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue; }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 		public static void Save()
 		{
 			string path = FilePath;
@@ -120,17 +110,14 @@ namespace UnityEngine
 
 	public class TextAsset : Object
 	{
-		public TextAsset() { }
 		public TextAsset(string text) { this.text = text; }
 		public string text { get; private set; } = "";
-		public byte[] bytes { get { return System.Text.Encoding.UTF8.GetBytes(text); } }
 	}
 
 	public static class Resources
 	{
 		static string Folder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
 
-		public static Object Load(string path) { return Load(path, typeof(Object)); }
 		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 		public static Object Load(string path, Type type)
 		{
@@ -151,33 +138,20 @@ namespace UnityEngine
 			blank.name = Path.GetFileName(path);
 			return blank;
 		}
-		public static Object[] LoadAll(string path) { return new Object[0]; }
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return false; } }
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void Log(object message, Object context) { Log(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Console.WriteLine("Error: " + message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void Break() { }
 	}
 
 	public static class Screen
 	{
 		public static int width { get; set; } = 1280;
 		public static int height { get; set; } = 720;
-		public static float dpi { get { return 320f; } }
 		public static int sleepTimeout { get; set; }
-		public static bool fullScreen { get; set; }
 	}
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 }

@@ -49,7 +49,6 @@ namespace UnityEngine
 			try { var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1)); s_Resources[path] = go; return go; }
 			finally { s_CreatingAsset = false; }
 		}
-		public static void AddResource(string path, Object obj) { s_Resources[path] = obj; }
 
 		public static void Run(int frames) { for (int i = 0; i < frames; i++) Step(); }
 		public static void RunFor(float seconds, float frame = 1f / 30f) { for (float t = 0; t < seconds - 1e-5f; t += frame) Step(frame); }
@@ -120,16 +119,6 @@ namespace UnityEngine
 				foreach (var c in go.m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
 			}
 			return list;
-		}
-
-		internal static Type FindType(string name)
-		{
-			foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				var t = a.GetType(name);
-				if (t != null) return t;
-			}
-			return null;
 		}
 
 		// ---- life cycle ----
@@ -339,7 +328,6 @@ namespace UnityEngine
 			s_Invokes.Add(new InvokeEntry { target = target, method = method, at = Time.time + time, repeat = repeat });
 		}
 		internal static void CancelInvoke(MonoBehaviour target, string method) { s_Invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour target, string method) { return s_Invokes.Exists(i => i.target == (object)target && (method == null || i.method == method)); }
 		static void RunInvokes()
 		{
 			foreach (var inv in s_Invokes.ToArray())

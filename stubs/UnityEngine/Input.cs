@@ -3,15 +3,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Escape = 27 }
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum KeyCode { Escape = 27 }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public TouchPhase phase { get; set; }
 	}
 
 	public static class Input
@@ -24,9 +20,7 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; set; }
 		public static Touch[] touches { get { return s_Touches; } }
 		public static int touchCount { get { return s_Touches.Length; } }
-		public static Touch GetTouch(int i) { return s_Touches[i]; }
 		public static bool GetKey(KeyCode key) { return s_Keys.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return s_MouseDown.Contains(button); }
 		public static float GetAxis(string axisName) { return s_Axes.TryGetValue(axisName, out var v) ? v : 0f; }
 
@@ -34,7 +28,6 @@ namespace UnityEngine
 		public static void PressKey(KeyCode key) { s_Keys.Add(key); }
 		public static void PressMouse(int button, Vector3 position) { s_MouseDown.Add(button); mousePosition = position; }
 		public static void SetAxis(string axisName, float value) { s_Axes[axisName] = value; }
-		public static void SetTouches(params Touch[] touches) { s_Touches = touches; }
 
 		internal static void EndFrame() { s_Keys.Clear(); s_MouseDown.Clear(); s_Axes.Clear(); s_Touches = new Touch[0]; }
 		internal static void Reset() { EndFrame(); mousePosition = Vector3.zero; }

@@ -7,8 +7,6 @@ namespace UnityEngine
 	public class AssetBundle : Object
 	{
 		public Object[] LoadAll() { return new Object[0]; }
-		public Object Load(string name) { return null; }
-		public void Unload(bool unloadAllLoadedObjects) { }
 	}
 
 	/// <summary>No network is reached: a download ends at once with an error.</summary>
@@ -17,12 +15,8 @@ namespace UnityEngine
 		public WWW(string url) { this.url = url; }
 		public string url { get; private set; }
 		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 		public string error { get { return "no network in this stand-in"; } }
-		public string text { get { return ""; } }
-		public byte[] bytes { get { return new byte[0]; } }
 		public Texture2D texture { get { return new Texture2D(1, 1); } }
-		public AssetBundle assetBundle { get { return null; } }
 		public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 		public static WWW LoadFromCacheOrDownload(string url, int version, uint crc) { return new WWW(url); }
 		public void Dispose() { }
@@ -31,17 +25,14 @@ namespace UnityEngine
 	public static class Caching
 	{
 		public static bool ready { get { return true; } }
-		public static bool CleanCache() { return true; }
 	}
 
-	public enum AndroidActivityIndicatorStyle { DontShow = -1, Large = 0, InversedLarge = 1, Small = 2, InversedSmall = 3 }
+	public enum AndroidActivityIndicatorStyle { Small = 2, InversedSmall = 3 }
 	public static class Handheld
 	{
 		public static bool activityIndicatorShown { get; private set; }
 		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
 		public static void StartActivityIndicator() { activityIndicatorShown = true; }
-		public static void StopActivityIndicator() { activityIndicatorShown = false; }
-		public static void Vibrate() { }
 	}
 
 	public static class SystemInfo
@@ -49,7 +40,6 @@ namespace UnityEngine
 		/// <summary>One id for this machine, as a device's would be.</summary>
 		public static string deviceUniqueIdentifier { get; set; } = Environment.MachineName;
 		public static string deviceModel { get { return "stand-in"; } }
-		public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
 	}
 
 	/// <summary>Android's Java bridge: there is no Java here; calls do nothing and answer the values a host or a test put in Values.</summary>
@@ -62,7 +52,6 @@ namespace UnityEngine
 		public T Get<T>(string fieldName) { return Answer<T>(fieldName); }
 		public T GetStatic<T>(string fieldName) { return Answer<T>(fieldName); }
 		public T CallStatic<T>(string methodName, params object[] args) { return Answer<T>(methodName); }
-		public void CallStatic(string methodName, params object[] args) { }
 		static T Answer<T>(string name)
 		{
 			if (Values.TryGetValue(name, out var v)) return (T)v;
@@ -81,21 +70,18 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public class RequireComponent : Attribute
 	{
-		internal Type m_Type0, m_Type1;
+		internal Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-		public RequireComponent(Type requiredComponent, Type requiredComponent2) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
 	}
 }
 
 namespace UnityEngine.UI
 {
-	public class Selectable : MonoBehaviour { public bool interactable { get; set; } = true; }
+	public class Selectable : MonoBehaviour { }
 	public class Slider : Selectable
 	{
-		public float minValue { get; set; }
-		public float maxValue { get; set; } = 1f;
 		public float value { get; set; }
 	}
-	public class Text : MonoBehaviour { public string text { get; set; } = ""; public Color color { get; set; } = Color.white; }
+	public class Text : MonoBehaviour { public string text { get; set; } = ""; }
 	public class InputField : Selectable { public string text { get; set; } = ""; }
 }
