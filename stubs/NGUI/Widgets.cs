@@ -8,9 +8,9 @@ public class UIWidget : MonoBehaviour
 	public Color color { get; set; } = Color.white;
 	public float alpha { get { return color.a; } set { var c = color; c.a = value; color = c; } }
 	public int depth { get; set; }
-	public int width { get; set; } = 100;
-	public int height { get; set; } = 100;
-	public Pivot pivot { get; set; } = Pivot.Center;
+	public int width { get; } = 100;
+	public int height { get; } = 100;
+	public Pivot pivot { get; } = Pivot.Center;
 }
 
 public class UILabel : UIWidget

@@ -19,7 +19,7 @@ namespace UnityEngine
 		public static string persistentDataPath { get; set; } = "";
 		public static string dataPath { get { return AppContext.BaseDirectory; } }
 		public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-		public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
+		public static RuntimePlatform platform { get; } = RuntimePlatform.Android;
 		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static int targetFrameRate { get; set; } = 30;
 		public static string version { get { return "1.0"; } }
@@ -42,7 +42,7 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedDeltaTime { get; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 
@@ -149,8 +149,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get; set; } = 1280;
-		public static int height { get; set; } = 720;
+		public static int width { get; } = 1280;
+		public static int height { get; } = 720;
 		public static int sleepTimeout { get; set; }
 	}
 	public static class SleepTimeout { public const int NeverSleep = -1; }

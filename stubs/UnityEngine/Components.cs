@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Shader : Object { public static Shader Find(string name) { return new Shader { name = name }; } }
 	public class Material : Object
 	{
 		public Material() { }
@@ -29,7 +28,7 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material m_Material;
-		public Material material { get { return m_Material ?? (m_Material = new Material()); } set { m_Material = value; } }
+		public Material material { get { return m_Material ?? (m_Material = new Material()); } }
 		public Bounds bounds { get; set; } = new Bounds(Vector3.zero, Vector3.one);
 	}
 	public class SpriteRenderer : Renderer
@@ -41,9 +40,7 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 	}
-	public class BoxCollider : Collider
-	{
-	}
+	public class BoxCollider : Collider { }
 
 	public class Collider2D : Behaviour
 	{
@@ -76,12 +73,9 @@ namespace UnityEngine
 		public void AddForce(Vector2 force, ForceMode2D mode) { if (!isKinematic && mass > 0f) velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f); }
 	}
 
-	public class Joint2D : Behaviour
-	{
-	}
 	public struct JointMotor2D { public float motorSpeed { get; set; } }
 	public enum JointLimitState2D { Inactive, LowerLimit, UpperLimit }
-	public class SliderJoint2D : Joint2D { public bool useMotor { get; set; } public JointMotor2D motor { get; set; } public JointLimitState2D limitState { get; set; } }
+	public class SliderJoint2D : Behaviour { public bool useMotor { get; set; } public JointMotor2D motor { get; set; } public JointLimitState2D limitState { get; } }
 
 	public class Collision2D
 	{
@@ -106,14 +100,13 @@ namespace UnityEngine
 
 	public struct Ray
 	{
-		public Vector3 origin, direction;
-		public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
+		public Vector3 origin;
+		public Ray(Vector3 origin) { this.origin = origin; }
 	}
 
 	public struct RaycastHit2D
 	{
 		public Collider2D collider { get; set; }
-		public Vector2 point { get; set; }
 		public static implicit operator bool(RaycastHit2D hit) { return hit.collider != null; }
 	}
 
@@ -123,7 +116,7 @@ namespace UnityEngine
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{
 			var c = OverlapPoint(origin, layerMask);
-			return new RaycastHit2D { collider = c, point = origin };
+			return new RaycastHit2D { collider = c };
 		}
 		public static Collider2D OverlapPoint(Vector2 point, int layerMask)
 		{
@@ -136,7 +129,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize { get; set; } = 5f;
-		public int cullingMask { get; set; } = -1;
+		public int cullingMask { get; } = -1;
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		public static Camera main
@@ -163,7 +156,7 @@ namespace UnityEngine
 		public Vector3 WorldToScreenPoint(Vector3 p) { var v = WorldToViewportPoint(p); return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
 		public Vector3 ScreenToWorldPoint(Vector3 s) { return ViewportToWorldPoint(new Vector3(s.x / Screen.width, s.y / Screen.height, s.z)); }
 		public Vector3 ScreenToViewportPoint(Vector3 s) { return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z); }
-		public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(s), Vector3.forward); }
+		public Ray ScreenPointToRay(Vector3 s) { return new Ray(ScreenToWorldPoint(s)); }
 	}
 
 	public class AudioClip : Object
@@ -186,16 +179,12 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { }
+		public void Stop() { }
 		public void Clear() { }
 	}
 
-	public class GUIElement : Behaviour { }
-	public class GUIText : GUIElement
-	{
-	}
+	public class GUIText : Behaviour { }
 	public static class GUI
 	{
 		public static Color color { get; set; } = Color.white;

@@ -63,9 +63,8 @@ namespace UnityEngine
 				if (Time.timeScale > 0f) foreach (var b in Behaviours()) if (b.m_Enabled && s_Started.Contains(b)) Call(b, "FixedUpdate");
 				foreach (var b in Behaviours()) if (b.m_Enabled && s_Started.Contains(b)) Call(b, "Update");
 				RunInvokes();
-				RunCoroutines(false);
+				RunCoroutines();
 				foreach (var b in Behaviours()) if (b.m_Enabled && s_Started.Contains(b)) Call(b, "LateUpdate");
-				RunCoroutines(true);
 				Input.EndFrame();
 			}
 			finally { s_InFrame = false; }
@@ -358,12 +357,11 @@ namespace UnityEngine
 			foreach (var co in s_Coroutines)
 				if (co.m_Owner == (object)owner && (name == null || co.m_Name == name) && (routine == null || co.m_Routine == routine)) co.m_Stopped = true;
 		}
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (var co in s_Coroutines.ToArray())
 			{
 				if (co.m_Stopped || co.m_Owner.m_Destroyed) { co.m_Done = true; s_Coroutines.Remove(co); continue; }
-				if ((co.m_Wait is WaitForEndOfFrame) != endOfFrame) continue;
 				Advance(co, true);
 				if (co.m_Done) s_Coroutines.Remove(co);
 			}

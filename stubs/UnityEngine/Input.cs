@@ -7,7 +7,7 @@ namespace UnityEngine
 
 	public struct Touch
 	{
-		public Vector2 position { get; set; }
+		public Vector2 position { get; }
 	}
 
 	public static class Input

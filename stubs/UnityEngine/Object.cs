@@ -10,7 +10,6 @@ namespace UnityEngine
 	{
 		static int s_nextId = 1;
 		internal bool m_Destroyed;
-		internal bool m_DestroyPending;
 		readonly int m_Id = s_nextId++;
 		string m_Name;
 
@@ -38,7 +37,6 @@ namespace UnityEngine
 		{
 			if (!Alive(obj)) return;
 			if (t > 0f) { Engine.After(t, () => Destroy(obj)); return; }
-			obj.m_DestroyPending = true;
 			Engine.s_DestroyQueue.Add(obj);
 		}
 		public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
@@ -106,7 +104,6 @@ namespace UnityEngine
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
 		public static void print(object message) { Debug.Log(message); }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
@@ -135,11 +132,9 @@ namespace UnityEngine
 		internal bool m_Done, m_Stopped;
 	}
 
-	public class YieldInstruction { }
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal float m_Seconds;
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
 }

@@ -12,8 +12,7 @@ namespace UnityEngine
 	/// <summary>No network is reached: a download ends at once with an error.</summary>
 	public class WWW : IDisposable
 	{
-		public WWW(string url) { this.url = url; }
-		public string url { get; private set; }
+		public WWW(string url) { }
 		public bool isDone { get { return true; } }
 		public string error { get { return "no network in this stand-in"; } }
 		public Texture2D texture { get { return new Texture2D(1, 1); } }
@@ -30,15 +29,14 @@ namespace UnityEngine
 	public enum AndroidActivityIndicatorStyle { Small = 2, InversedSmall = 3 }
 	public static class Handheld
 	{
-		public static bool activityIndicatorShown { get; private set; }
 		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
-		public static void StartActivityIndicator() { activityIndicatorShown = true; }
+		public static void StartActivityIndicator() { }
 	}
 
 	public static class SystemInfo
 	{
 		/// <summary>One id for this machine, as a device's would be.</summary>
-		public static string deviceUniqueIdentifier { get; set; } = Environment.MachineName;
+		public static string deviceUniqueIdentifier { get; } = Environment.MachineName;
 		public static string deviceModel { get { return "stand-in"; } }
 	}
 
@@ -77,11 +75,10 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-	public class Selectable : MonoBehaviour { }
-	public class Slider : Selectable
+	public class Slider : MonoBehaviour
 	{
 		public float value { get; set; }
 	}
 	public class Text : MonoBehaviour { public string text { get; set; } = ""; }
-	public class InputField : Selectable { public string text { get; set; } = ""; }
+	public class InputField : MonoBehaviour { public string text { get; set; } = ""; }
 }
