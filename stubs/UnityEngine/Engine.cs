@@ -49,7 +49,6 @@ namespace UnityEngine
 			try { var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1)); s_Resources[path] = go; return go; }
 			finally { s_CreatingAsset = false; }
 		}
-		public static void AddResource(string path, Object obj) { s_Resources[path] = obj; }
 
 		public static void Run(int frames) { for (int i = 0; i < frames; i++) Step(); }
 		public static void RunFor(float seconds, float frame = 1f / 30f) { for (float t = 0; t < seconds - 1e-5f; t += frame) Step(frame); }
@@ -64,9 +63,8 @@ namespace UnityEngine
 				if (Time.timeScale > 0f) foreach (var b in Behaviours()) if (b.m_Enabled && s_Started.Contains(b)) Call(b, "FixedUpdate");
 				foreach (var b in Behaviours()) if (b.m_Enabled && s_Started.Contains(b)) Call(b, "Update");
 				RunInvokes();
-				RunCoroutines(false);
+				RunCoroutines();
 				foreach (var b in Behaviours()) if (b.m_Enabled && s_Started.Contains(b)) Call(b, "LateUpdate");
-				RunCoroutines(true);
 				Input.EndFrame();
 			}
 			finally { s_InFrame = false; }
@@ -120,16 +118,6 @@ namespace UnityEngine
 				foreach (var c in go.m_Components) if (!c.m_Destroyed && type.IsInstanceOfType(c)) list.Add(c);
 			}
 			return list;
-		}
-
-		internal static Type FindType(string name)
-		{
-			foreach (var a in AppDomain.CurrentDomain.GetAssemblies())
-			{
-				var t = a.GetType(name);
-				if (t != null) return t;
-			}
-			return null;
 		}
 
 		// ---- life cycle ----
@@ -339,7 +327,6 @@ namespace UnityEngine
 			s_Invokes.Add(new InvokeEntry { target = target, method = method, at = Time.time + time, repeat = repeat });
 		}
 		internal static void CancelInvoke(MonoBehaviour target, string method) { s_Invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method)); }
-		internal static bool IsInvoking(MonoBehaviour target, string method) { return s_Invokes.Exists(i => i.target == (object)target && (method == null || i.method == method)); }
 		static void RunInvokes()
 		{
 			foreach (var inv in s_Invokes.ToArray())
@@ -370,12 +357,11 @@ namespace UnityEngine
 			foreach (var co in s_Coroutines)
 				if (co.m_Owner == (object)owner && (name == null || co.m_Name == name) && (routine == null || co.m_Routine == routine)) co.m_Stopped = true;
 		}
-		static void RunCoroutines(bool endOfFrame)
+		static void RunCoroutines()
 		{
 			foreach (var co in s_Coroutines.ToArray())
 			{
 				if (co.m_Stopped || co.m_Owner.m_Destroyed) { co.m_Done = true; s_Coroutines.Remove(co); continue; }
-				if ((co.m_Wait is WaitForEndOfFrame) != endOfFrame) continue;
 				Advance(co, true);
 				if (co.m_Done) s_Coroutines.Remove(co);
 			}
