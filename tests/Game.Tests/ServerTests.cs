@@ -77,30 +77,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void FirstStartRegistersTheUserAndSavesItsPrivateInfo()
-		{
-			Launcher.Launch();
-
-			Info info = PrivateInfo();
-			Assert.Equal(info.ObjectId, Backendless.UserService.CurrentUser.GetProperty("InfoObjectId"));
-			Assert.Equal(SystemInfo.deviceUniqueIdentifier, info.localuserId);
-			Assert.Equal(GlobalDataManager.gSaveGameData.DisplayUserID, info.displayUserID);
-			Assert.Equal(1, info.TotalLoginCount);
-		}
-
-		[Fact]
-		public void SecondStartWithTheSaveLogsTheSameUserInAndCountsTheLogin()
-		{
-			Application.persistentDataPath = m_Data;
-			Launcher.Launch();
-			Application.Quit();
-
-			Launcher.Launch();
-
-			Assert.Equal(2, PrivateInfo().TotalLoginCount);
-		}
-
-		[Fact]
 		public void ServerDownShowsTheConnectionErrorAndOkRetries()
 		{
 			Launcher.Launch(() => Backendless.ServerDown = true);

@@ -30,6 +30,10 @@ namespace Game.Tests
 
 			Assert.Equal(SystemInfo.deviceUniqueIdentifier, Backendless.UserService.CurrentUser.GetProperty("localuserId"));
 			Assert.Equal(GlobalDataManager.gSaveGameData.DisplayUserID, Backendless.UserService.CurrentUser.GetProperty("displayUserID"));
+			var info = Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst();
+			Assert.Equal(info.ObjectId, Backendless.UserService.CurrentUser.GetProperty("InfoObjectId"));
+			Assert.Equal(GlobalDataManager.gSaveGameData.DisplayUserID, info.displayUserID);
+			Assert.Equal(1, info.TotalLoginCount);
 			Assert.NotNull(GameObject.Find("PlayerNamePanel"));
 			Assert.Equal("title1", Application.loadedLevelName);
 		}
@@ -50,6 +54,7 @@ namespace Game.Tests
 
 			Assert.Equal(user, Backendless.UserService.CurrentUser.UserId);
 			Assert.Single(Backendless.Persistence.Of<BackendlessConsts.Users>().Find(new BackendlessAPI.Persistence.BackendlessDataQuery()).Data);
+			Assert.Equal(2, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().TotalLoginCount);
 			Assert.Equal("worldmap", Application.loadedLevelName);
 		}
 
