@@ -59,13 +59,22 @@ public class SceneGachaCtrl : MonoBehaviour {
 		} else {
 			GachaType = DebugGachaSelect;
 		}
-		// Each draw spends one ticket of its type.
+		// Each draw spends one ticket of its type. Without one nothing is drawn or spent, and the
+		// touch shows the error.
 		switch (GachaType) {
 		case (int)GlobalDataManager.enGachaType.NomalGacha:
+			if (GlobalDataManager.gSaveGameData.Now_GachaTicketNomal <= 0) {
+				isGachaSucessFlg = false;
+				break;
+			}
 			GlobalDataManager.gSaveGameData.Now_GachaTicketNomal--;
 			GachaNomal();
 			break;
 		case (int)GlobalDataManager.enGachaType.RarityGacha:
+			if (GlobalDataManager.gSaveGameData.Now_GachaTicketPlatinum <= 0) {
+				isGachaSucessFlg = false;
+				break;
+			}
 			GlobalDataManager.gSaveGameData.Now_GachaTicketPlatinum--;
 			GachaRarity();
 			break;

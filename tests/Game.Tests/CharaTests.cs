@@ -167,11 +167,13 @@ namespace Game.Tests
 			return b;
 		}
 
-		/// <summary>The menu's ticket counts and the ad banners that the gacha's result popup shows again.</summary>
+		/// <summary>The menu's ticket counts, its gacha button for each ticket, and the ad banners that the gacha's result popup shows again.</summary>
 		static void MenuObjects()
 		{
 			Add<UILabel>("NomalTicketLabel").gameObject.AddComponent<NomalTcketDisp>();
 			Add<UILabel>("PlatinumTicketLabel").gameObject.AddComponent<PlatinumTicketDisp>();
+			Add<GachaBtn>("NomalGachaBtn");
+			Add<GachaBtn>("PlatinumGachaBtn").m_GachaType = GlobalDataManager.enGachaType.RarityGacha;
 			if (!iMobleManager.GetInstance().SPAds.Exists(ad => ad.SceneName == "menu"))
 				iMobleManager.GetInstance().SPAds.Add(new AdInfo { SceneName = "menu" });
 			Add<iMobileBanner>("iMobileBanner").CurrentSceneName = "menu";
@@ -239,13 +241,13 @@ namespace Game.Tests
 			d.m_CommonYesNoDialog = dialog.gameObject;
 		}
 
-		/// <summary>Draws with the given ticket type (the random sequence fixed by the seed), waits out the animations and touches the screen for the result popup.</summary>
-		static string Draw(GlobalDataManager.enGachaType type, int seed)
+		/// <summary>Opens the gacha with the menu's button (the random sequence fixed by the seed), waits out the animations and touches the screen for the result popup.</summary>
+		static string Draw(string button, int seed)
 		{
-			Gdm.GachaSelectFlg = (int)type;
-			var gacha = GachaScene();
+			SceneGachaCtrl gacha = null;
+			s_Scenes["SceneGacha"] = () => gacha = GachaScene();
 			UnityEngine.Random.seed = seed;
-			Engine.RunFor(3f);
+			Click(button, 3f);
 			Click("GachaScreen", 1f);
 			return gacha.m_currentCharaName;
 		}
@@ -457,16 +459,25 @@ namespace Game.Tests
 		// ---- the gacha ----
 
 		[Fact]
-		public void ADrawWithATicketSpendsItAndClaimsTheDrawnMonster()
+		public void APlatinumTicketFromAGiftIsSpentByThePlatinumDrawThatClaimsItsMonsterAndWithNoTicketNothingIsDrawn()
 		{
 			StartGame();
 			s_Scenes["SceneCharaDialog"] = CharaDialogScene;
 			MenuObjects();
-			Save.Now_GachaTicketPlatinum = 2;
 
-			string drawn = Draw(GlobalDataManager.enGachaType.RarityGacha, 1);
+			Assert.Equal(string.Empty, Draw("PlatinumGachaBtn", 1));
+			Assert.Equal("0", Text("PlatinumTicketLabel"));
+			Assert.Equal("エラー", DialogManager.Instance.title);
+			Assert.DoesNotContain("SceneCharaDialog", Engine.Levels);
 
+			ServerTests.SaveGift("PlatinumTicket", "PlatinumTicket", 1, "プラチナチケット×1");
+			ServerTests.BuildGiftBox();
+			Click("AllGiftsReciveButton");
 			Assert.Equal("1", Text("PlatinumTicketLabel"));
+
+			string drawn = Draw("PlatinumGachaBtn", 1);
+
+			Assert.Equal("0", Text("PlatinumTicketLabel"));
 			Assert.False(GlobalDataManager.dictSaveCharaStatus.ContainsKey(drawn));
 			Assert.Equal(GlobalDataManager.dictCharaStatus[drawn].CharaNameClass1, Text("UIRootCharaDialog/NameLabel"));
 			Assert.Equal("キャラクター取得", Text("LevelupBtnLabel"));
@@ -489,7 +500,7 @@ namespace Game.Tests
 			Gdm.newCharaAdd("SupporterR");
 			Save.Now_GachaTicketNomal = 1;
 
-			string drawn = Draw(GlobalDataManager.enGachaType.NomalGacha, 1);
+			string drawn = Draw("NomalGachaBtn", 1);
 			Assert.Equal("SupporterR", drawn);
 			Assert.Equal("0", Text("NomalTicketLabel"));
 			Assert.Equal("Lv.1", Text("UIRootCharaDialog/LevelLabel"));
@@ -510,14 +521,14 @@ namespace Game.Tests
 			MenuObjects();
 			Save.Now_GachaTicketNomal = 2;
 
-			string item = Draw(GlobalDataManager.enGachaType.NomalGacha, 0);
+			string item = Draw("NomalGachaBtn", 0);
 			Assert.Equal("powMonsterProduct", item);
 			Assert.Equal(1, Save.pwCharaProductSpeedLv);
 			Click("LevelupButton", 3f);
 			Assert.Equal(2, Save.pwCharaProductSpeedLv);
 			Assert.Equal(0, Save.TotalExpNow);
 
-			Assert.Equal(item, Draw(GlobalDataManager.enGachaType.NomalGacha, 0));
+			Assert.Equal(item, Draw("NomalGachaBtn", 0));
 			Click("ExpButton");
 			Click("DialogOk", 3f);
 			Assert.Equal(2, Save.pwCharaProductSpeedLv);

@@ -29,7 +29,7 @@ namespace Game.Tests
 		static Gift[] Gifts() { return Backendless.Persistence.Of<Gift>().Find(new BackendlessDataQuery()).Data.ToArray(); }
 		static DateTime Now { get { return Backendless.Clock(); } }
 
-		static void SaveGift(string type, string id, int quantity, string title, bool taken = false)
+		internal static void SaveGift(string type, string id, int quantity, string title, bool taken = false)
 		{
 			Backendless.Persistence.Of<Gift>().Save(new Gift { localuserId = SystemInfo.deviceUniqueIdentifier, GiftType = type, GiftId = id, GiftQuantity = quantity,
 				DispTitle = title, isActive = true, isLocalAcquisitioned = taken, StartDate = DateTime.UtcNow.AddDays(-1), DeadlineDate = DateTime.UtcNow.AddDays(7) });
@@ -49,7 +49,7 @@ namespace Game.Tests
 		}
 
 		/// <summary>The gift box: the row prefab that GiftItemGrid loads, the scroll view with the grid, and the receive-all button.</summary>
-		static void BuildGiftBox()
+		internal static void BuildGiftBox()
 		{
 			var row = Engine.CreatePrefab("GiftItem");
 			var item = row.AddComponent<GiftItem>();
