@@ -70,11 +70,11 @@ namespace BackendlessAPI.Data
 		}
 	}
 
-	/// <summary>A where-clause: column op value (= != &lt;&gt; &lt; &gt; &lt;= &gt;=; 'string', number, true, false),
-	/// joined with and / or (and binds first), in parentheses where grouped. A date column compares as milliseconds since 1970.</summary>
+	/// <summary>A where-clause as the game builds it: column op value (= &lt;= &gt;=; 'string', number, true, false),
+	/// joined with and. A date column compares as milliseconds since 1970.</summary>
 	static class Where
 	{
-		static readonly Regex s_Token = new Regex(@"\s*('(?:[^']|'')*'|<=|>=|!=|<>|=|<|>|\(|\)|-?\d+(?:\.\d+)?|[A-Za-z_][A-Za-z0-9_.]*)\s*");
+		static readonly Regex s_Token = new Regex(@"\s*('(?:[^']|'')*'|<=|>=|=|-?\d+(?:\.\d+)?|[A-Za-z_][A-Za-z0-9_.]*)\s*");
 
 		public static Func<Dictionary<string, object>, bool> Parse(string clause)
 		{
@@ -88,47 +88,27 @@ namespace BackendlessAPI.Data
 			}
 			if (at != clause.Length) throw Bad(clause);
 			int pos = 0;
-			var result = Or(tokens, ref pos, clause);
+			var result = Comparison(tokens, ref pos, clause);
+			while (pos < tokens.Count && string.Equals(tokens[pos], "and", StringComparison.OrdinalIgnoreCase))
+			{
+				pos++;
+				var a = result; var b = Comparison(tokens, ref pos, clause);
+				result = row => a(row) && b(row);
+			}
 			if (pos != tokens.Count) throw Bad(clause);
 			return result;
 		}
 
 		static Exception.BackendlessException Bad(string clause) { return Backendless.Fault("400", "Cannot read the where-clause: " + clause); }
-		static bool Is(List<string> t, int pos, string word) { return pos < t.Count && string.Equals(t[pos], word, StringComparison.OrdinalIgnoreCase); }
-
-		static Func<Dictionary<string, object>, bool> Or(List<string> t, ref int pos, string clause)
-		{
-			var left = And(t, ref pos, clause);
-			while (Is(t, pos, "or")) { pos++; var a = left; var b = And(t, ref pos, clause); left = row => a(row) || b(row); }
-			return left;
-		}
-
-		static Func<Dictionary<string, object>, bool> And(List<string> t, ref int pos, string clause)
-		{
-			var left = Comparison(t, ref pos, clause);
-			while (Is(t, pos, "and")) { pos++; var a = left; var b = Comparison(t, ref pos, clause); left = row => a(row) && b(row); }
-			return left;
-		}
 
 		static Func<Dictionary<string, object>, bool> Comparison(List<string> t, ref int pos, string clause)
 		{
-			if (Is(t, pos, "("))
-			{
-				pos++;
-				var inner = Or(t, ref pos, clause);
-				if (!Is(t, pos, ")")) throw Bad(clause);
-				pos++;
-				return inner;
-			}
 			if (pos + 3 > t.Count) throw Bad(clause);
 			string column = t[pos], text = t[pos + 2];
 			Func<int, bool> test;
 			switch (t[pos + 1])
 			{
 				case "=": test = c => c == 0; break;
-				case "!=": case "<>": test = c => c != 0; break;
-				case "<": test = c => c < 0; break;
-				case ">": test = c => c > 0; break;
 				case "<=": test = c => c <= 0; break;
 				case ">=": test = c => c >= 0; break;
 				default: throw Bad(clause);

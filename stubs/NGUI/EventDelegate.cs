@@ -10,7 +10,6 @@ public class EventDelegate
 
 	public MonoBehaviour target;
 	public string methodName;
-	public bool oneShot;
 	Callback m_Callback;
 
 	public EventDelegate(Callback call) { m_Callback = call; }
@@ -40,10 +39,6 @@ public class EventDelegate
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		foreach (var d in list.ToArray())
-		{
-			if (d.oneShot) list.Remove(d);
-			d.Execute();
-		}
+		foreach (var d in list.ToArray()) d.Execute();
 	}
 }

@@ -41,28 +41,18 @@ public static class NGUITools
 
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal }
-	public enum Sorting { Alphabetic }
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	/// <summary>The game's grids keep their rows in name order (the scripts number the rows' names for it).</summary>
-	public Sorting sorting = Sorting.Alphabetic;
-	/// <summary>Cells a line; 0 puts every child on one line.</summary>
-	public int maxPerLine;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
-	public bool hideInactive = true;
+	const float k_CellWidth = 200f;
 	public bool repositionNow;
 
 	void Start() { Reposition(); }
 	void Update() { if (repositionNow) { repositionNow = false; Reposition(); } }
 
-	/// <summary>The children in display order.</summary>
+	/// <summary>The active children in display order: the game's grids keep their rows in name order (the scripts number the rows' names for it).</summary>
 	public List<Transform> GetChildList()
 	{
 		var list = new List<Transform>();
-		foreach (Transform t in transform) if (!hideInactive || t.gameObject.activeSelf) list.Add(t);
-		if (sorting == Sorting.Alphabetic) list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+		foreach (Transform t in transform) if (t.gameObject.activeSelf) list.Add(t);
+		list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 		return list;
 	}
 
@@ -80,19 +70,11 @@ public class UIGrid : MonoBehaviour
 		return true;
 	}
 
-	/// <summary>Puts each child in its cell: along x (or y) in order, a new line every maxPerLine cells.</summary>
+	/// <summary>Puts each child in its cell, along x in order on one line.</summary>
 	public void Reposition()
 	{
 		var list = GetChildList();
-		for (int i = 0; i < list.Count; i++)
-		{
-			int along = maxPerLine > 0 ? i % maxPerLine : i;
-			int line = maxPerLine > 0 ? i / maxPerLine : 0;
-			int x = arrangement == Arrangement.Horizontal ? along : line;
-			int y = arrangement == Arrangement.Horizontal ? line : along;
-			var t = list[i];
-			t.localPosition = new Vector3(x * cellWidth, -y * cellHeight, t.localPosition.z);
-		}
+		for (int i = 0; i < list.Count; i++) list[i].localPosition = new Vector3(i * k_CellWidth, 0f, list[i].localPosition.z);
 		repositionNow = false;
 	}
 }

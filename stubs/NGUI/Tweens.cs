@@ -4,13 +4,11 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public enum Style { Once, Loop, PingPong }
+	public enum Style { Once, PingPong }
 
 	public Style style = Style.Once;
 	public float delay;
 	public float duration = 1f;
-	/// <summary>NGUI's tweens run on real time, so they also move while the game is paused.</summary>
-	public bool ignoreTimeScale = true;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 
 	float m_Factor;
@@ -20,14 +18,14 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		float now = ignoreTimeScale ? Time.unscaledTime : Time.time;
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+		// NGUI's tweens run on real time, so they also move while the game is paused.
+		float now = Time.unscaledTime;
+		float delta = Time.unscaledDeltaTime;
 		if (!m_Started) { m_Started = true; m_StartTime = now + delay; }
 		if (now < m_StartTime) return;
 
 		m_Factor += (duration > 0f ? delta / duration : 1f) * m_Direction;
-		if (style == Style.Loop && m_Factor > 1f) m_Factor -= Mathf.Floor(m_Factor);
-		else if (style == Style.PingPong && (m_Factor > 1f || m_Factor < 0f))
+		if (style == Style.PingPong && (m_Factor > 1f || m_Factor < 0f))
 		{
 			m_Factor = m_Factor > 1f ? 2f - m_Factor : -m_Factor;
 			m_Direction = -m_Direction;

@@ -44,16 +44,14 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
 		public static float fixedDeltaTime { get; } = 0.02f;
 		public static float timeScale { get; set; } = 1f;
-		public static int frameCount { get; private set; }
 
-		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0f; timeScale = 1f; frameCount = 0; Application.ResetQuit(); }
+		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0f; timeScale = 1f; Application.ResetQuit(); }
 		internal static void Advance(float seconds)
 		{
 			unscaledDeltaTime = seconds;
 			unscaledTime += seconds;
 			deltaTime = seconds * timeScale;
 			time += deltaTime;
-			frameCount++;
 		}
 	}
 

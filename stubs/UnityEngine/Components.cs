@@ -16,9 +16,8 @@ namespace UnityEngine
 	}
 	public class Texture2D : Texture
 	{
-		Color[] m_Pixels;
-		public Texture2D(int width, int height) { this.width = width; this.height = height; m_Pixels = new Color[Math.Max(0, width * height)]; }
-		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < width && y < height) m_Pixels[y * width + x] = color; }
+		public Texture2D(int width, int height) { this.width = width; this.height = height; }
+		public void SetPixel(int x, int y, Color color) { }
 		public void Apply() { }
 	}
 	public class Sprite : Object
@@ -62,15 +61,13 @@ namespace UnityEngine
 		internal override Vector3 LocalSize { get { return new Vector3(radius * 2f, radius * 2f, 1f); } }
 	}
 
-	public enum ForceMode2D { Force }
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity { get; set; }
 		public float mass { get; set; } = 1f;
 		public bool isKinematic { get; set; }
 		/// <summary>Holds the force: the velocity changes by force/mass, as one impulse would.</summary>
-		public void AddForce(Vector2 force) { AddForce(force, ForceMode2D.Force); }
-		public void AddForce(Vector2 force, ForceMode2D mode) { if (!isKinematic && mass > 0f) velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f); }
+		public void AddForce(Vector2 force) { if (!isKinematic && mass > 0f) velocity += force / mass * Time.fixedDeltaTime; }
 	}
 
 	public struct JointMotor2D { public float motorSpeed { get; set; } }

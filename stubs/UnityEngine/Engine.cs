@@ -35,7 +35,7 @@ namespace UnityEngine
 			foreach (var go in s_Objects.ToArray()) { go.m_Destroyed = true; foreach (var c in go.m_Components) c.m_Destroyed = true; }
 			s_Objects.Clear(); s_DestroyQueue.Clear(); s_Awake.Clear(); s_Started.Clear();
 			s_Coroutines.Clear(); s_Invokes.Clear(); s_Resources.Clear(); Levels.Clear();
-			s_PendingLevel = null; LevelLoaded = null; s_InFrame = false;
+			s_PendingLevel = null; s_InFrame = false;
 			Time.Reset();
 			Application.s_LoadedLevel = "";
 			Input.Reset();

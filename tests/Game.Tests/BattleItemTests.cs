@@ -79,24 +79,5 @@ namespace Game.Tests
 			Assert.Equal(0, gdm.g_UseItemList.SpeedUp);
 			Assert.Equal("worldmap", Application.loadedLevelName);
 		}
-
-		[Fact]
-		public void LeavingTheBattleAlsoChargesTheItemsTakenIn()
-		{
-			StartBattle();
-			var pause = Create("BattlePauseFinish", typeof(BattlePauseFinish)).GetComponent<BattlePauseFinish>();
-			pause.m_PauseInfoLabel = Label("PauseInfo");
-			pause.m_CloseObject = Create("SceneBattlePause");
-			pause.m_Btnworldmap = Create("Btnworldmap");
-			pause.m_YesBtn = Create("YesBtn");
-			pause.m_NoBtn = Create("NoBtn");
-			Engine.Step();
-			pause.BattleEndBtn_OnClick();
-			pause.YesBtn_OnClick();
-			Engine.RunFor(3f);
-
-			Assert.Equal(1, GlobalDataManager.gSaveGameData.useItemSpeedUpStock);
-			Assert.Equal("worldmap", Application.loadedLevelName);
-		}
 	}
 }

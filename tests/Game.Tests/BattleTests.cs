@@ -348,6 +348,26 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AMysterySwitchStopsTheBgmPlaysItsSoundThenResumesTheSameBgm()
+		{
+			Battle();
+			var sw = new GameObject("EventSwitch").AddComponent<EventSwitchEnemySpawn>();
+			sw.m_TargetTag = "Gimmick";
+			var gimmick = new GameObject("Rock") { tag = "Gimmick" };
+
+			sw.gameObject.SendMessage("OnTriggerEnter2D", gimmick.AddComponent<BoxCollider2D>());
+			Engine.Step();
+			Assert.Null(Bgm());
+
+			Engine.RunFor(1.2f);
+			Assert.Equal("SE_12", SE());
+			Assert.Null(Bgm());
+
+			Engine.RunFor(2f);
+			Assert.Equal("BattleMainRockBGM", Bgm());
+		}
+
+		[Fact]
 		public void AnAxeHazardKillsASupporterItHits()
 		{
 			Battle();

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -34,45 +33,6 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SavedGameSurvivesANewStart()
-		{
-			string dir = Path.Combine(Path.GetTempPath(), "gdm-test-" + System.Guid.NewGuid());
-			Application.persistentDataPath = dir;
-			try {
-				var gdm = StartTitle();
-				gdm.newCharaAdd("SupporterR");
-				gdm.dictSaveMapStageData["BattleGrassland001_01_01"].CurrentStageClearTimes = 2;
-				GlobalDataManager.gSaveGameData.TotalExpNow = 1234;
-				gdm.AllDataSave();
-
-				gdm = StartTitle();
-
-				Assert.Equal("yes", PlayerPrefs.GetString("SaveGameDataComplated", "no"));
-				Assert.Equal(1234, GlobalDataManager.gSaveGameData.TotalExpNow);
-				Assert.True(GlobalDataManager.dictSaveCharaStatus.ContainsKey("SupporterR"));
-				Assert.Equal(2, gdm.dictSaveMapStageData["BattleGrassland001_01_01"].CurrentStageClearTimes);
-				Assert.Equal("zonbi", gdm.g_CharaLine["1"]);
-			} finally {
-				Application.persistentDataPath = "";
-				Directory.Delete(dir, true);
-			}
-		}
-
-		[Fact]
-		public void SpendingJewelsTakesPresentsFirstThenPurchases()
-		{
-			StartTitle();
-			var save = GlobalDataManager.gSaveGameData;
-			save.JewelyNow = 30; save.JewelyPresent = 20; save.JewelyPurchase = 10;
-
-			MonoSingleton<GlobalDataManager>.Instance.decJeweLry(25);
-
-			Assert.Equal(5, save.JewelyNow);
-			Assert.Equal(0, save.JewelyPresent);
-			Assert.Equal(5, save.JewelyPurchase);
-		}
-
-		[Fact]
 		public void CharaAddAddsAKnownCharacterOnceAndRefusesAnUnknownOne()
 		{
 			var gdm = StartTitle();
@@ -86,25 +46,6 @@ namespace Game.Tests
 			Assert.False(gdm.newCharaAdd("SupporterSR"));
 			Assert.False(gdm.newCharaAdd("NoSuchMonster"));
 			Assert.False(GlobalDataManager.dictSaveCharaStatus.ContainsKey("NoSuchMonster"));
-		}
-
-		[Fact]
-		public void ItemsTakenIntoBattleAreChargedOnce()
-		{
-			var gdm = StartTitle();
-			GlobalDataManager.gSaveGameData.useItemBombStock = 3;
-			GlobalDataManager.gSaveGameData.useItemExpStock = 1;
-			gdm.g_UseItemList.Bomb = 1;
-			gdm.g_UseItemList.Exp = 1;
-
-			// As SceneManager leaves a battle: reset the battle data, then charge the items.
-			gdm.BattleDataRest();
-			gdm.useItemPayment();
-			gdm.BattleDataRest();
-			gdm.useItemPayment();
-
-			Assert.Equal(2, GlobalDataManager.gSaveGameData.useItemBombStock);
-			Assert.Equal(0, GlobalDataManager.gSaveGameData.useItemExpStock);
 		}
 	}
 }

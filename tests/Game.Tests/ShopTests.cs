@@ -81,6 +81,8 @@ namespace Game.Tests
 		{
 			OpenShop(useItemBtn.ItemName.SpeedUp, 3, 30);
 			GlobalDataManager.gSaveGameData.JewelyNow = 100;
+			GlobalDataManager.gSaveGameData.JewelyPresent = 20;
+			GlobalDataManager.gSaveGameData.JewelyPurchase = 80;
 			Engine.Step();
 			Assert.Equal("3個セット", Text("UI RootBilling/SpeedUp/Set"));
 			Assert.Null(GameObject.Find("UI RootBilling/CommonYesNoDialog"));
@@ -96,6 +98,8 @@ namespace Game.Tests
 
 			Assert.Equal(3, GlobalDataManager.gSaveGameData.useItemSpeedUpStock);
 			Assert.Equal(70, GlobalDataManager.gSaveGameData.JewelyNow);
+			Assert.Equal(0, GlobalDataManager.gSaveGameData.JewelyPresent);	// presents are spent first
+			Assert.Equal(70, GlobalDataManager.gSaveGameData.JewelyPurchase);
 			Assert.Equal("3", Text("UI RootBilling/SpeedUp/Stock"));
 			Assert.Equal("70", Text("UI RootBilling/Jewely"));
 			Assert.Null(GameObject.Find("UI RootBilling/CommonYesNoDialog"));

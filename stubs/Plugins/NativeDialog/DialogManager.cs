@@ -24,10 +24,7 @@ public class DialogManager : MonoBehaviour
 		}
 	}
 
-	// not the plug-in's API: the button labels, and the dialog on top, if any
-	public string decideLabel { get; private set; }
-	public string cancelLabel { get; private set; }
-	public string closeLabel { get; private set; }
+	// not the plug-in's API: the dialog on top, if any
 	public bool isOpen { get { return m_Open.Count > 0; } }
 	public string title { get { return isOpen ? m_Open[m_Open.Count - 1].title : null; } }
 	public string text { get { return isOpen ? m_Open[m_Open.Count - 1].text : null; } }
@@ -40,7 +37,7 @@ public class DialogManager : MonoBehaviour
 		if (d.callback != null) d.callback(result);
 	}
 
-	public void SetLabel(string decide, string cancel, string close) { decideLabel = decide; cancelLabel = cancel; closeLabel = close; }
+	public void SetLabel(string decide, string cancel, string close) { }
 	public void ShowSubmitDialog(string message, Action<bool> callback) { Open(null, message, callback); }
 	public void ShowSubmitDialog(string title, string message, Action<bool> callback) { Open(title, message, callback); }
 	public void ShowSelectDialog(string title, string message, Action<bool> callback) { Open(title, message, callback); }
