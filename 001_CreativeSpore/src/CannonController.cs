@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// 大砲ボタン（"UICannonBtn"）
-/// 時間でチャージし、チャージが満タンの時にタップすると砲弾を発射する
+/// 時間でチャージし、チャージが満タンの時にボタンから引っ張って離すと砲弾を発射する
 /// </summary>
 public class CannonController : MonoBehaviour {
 
@@ -17,9 +17,15 @@ public class CannonController : MonoBehaviour {
 	public Transform m_FirePoint;
 
 	/// <summary>
-	/// 発射の初速
+	/// 引っ張り量(ピクセル)あたりの初速（引っ張った逆向きに飛ぶ）
 	/// </summary>
-	public Vector2 m_FireVelocity = new Vector2( 8.0f, 6.0f );
+	public float m_PullPower = 0.05f;
+
+	/// <summary>
+	/// 軌跡の目印（引っ張っている間だけ表示）と、その間隔(秒)
+	/// </summary>
+	public GameObject[] m_PathMarks = new GameObject[0];
+	public float m_PathMarkTime = 0.1f;
 
 	/// <summary>
 	/// 満タンまでのチャージ時間(秒)
@@ -40,10 +46,19 @@ public class CannonController : MonoBehaviour {
 	private float m_ChargeTime = 0.0f;
 	private bool m_isCharged = false;
 	private UIButton m_CannonBtn;
+	private bool m_isPulling = false;
+	private Vector2 m_Pull;
 
 	void Start () {
 		m_CannonBtn = GetComponent<UIButton>();
 		m_CannonBtn.isEnabled = m_isCharged;
+	}
+
+	void OnEnable () {
+		Gesture.onDraggingE += OnDragging;
+	}
+	void OnDisable () {
+		Gesture.onDraggingE -= OnDragging;
 	}
 
 	void Update () {
@@ -75,13 +90,27 @@ public class CannonController : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// タップで発射
+	/// ボタンを押して引っ張り開始、離すと発射（引っ張っていなければ撃たない）
 	/// </summary>
-	void OnClick () {
-		if ( !m_isCharged ) return;
+	void OnPress ( bool isDown ) {
+		// 押す→離すの順でだけ受け付ける
+		if ( !m_isCharged || isDown == m_isPulling ) return;
+
+		// 引っ張っている間は画面をドラッグで動かさない
+		m_isPulling = isDown;
+		MonoSingleton<GlobalDataManager>.Instance.g_BattleData.isBattleWindowLockFlg = isDown;
+		if ( isDown ) {
+			m_Pull = Vector2.zero;
+			return;
+		}
+
+		foreach ( GameObject mark in m_PathMarks ) {
+			mark.SetActive( false );
+		}
+		if ( m_Pull == Vector2.zero ) return;
 
 		GameObject ball = (GameObject)Instantiate( m_CannonBallPrefab, m_FirePoint.position, Quaternion.identity );
-		ball.GetComponent<Rigidbody2D>().velocity = m_FireVelocity;
+		ball.GetComponent<Rigidbody2D>().velocity = -m_Pull * m_PullPower;
 
 		m_ChargeTime = 0.0f;
 		m_isCharged = false;
@@ -90,6 +119,21 @@ public class CannonController : MonoBehaviour {
 		// 初回バトルのチュートリアル：発射したら締めのメッセージへ
 		if ( PlayerPrefs.GetInt( "FirstStageTutorial_No", 0 ) == 11 ) {
 			PlayerPrefs.SetInt( "FirstStageTutorial_No", 12 );
+		}
+	}
+
+	/// <summary>
+	/// 引っ張り量を足し、軌跡の目印を一定時間ごとの位置に置く
+	/// </summary>
+	private void OnDragging ( DragInfo dragInfo ) {
+		if ( !m_isPulling ) return;
+
+		m_Pull += dragInfo.delta;
+		Vector2 velocity = -m_Pull * m_PullPower;
+		for ( int i = 0; i < m_PathMarks.Length; i++ ) {
+			float t = ( i + 1 ) * m_PathMarkTime;
+			m_PathMarks[i].transform.position = m_FirePoint.position + (Vector3)( velocity * t + Physics2D.gravity * ( t * t * 0.5f ) );
+			m_PathMarks[i].SetActive( true );
 		}
 	}
 }

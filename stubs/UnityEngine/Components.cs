@@ -112,6 +112,7 @@ namespace UnityEngine
 
 	public static class Physics2D
 	{
+		public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
 		/// <summary>Finds the live 2D collider that stands at the ray's origin, if any.</summary>
 		public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance, int layerMask)
 		{

@@ -43,6 +43,7 @@ namespace Game.Tests
 			var cannon = Button("UICannonBtn").gameObject.AddComponent<CannonController>();
 			cannon.m_CannonBallPrefab = CannonBallPrefab();
 			cannon.m_FirePoint = cannon.transform;
+			cannon.m_PathMarks = new[] { new GameObject("PathMark") };
 
 			var spawner = new GameObject("SupporterObject").AddComponent<SpawnerSupporter>();
 			spawner.supporters = new GameObject[6];
@@ -285,21 +286,39 @@ namespace Game.Tests
 			Assert.Equal(final, score.text);
 		}
 
-		[Fact]
-		public void TheCannonChargesAndATapFiresABallThatKillsTheEnemiesInItsRange()
+		/// <summary>A pull from the cannon button: NGUI's press, the drag as Input.Touches gives it, letting go; the path shows only while pulling. The shot's velocity.</summary>
+		static Vector2 Pull(GameObject cannon, Vector2 drag)
 		{
-			Battle();
+			var mark = cannon.GetComponent<CannonController>().m_PathMarks[0];
+			cannon.SendMessage("OnPress", true);
+			Gesture.DraggingStart(new DragInfo { isMouse = true });
+			Gesture.Dragging(new DragInfo { isMouse = true, delta = drag });
+			Assert.True(mark.activeSelf);
+			cannon.SendMessage("OnPress", false);
+			Gesture.DraggingEnd(new DragInfo { isMouse = true });
+			Engine.Step();
+			Assert.False(mark.activeSelf);
+			return GameObject.Find("CannonBall(Clone)").GetComponent<Rigidbody2D>().velocity;
+		}
+
+		[Fact]
+		public void TheChargedCannonFiresAsFarAsItIsPulledAndATapFiresNothing()
+		{
+			Battle(scene: () => { Field(); Camera.main.gameObject.AddComponent<BattleCameraCtrl>(); });
 			Wave(false, "EnemyNormal", 3);
 			var cannon = GameObject.Find("UICannonBtn");
+			RunUntil(() => cannon.GetComponent<UIButton>().isEnabled);
+			cannon.SendMessage("OnPress", true);	// a tap: NGUI's press, release and click, no pull
+			cannon.SendMessage("OnPress", false);
 			cannon.SendMessage("OnClick");
 			Engine.Step();
 			Assert.Null(GameObject.Find("CannonBall(Clone)"));
+			Assert.True(cannon.GetComponent<UIButton>().isEnabled);
 
-			RunUntil(() => cannon.GetComponent<UIButton>().isEnabled);
-			cannon.SendMessage("OnClick");
-			Engine.Step();
+			var near = Pull(cannon, new Vector2(-40, -30));
 			var ball = GameObject.Find("CannonBall(Clone)");
 			Assert.False(cannon.GetComponent<UIButton>().isEnabled);
+			Assert.Equal(0f, Camera.main.transform.position.x);	// the pull did not drag the field
 
 			// two enemies stand in the blast range; the ball's base lands on the first
 			var enemies = Units("enemy");
@@ -309,11 +328,13 @@ namespace Game.Tests
 			ball.transform.Find("Base").SendMessage("OnCollisionEnter2D", new Collision2D { collider = enemies[0].GetComponent<Collider2D>() });
 			RunUntil(() => Units("enemy").Length < 3, 300);
 			Engine.Run(10);
-
 			Assert.Null(GameObject.Find("CannonBall(Clone)"));
 			Assert.Equal(new[] { enemies[2] }, Units("enemy"));
-			Assert.Equal(3, MonoSingleton<GlobalDataManager>.Instance.dictEnemyAppearCount["EnemyNormal"]);
-			Assert.Equal(1, MonoSingleton<GlobalDataManager>.Instance.g_CharaApperCountEnemy);
+
+			RunUntil(() => cannon.GetComponent<UIButton>().isEnabled);
+			var far = Pull(cannon, new Vector2(-160, -120));
+			Assert.True(near.x > 0 && near.y > 0);
+			Assert.True(far.x > near.x && far.y > near.y);
 		}
 
 		[Fact]

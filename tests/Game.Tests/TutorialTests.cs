@@ -95,7 +95,9 @@ namespace Game.Tests
 			Assert.Equal(0f, Time.timeScale);
 			Tap(navi);
 			Assert.Equal(1f, Time.timeScale);
-			Tap(cannon);
+			cannon.SendMessage("OnPress", true);	// the shot: a pull from the cannon, then letting go
+			Gesture.Dragging(new DragInfo { delta = new Vector2(-160, -120) });
+			cannon.SendMessage("OnPress", false);
 			Engine.RunFor(5.1f);
 			Assert.StartsWith("オッケー♪", navi.m_NaviLabel.text);
 			Tap(navi);
