@@ -435,7 +435,7 @@ public class SceneGachaCtrl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// On a failed draw the error dialog is shown and the scene's parent is destroyed after 0.5 s;
+	/// On a failed draw the error dialog is shown, the pause released and the scene's parent destroyed after 0.5 s;
 	/// on success the character dialog opens once, guarded by m_isDialogDispFlg against repeated
 	/// touches.
 	/// </summary>
@@ -445,6 +445,7 @@ public class SceneGachaCtrl : MonoBehaviour {
 				Debug.Log(string.Empty);
 			});
 			Debug.Log("エラーが発生しました。　m_currentCharaName =" + m_currentCharaName);
+			MonoSingleton<SceneManager>.Instance.ClosePopupSceneSecond ();
 			Destroy (this.transform.parent.gameObject, 0.5f);
 		} else {
 			if (!m_isDialogDispFlg) {

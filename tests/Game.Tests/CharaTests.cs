@@ -468,6 +468,7 @@ namespace Game.Tests
 			Assert.Equal(string.Empty, Draw("PlatinumGachaBtn", 1));
 			Assert.Equal("0", Text("PlatinumTicketLabel"));
 			Assert.Equal("エラー", DialogManager.Instance.title);
+			Assert.False(Gdm.g_isPauseFlg);
 			Assert.DoesNotContain("SceneCharaDialog", Engine.Levels);
 
 			ServerTests.SaveGift("PlatinumTicket", "PlatinumTicket", 1, "プラチナチケット×1");
