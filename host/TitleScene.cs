@@ -26,6 +26,7 @@ namespace Host
 			Create("ServerManager", typeof(ServerManager), typeof(DontDestroyOnLoad));
 			Button("StartButton", scene, "GameStart");
 			var panel = Create("PlayerNamePanel");
+			Create("PlayerNameInput", typeof(UIInput)).transform.parent = panel.transform;
 			Button("PlayerNameOkButton", scene, "ExitCityMap").transform.parent = panel.transform;
 		}
 

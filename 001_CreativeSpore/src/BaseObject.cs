@@ -13,11 +13,11 @@ public class BaseObject : MonoBehaviour {
 
 	/// <summary>
 	/// タップされた（MouseDragRaycaster から呼ばれる）
-	/// イベント中でなければ、このオブジェクトを相手にしてイベントを始める
+	/// イベント中でもテキストパネルの表示中（アイテム取得のメッセージなど）でもなければ、このオブジェクトを相手にしてイベントを始める
 	/// </summary>
 	public void ObjectTouchFlgSet( ) {
 		EventManager evman = GameObject.Find( "System" ).GetComponent<EventManager>();
-		if ( m_EventName == string.Empty || evman.isExecutingEvents() ) {
+		if ( m_EventName == string.Empty || evman.isExecutingEvents() || evman.m_TextPanel.activeSelf ) {
 			return;
 		}
 		evman.startEvent( evman.getEventIndexByName( m_EventName ), this );

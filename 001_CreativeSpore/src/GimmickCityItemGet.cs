@@ -48,6 +48,14 @@ public class GimmickCityItemGet : MonoBehaviour {
 	/// Start this instance.
 	/// </summary>
 	void Start () {
+		// 取得済みのアイテム（UniqueIDが現在のステージに記録済み）はマップに置かない
+		string stageName = GlobalDataManager.gSaveGameData.CurrentStageName;
+		if(GetComponent<ItemUID>() != null && MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData.ContainsKey(stageName)
+			&& MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData[stageName].PlacementItemUID.Contains(GetComponent<ItemUID>().uid)){
+			this.gameObject.SetActive(false);
+			return;
+		}
+
 		// プレイヤーを取得
 		m_PlayerMapController = GameObject.Find("Player").GetComponent<PhysicPlayerBehaviour>();
 

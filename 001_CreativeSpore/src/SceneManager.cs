@@ -107,6 +107,9 @@ public class SceneManager : MonoSingleton<SceneManager> {
 	///都市マップへ遷移する処理
 	///</summary>
 	public void ExitCityMap( ) {
+		//プレイヤー名のパネルで入力された名前を保存
+		GlobalDataManager.gSaveGameData.PlayerName = m_PlayerNamePanel.GetComponentInChildren<UIInput>( ).value;
+		MonoSingleton<GlobalDataManager>.Instance.AllDataSave( );
 		MonoSingleton<FadeManager>.Instance.LoadLevel( "worldmap", 1.0f );
 	}
 

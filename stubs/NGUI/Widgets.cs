@@ -1,4 +1,4 @@
-// Stand-in for NGUI: widgets, panels and bars hold their values (text, sprite name, colour, alpha, depth, size); nothing is drawn.
+// Stand-in for NGUI: widgets, inputs, panels and bars hold their values (text, typed text, sprite name, colour, alpha, depth, size); nothing is drawn.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -16,6 +16,12 @@ public class UIWidget : MonoBehaviour
 public class UILabel : UIWidget
 {
 	public string text { get; set; } = "";
+}
+
+/// <summary>A text field; its value is what a host or a test types in.</summary>
+public class UIInput : MonoBehaviour
+{
+	public string value { get; set; } = "";
 }
 
 public class UISprite : UIWidget

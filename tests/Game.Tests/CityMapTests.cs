@@ -1,3 +1,4 @@
+using System.IO;
 using CreativeSpore.RpgMapEditor;
 using UnityEngine;
 using Xunit;
@@ -33,7 +34,6 @@ namespace Game.Tests
 			new GameObject("GlobalDataManager").AddComponent<CharaStatusInitLoad>();
 			Engine.Step();
 			city.Data = MonoSingleton<GlobalDataManager>.Instance;
-			GlobalDataManager.gSaveGameData.PlayerName = "Taro";
 			GlobalDataManager.gSaveGameData.CurrentStageName = "City001";	// as CommonCityDialog sets it
 			PlayerMapController.dist = 1.8f;
 
@@ -133,7 +133,16 @@ namespace Game.Tests
 		[Fact]
 		public void ElderTurnsToTheHeroAndHisEventOpensAStageWhoseTextWaitsForOk()
 		{
+			// the name typed on the first start's panel is kept in the save that the city starts from
+			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+			Launcher.Launch();
+			GameObject.Find("StartButton").SendMessage("OnClick");
+			Engine.RunFor(2f);
+			GameObject.Find("PlayerNamePanel").GetComponentInChildren<UIInput>().value = "Taro";
+			GameObject.Find("PlayerNamePanel/PlayerNameOkButton").SendMessage("OnClick");
 			var city = Build();
+			Directory.Delete(Application.persistentDataPath, true);
+			Application.persistentDataPath = "";
 			var elder = Add<BaseObject>("Elder");
 			elder.m_EventName = "Elder";
 			elder.transform.position = new Vector3(0.4f, 0f, 0f);
@@ -209,6 +218,10 @@ namespace Game.Tests
 			city.Data.dictSaveMapStageData.Add("City001", new GlobalDataManager.MapStageData { StageName = "City001" });
 			var herb = Item("Herb1", "City001_01", new Vector3(1f, 0f, 0f));
 			Item("Herb2", "City001_02", new Vector3(-1f, 0f, 0f));
+			var elder = Add<BaseObject>("Elder");	// a townsperson on the herb's spot: the tap that takes it starts no talk
+			elder.m_EventName = "Elder";
+			elder.transform.position = herb.transform.position;
+			elder.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(0.3f, 0.3f);
 			Engine.Step();
 
 			herb.SendMessage("OnTriggerEnter2D", city.Player.GetComponent<Collider2D>());
@@ -227,6 +240,11 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find("Herb1"));
 			Assert.NotNull(GameObject.Find("Herb2"));
 			Assert.True(city.Player.transform.position.x > 0.2f);	// walks on to the tapped spot
+
+			// the next visit places the map's items anew: the herb taken is not among them
+			Item("Herb1", "City001_01", new Vector3(1f, 0f, 0f));
+			Engine.Step();
+			Assert.Null(GameObject.Find("Herb1"));
 		}
 	}
 }
