@@ -17,6 +17,11 @@ public class FadeManager : MonoSingleton<FadeManager> {
 	/// </summary>
 	public bool m_isFading = false;
 
+	/// <summary>
+	/// 次に読み込むシーン名 フェード中に頼まれたときは最後の頼みが勝つ
+	/// </summary>
+	private string m_NextScene = null;
+
 	public override void OnInitialize( ) {
 		// シーンを読み込んだ後もフェードインを続ける
 		DontDestroyOnLoad( gameObject );
@@ -28,9 +33,10 @@ public class FadeManager : MonoSingleton<FadeManager> {
 	/// <param name="scene">シーン名</param>
 	/// <param name="interval">フェードアウト、フェードインそれぞれの時間(秒)</param>
 	public void LoadLevel( string scene, float interval ) {
-		// フェード中は次の遷移を受け付けない
+		// フェード中の頼みは、暗くなりきったとき(フェードイン中ならその後)に読み込む
+		m_NextScene = scene;
 		if ( m_isFading ) return;
-		StartCoroutine( TransScene( scene, interval ) );
+		StartCoroutine( TransScene( interval ) );
 	}
 
 	/// <summary>
@@ -38,10 +44,10 @@ public class FadeManager : MonoSingleton<FadeManager> {
 	/// </summary>
 	public void FadeOnly( float interval ) {
 		if ( m_isFading ) return;
-		StartCoroutine( TransScene( null, interval ) );
+		StartCoroutine( TransScene( interval ) );
 	}
 
-	IEnumerator TransScene( string scene, float interval ) {
+	IEnumerator TransScene( float interval ) {
 		m_isFading = true;
 
 		// だんだん暗く
@@ -53,6 +59,8 @@ public class FadeManager : MonoSingleton<FadeManager> {
 		}
 		m_FadeAlpha = 1.0f;
 
+		string scene = m_NextScene;
+		m_NextScene = null;
 		if ( scene != null ) {
 			Application.LoadLevel( scene );
 		}
@@ -67,5 +75,10 @@ public class FadeManager : MonoSingleton<FadeManager> {
 		m_FadeAlpha = 0.0f;
 
 		m_isFading = false;
+
+		// フェードイン中に頼まれたシーンへ続けて遷移する
+		if ( m_NextScene != null ) {
+			LoadLevel( m_NextScene, interval );
+		}
 	}
 }

@@ -79,6 +79,14 @@ public class PowerupNaviCtrl : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// 最初の案内を出している間、後ろのマップを止めておく. ScenePowerUpColse が画面を閉じるときに解く.
+    /// </summary>
+    private void initDelay()
+    {
+        MonoSingleton<GlobalDataManager>.Instance.g_isPauseFlg = true;
+    }
+
     // Update is called once per frame
     void Update()
     {

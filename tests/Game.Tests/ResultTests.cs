@@ -54,15 +54,21 @@ namespace Game.Tests
 			Engine.Step();
 		}
 
-		/// <summary>On the world map, a tap on the first chapter's mark opens its stage select.</summary>
-		static void TapChapterMark()
+		/// <summary>The world map's first chapter mark.</summary>
+		static MapMarkCtrl ChapterMark()
 		{
 			var mark = New("MarkChapter001", null, typeof(SpriteRenderer)).AddComponent<MapMarkCtrl>();
 			mark.m_ChapterName = "Chapter001_Tutorial";
 			mark.m_InfoNewSprite = New("InfoNew", mark.gameObject);
 			mark.m_effect = New("Effect", mark.gameObject);
 			Engine.RunFor(5f);
-			mark.SendMessage("OnMouseDown");
+			return mark;
+		}
+
+		/// <summary>On the world map, a tap on the first chapter's mark opens its stage select.</summary>
+		static void TapChapterMark()
+		{
+			ChapterMark().SendMessage("OnMouseDown");
 			Assert.Equal("SceneStageSelect", Engine.Levels[Engine.Levels.Count - 1]);
 		}
 
@@ -225,7 +231,16 @@ namespace Game.Tests
 			Assert.Equal(100, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().TotalExpNow);
 			Press("UIRootEnd/FinishButton");
 			Assert.Equal("worldmap", Application.loadedLevelName);
-			TapChapterMark();
+			// the world map's guide: the next stage's monster joins, then the guide goes on to the power-up
+			var guide = New("WorldMapNaviButton", null, typeof(BoxCollider)).AddComponent<WorldMapNaviCtrl>();
+			guide.m_NaviLabel = Label("NaviLabel", guide.gameObject);
+			guide.m_NaviDispSprite = New("NaviDisp", guide.gameObject);
+			guide.m_JoinCharaSprite = New("JoinChara", guide.gameObject).AddComponent<UISprite>();
+			ChapterMark();
+			Assert.StartsWith("新しいモンスターが", guide.m_NaviLabel.text);
+			Assert.Equal("SupporterR", guide.m_JoinCharaSprite.spriteName);
+			Press("WorldMapNaviButton", 0.1f);
+			Assert.StartsWith("ステージクリアおめでとう♪", guide.m_NaviLabel.text);
 			Application.Quit();
 
 			Engine.Reset();

@@ -286,6 +286,8 @@ namespace Game.Tests
 			Engine.Step();
 
 			Assert.StartsWith("この画面はモンスターや", navi.m_NaviLabel.text);
+			Engine.RunFor(0.2f);
+			Assert.True(MonoSingleton<GlobalDataManager>.Instance.g_isPauseFlg);	// the map behind holds while the guide opens
 			Tap(monster);
 			Assert.Empty(Engine.Levels);
 			Tap(navi);

@@ -210,9 +210,8 @@ namespace Game.Tests
 		public void MonsterJoiningOnTheMapIsAddedOnce()
 		{
 			Launch();
-			Save.CurrentStageName = "BattleGrassland001_01_02";
-			Gdm.dictSaveMapStageData.Add("BattleGrassland001_01_02", new GlobalDataManager.MapStageData { StageName = "BattleGrassland001_01_02", CurrentStageClearTimes = 1 });
-			Gdm.dictSaveChapterOpendList.Add("Chapter002_Grassland", new GlobalDataManager.ChapterOpendList { ChapterName = "Chapter002_Grassland", isChapterNewFlg = false });
+			Save.CurrentStageName = "BattleGrassland001_01_01";
+			Gdm.dictSaveMapStageData["BattleGrassland001_01_01"].CurrentStageClearTimes = 1;
 			WorldMap();
 
 			Assert.Equal("SupporterR", GameObject.Find(Map + "MonsterJoinDialog(Clone)/Chara").GetComponent<UISprite>().spriteName);
@@ -306,18 +305,23 @@ namespace Game.Tests
 		public void StartingAStageSpendsItsPointsAndLoadsItsScene()
 		{
 			Launch();
+			Press("StartButton");
+			Press("PlayerNamePanel/PlayerNameOkButton", 1.1f);
+			Assert.Equal("worldmap", Application.loadedLevelName);
 			WorldMap();
 			Tap("Chapter001_Tutorial");
 			int points = Save.ActionPointNow;
 
+			// still within the map's 1 s fade-in
 			Press(Row);
 			Assert.Equal("-5", Label(GameObject.Find(Panel + "isBattleDialog(Clone)"), "ActionPoint"));
-			Press(Battle + "YesBtn", 1.2f);
+			Press(Battle + "YesBtn", 2.5f);
 
 			Assert.Equal(points - 5, Save.ActionPointNow);
 			Assert.Equal("BattleGrassland001_01_01", Save.CurrentStageName);
 			Assert.Equal("Chapter001_Tutorial", Save.CurrentChapterName);
 			Assert.Equal("BattleGrassland001_01_01", Application.loadedLevelName);
+			Assert.Single(Engine.Levels, "BattleGrassland001_01_01".Equals);
 		}
 
 		// ---- action points ----
