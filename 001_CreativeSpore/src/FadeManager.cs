@@ -8,11 +8,6 @@ using System.Collections;
 public class FadeManager : MonoSingleton<FadeManager> {
 
 	/// <summary>
-	/// 暗幕の濃さ 0:透明 1:真っ暗
-	/// </summary>
-	public float m_FadeAlpha = 0.0f;
-
-	/// <summary>
 	/// フェード中フラグ
 	/// </summary>
 	public bool m_isFading = false;
@@ -53,11 +48,9 @@ public class FadeManager : MonoSingleton<FadeManager> {
 		// だんだん暗く
 		float time = 0.0f;
 		while ( time <= interval ) {
-			m_FadeAlpha = Mathf.Lerp( 0.0f, 1.0f, time / interval );
 			time += Time.deltaTime;
 			yield return null;
 		}
-		m_FadeAlpha = 1.0f;
 
 		string scene = m_NextScene;
 		m_NextScene = null;
@@ -68,11 +61,9 @@ public class FadeManager : MonoSingleton<FadeManager> {
 		// だんだん明るく
 		time = 0.0f;
 		while ( time <= interval ) {
-			m_FadeAlpha = Mathf.Lerp( 1.0f, 0.0f, time / interval );
 			time += Time.deltaTime;
 			yield return null;
 		}
-		m_FadeAlpha = 0.0f;
 
 		m_isFading = false;
 
