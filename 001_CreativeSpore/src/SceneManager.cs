@@ -29,7 +29,8 @@ public class SceneManager : MonoSingleton<SceneManager> {
 	}
 
 	void Start( ) {
-		// Resets any speed left by a battle (1.5 or 3) or by a pause before play starts.
+		// Resets any speed left by a pause before play starts; a return from a battle is reset in
+		// OnLevelWasLoaded, as this object outlives the levels.
 		Time.timeScale = 1.0f;
 		Debug.Log( "SceneManager：Start" );
 
@@ -83,7 +84,9 @@ public class SceneManager : MonoSingleton<SceneManager> {
 	/// シーンロード
 	/// </summary>
 	void OnLevelWasLoaded( ) {
-
+		// Resets any speed left by a battle (1.5 or 3) or by a pause; the battle scene sets its
+		// speed again during the fade, after transBattleEndtoWorldMap has set 1.
+		Time.timeScale = 1.0f;
 	}
 
 

@@ -225,6 +225,10 @@ namespace Game.Tests
 			Assert.Equal(100, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().TotalExpNow);
 			Press("UIRootEnd/FinishButton");
 			Assert.Equal("worldmap", Application.loadedLevelName);
+			Assert.Equal(1f, Time.timeScale);
+			int points = Save.ActionPointNow;
+			Engine.RunFor(180f);
+			Assert.Equal(points + 3, Save.ActionPointNow);
 			TapChapterMark();
 			Application.Quit();
 
