@@ -24,11 +24,11 @@ public class DailyTicketGetBtn : MonoBehaviour {
 			return;
 		}
 
+		m_clickFlg = true;
 		GlobalDataManager.gSaveGameData.Now_GachaTicketNomal ++;
 		MonoSingleton<ServerManager>.Instance.sendBaseInfo ();
 		MonoSingleton<GlobalDataManager> .Instance.isDailyTicketGet = false;
 
-		m_clickFlg = true;
 		MonoSingleton<GlobalDataManager> .Instance.g_isPauseFlg = false;
 		MonoSingleton<GlobalDataManager> .Instance.g_isScenAddDialogDispFlg = false;
 

@@ -87,6 +87,11 @@ public class SceneManager : MonoSingleton<SceneManager> {
 		// Resets any speed left by a battle (1.5 or 3) or by a pause; the battle scene sets its
 		// speed again during the fade, after transBattleEndtoWorldMap has set 1.
 		Time.timeScale = 1.0f;
+		// The day's ticket, marked as sent on the server at login, is handed over in its dialog
+		// when the world map opens; DailyTicketGetBtn clears the flag.
+		if ( Application.loadedLevelName == "worldmap" && MonoSingleton<GlobalDataManager>.Instance.isDailyTicketGet ) {
+			ShowBaseSceneAdd( "SceneCommonGiftsDialog" );
+		}
 	}
 
 

@@ -34,9 +34,12 @@ namespace Game.Tests
 				if (level == "SceneGetTreasure") TreasureScene();
 				if (level == "SceneContineDialog") ContinueDialog();
 				if (level == "SceneBattlePause") PauseBox();
+				if (level == "SceneCommonGiftsDialog") GiftsDialog();
 			});
 			Press("StartButton");
 			Press("PlayerNamePanel/PlayerNameOkButton");
+			PlayerPrefs.SetInt("EveryDayLoginBonusCount", 31);
+			Press("CommonGiftsDialog/DailyTicketGetBtn");
 
 			Save.ActionPointNow -= 5;
 			Gdm.g_BattleData.TargetStageActionPoint = 5;
@@ -98,6 +101,15 @@ namespace Game.Tests
 			dialog.m_NoBtn = New("NoBtn", dialog.gameObject);
 			dialog.m_OkBtn = New("OkBtn", dialog.gameObject);
 			return dialog.gameObject;
+		}
+
+		/// <summary>The daily ticket's dialog that the world map shows first (its login bonus held at the cap, so it does not open).</summary>
+		static void GiftsDialog()
+		{
+			var dialog = New("CommonGiftsDialog").AddComponent<CommonGiftsDialog>();
+			dialog.m_NomalticketSprite = New("NomalTicket", dialog.gameObject);
+			dialog.m_PlatinumTicketSprite = New("PlatinumTicket", dialog.gameObject);
+			dialog.m_OkBtn = New("DailyTicketGetBtn", dialog.gameObject, typeof(DailyTicketGetBtn));
 		}
 
 		static void BattleScene()

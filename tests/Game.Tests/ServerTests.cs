@@ -233,6 +233,13 @@ namespace Game.Tests
 			Assert.Equal(2, GlobalDataManager.gSaveGameData.Now_GachaTicketNomal);
 			Assert.Equal(levels, Engine.Levels.Count);
 			Assert.Equal(31, PlayerPrefs.GetInt("EveryDayLoginBonusCount"));
+
+			// with the server down a second tap adds no second ticket
+			BuildDailyTicketDialog();
+			Backendless.ServerDown = true;
+			Click("CommonGiftsDialog/DailyTicketGetBtn");
+			Click("CommonGiftsDialog/DailyTicketGetBtn");
+			Assert.Equal(3, GlobalDataManager.gSaveGameData.Now_GachaTicketNomal);
 		}
 
 		[Fact]

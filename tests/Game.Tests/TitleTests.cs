@@ -38,24 +38,42 @@ namespace Game.Tests
 			Assert.Equal("title1", Application.loadedLevelName);
 		}
 
+		/// <summary>The daily ticket's dialog scene: its ticket sprites and its button.</summary>
+		static void GiftsDialog(string level)
+		{
+			if (level != "SceneCommonGiftsDialog") return;
+			var dialog = new GameObject("CommonGiftsDialog").AddComponent<CommonGiftsDialog>();
+			GameObject Part(string name, params Type[] types) { var go = new GameObject(name, types); go.transform.parent = dialog.transform; return go; }
+			dialog.m_NomalticketSprite = Part("NomalTicket");
+			dialog.m_PlatinumTicketSprite = Part("PlatinumTicket");
+			dialog.m_OkBtn = Part("DailyTicketGetBtn", typeof(DailyTicketGetBtn));
+		}
+
 		[Fact]
-		public void SecondStartWithTheSaveLogsTheSameUserInAndGoesToTheWorldMap()
+		public void SecondStartWithTheSaveLogsTheSameUserInAndTheDailyTicketComesOnceADay()
 		{
 			Application.persistentDataPath = m_Data;
-			Launcher.Launch();
+			Launcher.Launch(null, GiftsDialog);
 			Press("StartButton");
 			Press("PlayerNamePanel/PlayerNameOkButton");
 			Assert.Equal("worldmap", Application.loadedLevelName);
+			Assert.True(GameObject.Find("CommonGiftsDialog/NomalTicket").activeSelf);
+			Press("CommonGiftsDialog/DailyTicketGetBtn");
+			Assert.Equal(1, GlobalDataManager.gSaveGameData.Now_GachaTicketNomal);
+			Assert.Equal(1, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().GachaTicketNomalCountNow);
+			Assert.Equal("SceneOptionLoginBonus", Engine.Levels[Engine.Levels.Count - 1]);
 			string user = Backendless.UserService.CurrentUser.UserId;
 			Application.Quit();
 
-			Launcher.Launch();
+			Launcher.Launch(null, GiftsDialog);
 			Press("StartButton");
 
 			Assert.Equal(user, Backendless.UserService.CurrentUser.UserId);
 			Assert.Single(Backendless.Persistence.Of<BackendlessConsts.Users>().Find(new BackendlessAPI.Persistence.BackendlessDataQuery()).Data);
 			Assert.Equal(2, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().TotalLoginCount);
 			Assert.Equal("worldmap", Application.loadedLevelName);
+			Assert.Null(GameObject.Find("CommonGiftsDialog"));
+			Assert.Equal(1, GlobalDataManager.gSaveGameData.Now_GachaTicketNomal);
 		}
 
 		[Fact]
