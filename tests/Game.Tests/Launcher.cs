@@ -19,5 +19,16 @@ namespace Game.Tests
 			new GameObject("SceneMain").AddComponent<SceneMain>();
 			Engine.RunFor(2f);
 		}
+
+		/// <summary>The daily ticket's dialog scene, which the world map adds after a login that brought the day's ticket: its ticket sprites and its button.</summary>
+		public static void GiftsDialog(string level)
+		{
+			if (level != "SceneCommonGiftsDialog") return;
+			var dialog = new GameObject("CommonGiftsDialog").AddComponent<CommonGiftsDialog>();
+			GameObject Part(string name, params Type[] types) { var go = new GameObject(name, types); go.transform.parent = dialog.transform; return go; }
+			dialog.m_NomalticketSprite = Part("NomalTicket");
+			dialog.m_PlatinumTicketSprite = Part("PlatinumTicket");
+			dialog.m_OkBtn = Part("DailyTicketGetBtn", typeof(DailyTicketGetBtn));
+		}
 	}
 }

@@ -34,9 +34,12 @@ namespace Game.Tests
 				if (level == "SceneGetTreasure") TreasureScene();
 				if (level == "SceneContineDialog") ContinueDialog();
 				if (level == "SceneBattlePause") PauseBox();
+				Launcher.GiftsDialog(level);
 			});
 			Press("StartButton");
 			Press("PlayerNamePanel/PlayerNameOkButton");
+			PlayerPrefs.SetInt("EveryDayLoginBonusCount", 31);
+			Press("CommonGiftsDialog/DailyTicketGetBtn");
 
 			Save.ActionPointNow -= 5;
 			Gdm.g_BattleData.TargetStageActionPoint = 5;
@@ -231,6 +234,10 @@ namespace Game.Tests
 			Assert.Equal(100, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().TotalExpNow);
 			Press("UIRootEnd/FinishButton");
 			Assert.Equal("worldmap", Application.loadedLevelName);
+			Assert.Equal(1f, Time.timeScale);
+			int points = Save.ActionPointNow;
+			Engine.RunFor(180f);
+			Assert.Equal(points + 3, Save.ActionPointNow);
 			// the world map's guide: the next stage's monster joins, then the guide goes on to the power-up
 			var guide = New("WorldMapNaviButton", null, typeof(BoxCollider)).AddComponent<WorldMapNaviCtrl>();
 			guide.m_NaviLabel = Label("NaviLabel", guide.gameObject);

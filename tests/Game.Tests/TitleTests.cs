@@ -39,23 +39,30 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void SecondStartWithTheSaveLogsTheSameUserInAndGoesToTheWorldMap()
+		public void SecondStartWithTheSaveLogsTheSameUserInAndTheDailyTicketComesOnceADay()
 		{
 			Application.persistentDataPath = m_Data;
-			Launcher.Launch();
+			Launcher.Launch(null, Launcher.GiftsDialog);
 			Press("StartButton");
 			Press("PlayerNamePanel/PlayerNameOkButton");
 			Assert.Equal("worldmap", Application.loadedLevelName);
+			Assert.True(GameObject.Find("CommonGiftsDialog/NomalTicket").activeSelf);
+			Press("CommonGiftsDialog/DailyTicketGetBtn");
+			Assert.Equal(1, GlobalDataManager.gSaveGameData.Now_GachaTicketNomal);
+			Assert.Equal(1, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().GachaTicketNomalCountNow);
+			Assert.Equal("SceneOptionLoginBonus", Engine.Levels[Engine.Levels.Count - 1]);
 			string user = Backendless.UserService.CurrentUser.UserId;
 			Application.Quit();
 
-			Launcher.Launch();
+			Launcher.Launch(null, Launcher.GiftsDialog);
 			Press("StartButton");
 
 			Assert.Equal(user, Backendless.UserService.CurrentUser.UserId);
 			Assert.Single(Backendless.Persistence.Of<BackendlessConsts.Users>().Find(new BackendlessAPI.Persistence.BackendlessDataQuery()).Data);
 			Assert.Equal(2, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().TotalLoginCount);
 			Assert.Equal("worldmap", Application.loadedLevelName);
+			Assert.Null(GameObject.Find("CommonGiftsDialog"));
+			Assert.Equal(1, GlobalDataManager.gSaveGameData.Now_GachaTicketNomal);
 		}
 
 		[Fact]

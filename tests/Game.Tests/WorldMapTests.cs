@@ -22,6 +22,7 @@ namespace Game.Tests
 			Engine.LevelLoaded = level => {
 				if (level == "SceneStageSelect") StageSelectScene<StageSelectCtrl>();
 				if (level == "SceneEventStageSelect") StageSelectScene<EventStageSelect>();
+				Launcher.GiftsDialog(level);
 			};
 			Engine.RunFor(1f);
 			PlayerPrefs.SetString("isTutorial_Complate", "true");
@@ -308,6 +309,8 @@ namespace Game.Tests
 			Press("StartButton");
 			Press("PlayerNamePanel/PlayerNameOkButton", 1.1f);
 			Assert.Equal("worldmap", Application.loadedLevelName);
+			PlayerPrefs.SetInt("EveryDayLoginBonusCount", 31);
+			Press("CommonGiftsDialog/DailyTicketGetBtn");	// the day's ticket, taken first
 			WorldMap();
 			Tap("Chapter001_Tutorial");
 			int points = Save.ActionPointNow;
