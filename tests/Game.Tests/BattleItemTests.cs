@@ -2,37 +2,29 @@ using BackendlessAPI;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Launcher;
 
 namespace Game.Tests
 {
 	/// <summary>The items taken into a battle (g_UseItemList): shown, in effect, and charged from the stock.</summary>
 	public class BattleItemTests
 	{
-		static GameObject Create(string name, params System.Type[] components)
-		{
-			var go = new GameObject(name);
-			foreach (var t in components) go.AddComponent(t);
-			return go;
-		}
-
-		static UILabel Label(string name) { return Create(name, typeof(UILabel)).GetComponent<UILabel>(); }
-
 		/// <summary>Only what BattleManager needs to start and run its speed; the HUD's item icons; the win result's close.</summary>
 		static void BuildBattle()
 		{
-			var bm = Create("BattleManager", typeof(BattleManager)).GetComponent<BattleManager>();
+			var bm = Add<BattleManager>("BattleManager");
 			bm.m_ManaLabelNow = Label("ManaLabel");
 			bm.m_CharaApperCountLbl = Label("CharaApperCount");
 			bm.m_LevelLabel = Label("Level");
 			bm.m_ProductCostLabe = Label("ProductCost");
-			bm.m_PowerUpBtn = Create("PowerUpBtn", typeof(BoxCollider), typeof(UIButton)).GetComponent<UIButton>();
-			bm.m_MaskSprite = Create("Mask", typeof(UISprite)).GetComponent<UISprite>();
+			bm.m_PowerUpBtn = Touchable<UIButton>("PowerUpBtn");
+			bm.m_MaskSprite = Add<UISprite>("Mask");
 			bm.m_ManaEffect = Create("ManaEffect");
-			bm.m_Background = Create("Background", typeof(TweenScale));
-			Create("CastleSuppoter", typeof(CastleSupporterCtrl)).GetComponent<CastleSupporterCtrl>().enabled = false;
-			Create("UICannonBtn", typeof(BoxCollider), typeof(UIButton), typeof(CannonController));
+			bm.m_Background = Create("Background", null, typeof(TweenScale));
+			Add<CastleSupporterCtrl>("CastleSuppoter").enabled = false;
+			Create("UICannonBtn", null, typeof(BoxCollider), typeof(UIButton), typeof(CannonController));
 			foreach (var item in new[] { ItemDisp.ItemName.SpeedUp, ItemDisp.ItemName.ManaMax })
-				Create("Item" + item, typeof(ItemDisp)).GetComponent<ItemDisp>().m_ItemName = item;
+				Add<ItemDisp>("Item" + item).m_ItemName = item;
 		}
 
 		/// <summary>The title's managers, a SpeedUp taken from a stock of 2 (ManaMax: 1 in stock, not taken), the battle started.</summary>
@@ -67,7 +59,7 @@ namespace Game.Tests
 			gdm.g_BattleData.isBattleComplateFlg = true;
 			gdm.g_BattleData.isBattleWinFlg = true;
 			var result = Create("SceneBattleEnd");
-			var finish = Create("BattleFinish", typeof(BoxCollider), typeof(BattleFinish)).GetComponent<BattleFinish>();
+			var finish = Touchable<BattleFinish>("BattleFinish");
 			finish.m_CloseObject = result;
 			finish.m_TouchLabel = Create("TouchLabel");
 			Engine.RunFor(2f);

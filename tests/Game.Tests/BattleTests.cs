@@ -4,6 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Launcher;
 
 namespace Game.Tests
 {
@@ -15,48 +16,48 @@ namespace Game.Tests
 		static BattleManager Battle(bool endless = false, int enemyCastleHP = 20, Action scene = null)
 		{
 			Engine.Reset();
-			new GameObject("GlobalDataManager").AddComponent<CharaStatusInitLoad>();
-			new GameObject("SoundManager").AddComponent<SoundManager>();
-			new GameObject("SceneManager").AddComponent<SceneManager>();
+			Add<CharaStatusInitLoad>("GlobalDataManager");
+			Add<SoundManager>("SoundManager");
+			Add<SceneManager>("SceneManager");
 			Engine.Step();
 			Application.LoadLevel(GlobalDataManager.gSaveGameData.CurrentStageName);
 
 			new GameObject("Main Camera") { tag = "MainCamera" }.AddComponent<Camera>();
 			new GameObject("BaseUI");
-			new GameObject("SpriteStudioDatabase").AddComponent<SsAssetDatabase>();
-			var bm = new GameObject("BattleManager").AddComponent<BattleManager>();
-			bm.m_ManaLabelNow = Widget<UILabel>("ManaLabel");
-			bm.m_CharaApperCountLbl = Widget<UILabel>("CharaApperCountLbl");
-			bm.m_LevelLabel = Widget<UILabel>("LevelLabel");
-			bm.m_ProductCostLabe = Widget<UILabel>("ProductCostLabel");
-			bm.m_MaskSprite = Widget<UISprite>("Mask");
+			Add<SsAssetDatabase>("SpriteStudioDatabase");
+			var bm = Add<BattleManager>("BattleManager");
+			bm.m_ManaLabelNow = Add<UILabel>("ManaLabel");
+			bm.m_CharaApperCountLbl = Add<UILabel>("CharaApperCountLbl");
+			bm.m_LevelLabel = Add<UILabel>("LevelLabel");
+			bm.m_ProductCostLabe = Add<UILabel>("ProductCostLabel");
+			bm.m_MaskSprite = Add<UISprite>("Mask");
 			bm.m_ManaEffect = new GameObject("ManaEffect");
-			bm.m_Background = Widget<TweenScale>("Tank").gameObject;
-			bm.m_PowerUpBtn = Button("PowerUpBtn");
+			bm.m_Background = Add<TweenScale>("Tank").gameObject;
+			bm.m_PowerUpBtn = Touchable<UIButton>("PowerUpBtn");
 			bm.m_PowerUpBtn.onClick.Add(new EventDelegate(bm, "ClickPowerUpBtn"));
 
 			var enemyCastle = Castle(endless ? typeof(CastleEnemyCtrlEndless) : typeof(CastleEnemyCtrl), "CastleEnemy", "enemy");
-			Set(enemyCastle, "m_CastleHP_Max", enemyCastleHP);
-			if (endless) { Set(enemyCastle, "m_ScoreLabel", Widget<UILabel>("ScoreLabel")); Set(enemyCastle, "m_WaitCountMax", 10); }
+			SetField(enemyCastle, "m_CastleHP_Max", enemyCastleHP);
+			if (endless) { SetField(enemyCastle, "m_ScoreLabel", Add<UILabel>("ScoreLabel")); SetField(enemyCastle, "m_WaitCountMax", 10); }
 			Castle(endless ? typeof(CastleSupporterCtrlEndless) : typeof(CastleSupporterCtrl), "CastleSuppoter", "supporter");
 
-			var cannon = Button("UICannonBtn").gameObject.AddComponent<CannonController>();
+			var cannon = Touchable<UIButton>("UICannonBtn").gameObject.AddComponent<CannonController>();
 			cannon.m_CannonBallPrefab = CannonBallPrefab();
 			cannon.m_FirePoint = cannon.transform;
 			cannon.m_PathMarks = new[] { new GameObject("PathMark") };
 
-			var spawner = new GameObject("SupporterObject").AddComponent<SpawnerSupporter>();
+			var spawner = Add<SpawnerSupporter>("SupporterObject");
 			spawner.supporters = new GameObject[6];
 			UnitPrefab("zonbi_1", "zonbi", "supporter");	// the new game's team
-			var btn = Button("CharaBtn0").gameObject.AddComponent<CharaBtnCtrl>();
+			var btn = Touchable<UIButton>("CharaBtn0").gameObject.AddComponent<CharaBtnCtrl>();
 			btn.tag = "UIButton";
 			btn.m_charaBtn = btn.GetComponent<UIButton>();
-			btn.m_pregressBar = Widget<UIProgressBar>("ProgressBar");
-			btn.m_ProductCostLabel = Widget<UILabel>("CostLabel");
-			btn.m_ManaLabel = Widget<UILabel>("ManaIconLabel");
-			btn.m_ManaSprite = Widget<UISprite>("ManaSprite");
-			btn.m_BackGround = Widget<UISprite>("BackGround");
-			btn.m_FlameSprite = Widget<UISprite>("FlameSprite");
+			btn.m_pregressBar = Add<UIProgressBar>("ProgressBar");
+			btn.m_ProductCostLabel = Add<UILabel>("CostLabel");
+			btn.m_ManaLabel = Add<UILabel>("ManaIconLabel");
+			btn.m_ManaSprite = Add<UISprite>("ManaSprite");
+			btn.m_BackGround = Add<UISprite>("BackGround");
+			btn.m_FlameSprite = Add<UISprite>("FlameSprite");
 			btn.m_CharaBtnNo = 0;
 			if (scene != null) scene();
 			Engine.Step();
@@ -68,22 +69,13 @@ namespace Game.Tests
 		{
 			var prefab = UnitPrefab(enemy + "_1", enemy, "enemy");
 			var spawner = new GameObject("EnemyObject").AddComponent(endless ? typeof(SpawnerEnemyEndless) : typeof(SpawnerEnemy));
-			Set(spawner, "ShockWaveEffects", new GameObject[0]);
+			SetField(spawner, "ShockWaveEffects", new GameObject[0]);
 			if (endless)
-				Set(spawner, "m_enemies", new[] { new SpawnerEnemyEndless.enemiesStatus {
+				SetField(spawner, "m_enemies", new[] { new SpawnerEnemyEndless.enemiesStatus {
 					SpCount = count, isInfiniteFlg = infinite, SpFirstFlame = 1, SpRebornFlameMin = 1, enemyObject = prefab } });
 			else
-				Set(spawner, "m_enemies", new[] { new SpawnerEnemy.enemiesStatus {
+				SetField(spawner, "m_enemies", new[] { new SpawnerEnemy.enemiesStatus {
 					SpCount = count, isInfiniteFlg = infinite, SpFirstFlame = 1, SpRebornFlameMin = 1, enemyObject = prefab } });
-		}
-
-		static T Widget<T>(string name) where T : Component { return new GameObject(name).AddComponent<T>(); }
-
-		static UIButton Button(string name)
-		{
-			var go = new GameObject(name);
-			go.AddComponent<BoxCollider>();
-			return go.AddComponent<UIButton>();
 		}
 
 		static MonoBehaviour Castle(Type type, string name, string tag)
@@ -92,15 +84,14 @@ namespace Game.Tests
 			go.AddComponent<BoxCollider2D>();
 			go.AddComponent<Rigidbody2D>().isKinematic = true;
 			go.AddComponent<SpriteRenderer>();
-			var life = Widget<CastleLife>(name + "Life");
-			life.transform.parent = go.transform;
-			Set(life, "lifeSlider", Child<Slider>(life.gameObject, "Slider"));
-			Set(life, "lifeSliderDelayed", Child<Slider>(life.gameObject, "SliderDelayed"));
-			Set(life, "counterText", Child<Text>(life.gameObject, "Counter"));
+			var life = Add<CastleLife>(name + "Life", go);
+			SetField(life, "lifeSlider", Add<Slider>("Slider", life.gameObject));
+			SetField(life, "lifeSliderDelayed", Add<Slider>("SliderDelayed", life.gameObject));
+			SetField(life, "counterText", Add<Text>("Counter", life.gameObject));
 			var castle = (MonoBehaviour)go.AddComponent(type);
-			Set(castle, "m_CastleLife", life);
-			Set(castle, "m_parentObject", go);
-			Set(castle, "m_CameraPosObject", go);
+			SetField(castle, "m_CastleLife", life);
+			SetField(castle, "m_parentObject", go);
+			SetField(castle, "m_CameraPosObject", go);
 			return castle;
 		}
 
@@ -113,10 +104,10 @@ namespace Game.Tests
 			go.AddComponent<BoxCollider2D>();
 			var chara = go.AddComponent<CharaController>();
 			chara.m_key_CharaName = key;
-			chara.m_SpriteWalkAnime = Child<SsSprite>(go, key + "_walk_ssa");
-			chara.m_SpriteAttackAnime = Child<SsSprite>(go, key + "_attack_ssa");
-			chara.m_SpriteDamageAnime = Child<SsSprite>(go, key + "_damage_ssa");
-			chara.m_SpriteWaitAnime = Child<SsSprite>(go, key + "_wait_ssa");
+			chara.m_SpriteWalkAnime = Add<SsSprite>(key + "_walk_ssa", go);
+			chara.m_SpriteAttackAnime = Add<SsSprite>(key + "_attack_ssa", go);
+			chara.m_SpriteDamageAnime = Add<SsSprite>(key + "_damage_ssa", go);
+			chara.m_SpriteWaitAnime = Add<SsSprite>(key + "_wait_ssa", go);
 			return go;
 		}
 
@@ -127,33 +118,16 @@ namespace Game.Tests
 			go.AddComponent<CircleCollider2D>().isTrigger = true;
 			var ball = go.AddComponent<GimmickCannonBall>();
 			ball.m_EffectObj = go.AddComponent<ParticleSystem>();
-			ball.m_CannonBallSprite = Child<Transform>(go, "Sprite").gameObject;
-			ball.m_DestryEffectObj = Child<Transform>(go, "2D_Hit_06_Lv1").gameObject;
-			var bottom = Child<CircleCollider2D>(go, "Base");
+			ball.m_CannonBallSprite = Create("Sprite", go);
+			ball.m_DestryEffectObj = Create("2D_Hit_06_Lv1", go);
+			var bottom = Add<CircleCollider2D>("Base", go);
 			bottom.gameObject.AddComponent<GimmickCannonBallBase>().m_CanonBall = ball;
 			return go;
 		}
 
-		static T Child<T>(GameObject parent, string name) where T : Component
-		{
-			var go = new GameObject(name);
-			go.transform.parent = parent.transform;
-			return go.GetComponent<T>() ?? go.AddComponent<T>();
-		}
-
-		static void Set(object o, string field, object value)
-		{
-			for (var t = o.GetType(); t != null; t = t.BaseType)
-			{
-				var f = t.GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-				if (f != null) { f.SetValue(o, value); return; }
-			}
-			throw new ArgumentException(field);
-		}
-
 		// ---- what the player does and sees ----
 
-		static int Mana() { return int.Parse(GameObject.Find("ManaLabel").GetComponent<UILabel>().text.Split('/')[0]); }
+		static int Mana() { return int.Parse(Text("ManaLabel").Split('/')[0]); }
 		static GameObject[] Units(string tag) { return GameObject.FindGameObjectsWithTag(tag).Where(u => u.GetComponent<CharaController>() != null).ToArray(); }
 		static string Bgm() { var s = SoundManager.Instance.CurrentAudioSource; return s.isPlaying ? s.clip.name : null; }
 		static string SE() { var se = SoundManager.Instance.GetComponents<AudioSource>()[1].lastOneShot; return se == null ? null : se.name; }
@@ -235,7 +209,7 @@ namespace Game.Tests
 		public void TheBossComesAfterAShockwaveOnceTheEnemyCastleIsHalfDown()
 		{
 			Battle(enemyCastleHP: 20);
-			var spawner = new GameObject("EnemyObject").AddComponent<SpawnerEnemy>();
+			var spawner = Add<SpawnerEnemy>("EnemyObject");
 			spawner.ShockWaveEffects = new GameObject[0];
 			spawner.m_enemies = new[] { new SpawnerEnemy.enemiesStatus { SpawnMode = SpawnerEnemy.SpawnMode.Castle,
 				SpCastleDamegeRate = 0.5f, useShockWave = true, enemyObject = UnitPrefab("EnemyBoss_1", "EnemyBoss", "enemy") } };
@@ -343,10 +317,10 @@ namespace Game.Tests
 			Battle();
 			var rock = new GameObject("Rock") { tag = "BreakObjects" };
 			rock.AddComponent<BoxCollider2D>();
-			var life = Child<CastleLife>(rock, "RockLife");
-			Set(life, "lifeSlider", Child<Slider>(life.gameObject, "Slider"));
-			Set(life, "lifeSliderDelayed", Child<Slider>(life.gameObject, "SliderDelayed"));
-			Set(life, "counterText", Child<Text>(life.gameObject, "Counter"));
+			var life = Add<CastleLife>("RockLife", rock);
+			SetField(life, "lifeSlider", Add<Slider>("Slider", life.gameObject));
+			SetField(life, "lifeSliderDelayed", Add<Slider>("SliderDelayed", life.gameObject));
+			SetField(life, "counterText", Add<Text>("Counter", life.gameObject));
 			var breakable = rock.AddComponent<BreakObjects>();
 			breakable.m_BreakObjectsHP_Max = 50;
 			breakable.m_CastleLife = life;
@@ -356,8 +330,8 @@ namespace Game.Tests
 			ton.AddComponent<Rigidbody2D>();
 			var tonBall = ton.AddComponent<TonBall>();
 			tonBall.m_EffectObj = ton.AddComponent<ParticleSystem>();
-			tonBall.m_CannonBallSprite = Child<Transform>(ton, "Sprite").gameObject;
-			tonBall.m_DestryEffectObj = Child<Transform>(ton, "Explosion").gameObject;
+			tonBall.m_CannonBallSprite = Create("Sprite", ton);
+			tonBall.m_DestryEffectObj = Create("Explosion", ton);
 			Engine.Step();
 
 			ton.SendMessage("OnTriggerEnter2D", rock.GetComponent<Collider2D>());
@@ -372,7 +346,7 @@ namespace Game.Tests
 		public void AMysterySwitchStopsTheBgmPlaysItsSoundThenResumesTheSameBgm()
 		{
 			Battle();
-			var sw = new GameObject("EventSwitch").AddComponent<EventSwitchEnemySpawn>();
+			var sw = Add<EventSwitchEnemySpawn>("EventSwitch");
 			sw.m_TargetTag = "Gimmick";
 			var gimmick = new GameObject("Rock") { tag = "Gimmick" };
 
@@ -444,7 +418,7 @@ namespace Game.Tests
 			Engine.Step();
 			var enemy = Units("enemy")[0];
 			var sprite = enemy.GetComponent<CharaController>().m_SpriteWalkAnime;
-			var axe = new GameObject("Axe").AddComponent<GimmickAxe>();
+			var axe = Add<GimmickAxe>("Axe");
 			axe.m_AttackPoint = 340;	// a tenth of it, 34, to an enemy
 			Action hit = () => { axe.SendMessage("OnTriggerEnter2D", enemy.GetComponent<Collider2D>()); Engine.Step(); };
 
@@ -484,9 +458,9 @@ namespace Game.Tests
 				var items = MonoSingleton<GlobalDataManager>.Instance.g_UseItemList;
 				items.SpeedUp = 1;
 				items.ManaMax = 1;
-				Widget<ItemDisp>("ItemSpeedUp").m_ItemName = ItemDisp.ItemName.SpeedUp;
-				Widget<ItemDisp>("ItemManaMax").m_ItemName = ItemDisp.ItemName.ManaMax;
-				Widget<ItemDisp>("ItemBomb").m_ItemName = ItemDisp.ItemName.Bomb;
+				Add<ItemDisp>("ItemSpeedUp").m_ItemName = ItemDisp.ItemName.SpeedUp;
+				Add<ItemDisp>("ItemManaMax").m_ItemName = ItemDisp.ItemName.ManaMax;
+				Add<ItemDisp>("ItemBomb").m_ItemName = ItemDisp.ItemName.Bomb;
 			});
 
 			Assert.True(GameObject.Find("ItemSpeedUp").activeSelf);
@@ -500,7 +474,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheFirstTimeHintShowsForTenSecondsOnlyOnTheFirstPlay()
 		{
-			Battle(scene: () => new GameObject("BattleInfoPanel").AddComponent<BattleInfoPanel>());
+			Battle(scene: () => Add<BattleInfoPanel>("BattleInfoPanel"));
 			Assert.NotNull(GameObject.Find("BattleInfoPanel"));
 			Engine.RunFor(9f / 1.5f, 1f / 60f);
 			Assert.NotNull(GameObject.Find("BattleInfoPanel"));
@@ -508,7 +482,7 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find("BattleInfoPanel"));
 
 			Application.LoadLevel(Application.loadedLevelName);
-			new GameObject("BattleInfoPanel").AddComponent<BattleInfoPanel>();
+			Add<BattleInfoPanel>("BattleInfoPanel");
 			Engine.Step();
 			Assert.Null(GameObject.Find("BattleInfoPanel"));
 		}
@@ -539,7 +513,7 @@ namespace Game.Tests
 		[Fact]
 		public void ASwipeGlidesTheField()
 		{
-			Battle(scene: () => { Field(); new GameObject("BattleWindow").AddComponent<BattleWindowCtrl>(); });
+			Battle(scene: () => { Field(); Add<BattleWindowCtrl>("BattleWindow"); });
 			Gesture.Swipe(new SwipeInfo { speed = 1000f, direction = Vector2.right, startPoint = new Vector2(400, 360), endPoint = new Vector2(700, 360) });
 			Engine.RunFor(0.5f, 1f / 60f);
 			Assert.True(GameObject.Find("BaseUI").transform.position.x > 1f);
@@ -553,7 +527,7 @@ namespace Game.Tests
 			prefab.AddComponent<Rigidbody2D>();
 			prefab.AddComponent<CircleCollider2D>().isTrigger = true;
 			prefab.AddComponent<GimmickRockfallBigCtrl>().m_LifeTime = 1f;
-			var spawner = new GameObject("RockSpawner").AddComponent<GimmickSpawnerBigRocks>();
+			var spawner = Add<GimmickSpawnerBigRocks>("RockSpawner");
 			spawner.m_rocksSettings = new[] { new GimmickSpawnerBigRocks.rocksStatus {
 				SpawnMode = GimmickSpawnerBigRocks.SpawnMode.GimmickBigRockMode, isInfiniteFlg = true, SpRebornFlameMin = 30, rocksObjectPrefabs = prefab } };
 			Engine.Step();

@@ -5,6 +5,7 @@ using BackendlessAPI;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Launcher;
 
 namespace Game.Tests
 {
@@ -29,31 +30,6 @@ namespace Game.Tests
 			PlayerPrefs.SetInt("PoweupNavi_No", 11);	// the power-up guide is done
 		}
 
-		static void Click(string name, float seconds = 0.1f)
-		{
-			GameObject.Find(name).SendMessage("OnClick");
-			Engine.RunFor(seconds);
-		}
-
-		static string Text(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
-
-		static GameObject Obj(string name, GameObject parent = null)
-		{
-			var go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
-			return go;
-		}
-
-		static T Add<T>(string name, GameObject parent = null) where T : Component { return Obj(name, parent).AddComponent<T>(); }
-
-		static GameObject Button(string name, MonoBehaviour target, string method, GameObject parent)
-		{
-			var go = Obj(name, parent);
-			go.AddComponent<BoxCollider>();
-			go.AddComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-			return go;
-		}
-
 		// ---- scenes ----
 
 		/// <summary>The character list: a grid in a scroll view, and its row prefab.</summary>
@@ -64,10 +40,10 @@ namespace Game.Tests
 			item.AddComponent<UIButton>();
 			item.AddComponent<ListItem>();
 			Add<UISprite>("CharaSprite", item);
-			Obj("TeamLabel", item);
+			Create("TeamLabel", item);
 			Add<UILabel>("LevelLabel", item);
 			Add<UILabel>("ManaLabel", item);
-			Obj("NewLabel", item);
+			Create("NewLabel", item);
 			var view = Add<UIScrollView>("CharaScrollView");
 			Add<UIGrid>("CharaGrid", view.gameObject).gameObject.AddComponent<CharaGrid>();
 		}
@@ -76,12 +52,12 @@ namespace Game.Tests
 		static void PowerUpScene(string chara)
 		{
 			var root = Add<PowerupNaviBase>("UIRootPowerUp").gameObject;
-			var item = Obj("pwListItem_" + chara, root);
+			var item = Create("pwListItem_" + chara, root);
 			item.AddComponent<BoxCollider>();
 			Add<UILabel>("LevelLabel", item);
 			item.AddComponent<pwListItemChara>().m_KeyCharaName = chara;
 			Add<UILabel>("TotalExpLabel", root).gameObject.AddComponent<ExpDisp>();
-			var close = Obj("PowerUpCloseButton", root);
+			var close = Create("PowerUpCloseButton", root);
 			close.AddComponent<BoxCollider>();
 			close.AddComponent<ScenePowerUpColse>().m_UIRootPowerUp = root;
 		}
@@ -89,10 +65,10 @@ namespace Game.Tests
 		/// <summary>One power-up button: its row's level and caption, its cost label and flash.</summary>
 		static T PowerupButton<T>(string name, GameObject parent) where T : MonoBehaviour
 		{
-			var row = Obj(name + "Row", parent);
+			var row = Create(name + "Row", parent);
 			Add<UILabel>("LevelLabel", row);
 			Add<UILabel>("PowerUpLabel", row);
-			var button = Obj(name, row);
+			var button = Create(name, row);
 			button.AddComponent<BoxCollider>();
 			Add<UILabel>("ManaLabel", button);
 			Add<UISprite>("FlashSprite", button).gameObject.AddComponent<TweenAlpha>();
@@ -102,9 +78,9 @@ namespace Game.Tests
 		/// <summary>The status popup: the monster's stats, the level-up button and the close button.</summary>
 		static void CharaStatusScene()
 		{
-			var root = Obj("UIRootCharaStatus");
-			Obj("CharaStatusObject", root);
-			var button = Obj("LevelupButton", root);
+			var root = Create("UIRootCharaStatus");
+			Create("CharaStatusObject", root);
+			var button = Create("LevelupButton", root);
 			button.AddComponent<BoxCollider>();
 			button.AddComponent<LevelupButton>();
 			var s = button.AddComponent<SceneCharaStatus>();
@@ -116,14 +92,14 @@ namespace Game.Tests
 			s.m_AttackTypeLabel = Add<UILabel>("AttackTypeLabel", root);
 			s.m_TotalExpLabel = Add<UILabel>("TotalExpLabel", root);
 			s.m_JewelryLabel = Add<UILabel>("JewelryLabel", root);
-			s.m_ClassChengeEffect = Obj("ClassChangeEffect", root);
+			s.m_ClassChengeEffect = Create("ClassChangeEffect", root);
 			s.m_LevelupEffect = Add<ParticleSystem>("LevelupEffect", root);
 			s.m_HPLabel = Add<UILabel>("HPLabel", root);
 			s.m_AttackPointLabel = Add<UILabel>("AttackLabel", root);
 			s.m_weightLabel = Add<UILabel>("WeightLabel", root);
 			s.m_AttributeLabel = Add<UILabel>("AttributeLabel", root);
 			s.m_RaritySprite = Add<UISprite>("RaritySprite", root);
-			var close = Obj("CloseButton", root);
+			var close = Create("CloseButton", root);
 			close.AddComponent<BoxCollider>();
 			close.AddComponent<CloseCharaDialog>().CloseObject = root;
 		}
@@ -135,9 +111,9 @@ namespace Game.Tests
 			item.AddComponent<BoxCollider>();
 			item.AddComponent<DragDropItemFormation>();
 			Add<UISprite>("Icon", item);
-			var root = Obj("UI Root Formation");
-			Obj("Draggable", root);
-			Obj("HeaderTeam", root);
+			var root = Create("UI Root Formation");
+			Create("Draggable", root);
+			Create("HeaderTeam", root);
 			Add<UISprite>("HeaderList", root);
 			for (int i = 1; i <= 6; i++) Add<ItemBase>("ItemBase" + i, root).gameObject.AddComponent<BoxCollider>();
 			Add<UIPanel>("CharaBtnPanel", root).gameObject.AddComponent<CharaBtnPanelCtrl>();
@@ -153,7 +129,7 @@ namespace Game.Tests
 				Add<BattleManager>("BattleManager").enabled = false;
 				Add<SpawnerSupporter>("SupporterObject").enabled = false;
 			}
-			var root = Obj("CharaBtn" + number);
+			var root = Create("CharaBtn" + number);
 			var b = root.AddComponent<CharaBtnCtrl>();
 			b.m_CharaBtnNo = number;
 			b.m_pregressBar = Add<UIProgressBar>("Progress", root);
@@ -183,22 +159,22 @@ namespace Game.Tests
 		/// <summary>The gacha scene: its animations, the result's sprite and labels, and the screen that is touched to see the result.</summary>
 		static SceneGachaCtrl GachaScene()
 		{
-			var root = Obj("UIRootGacha");
-			var g = Obj("GachaCtrl", root).AddComponent<SceneGachaCtrl>();
-			g.m_BackGround = Obj("BackGround", root);
+			var root = Create("UIRootGacha");
+			var g = Add<SceneGachaCtrl>("GachaCtrl", root);
+			g.m_BackGround = Create("BackGround", root);
 			g.m_GachaSprite = Anime("GachaAnime", root).gameObject;
 			g.m_gacha_gold_gacha_gold_ssa = Anime("GoldAnime", root).gameObject;
 			g.m_gacha_gold_gacha_silver_ssa = Anime("SilverAnime", root).gameObject;
 			g.m_FlashSprite = Anime("FlashAnime", root);
-			g.m_CharaBaseObject = Obj("CharaBase", root);
-			g.m_GateSprite = Obj("Gate", root);
-			g.m_MassageLabel = Obj("MassageLabel", root);
-			g.m_MassagePanel = Obj("MassagePanel", root);
+			g.m_CharaBaseObject = Create("CharaBase", root);
+			g.m_GateSprite = Create("Gate", root);
+			g.m_MassageLabel = Create("MassageLabel", root);
+			g.m_MassagePanel = Create("MassagePanel", root);
 			g.m_RearitySprite = Add<UISprite>("RaritySprite", root);
 			g.m_NameLabel = Add<UILabel>("NameLabel", root);
 			g.m_CounterLabel = Add<UILabel>("CounterLabel", root);
 			g.m_CounterLabel2 = Add<UILabel>("CounterLabel2", root);
-			Button("GachaScreen", g, "OnTouchGachaScreen", root);
+			Button("GachaScreen", root, g, "OnTouchGachaScreen");
 			return g;
 		}
 
@@ -212,9 +188,9 @@ namespace Game.Tests
 		/// <summary>The gacha's result popup: the drawn monster's labels, the claim/level-up and exp buttons, and its yes/no dialog.</summary>
 		static void CharaDialogScene()
 		{
-			var root = Obj("UIRootCharaDialog");
-			Obj("CharaStatusObject", root);
-			var d = Obj("CharaDialog", root).AddComponent<SceneCharaDialog>();
+			var root = Create("UIRootCharaDialog");
+			Create("CharaStatusObject", root);
+			var d = Add<SceneCharaDialog>("CharaDialog", root);
 			d.m_UIRootCharaDialog = root;
 			d.m_RaritySprite = Add<UISprite>("RaritySprite", root);
 			d.m_CharaInfomationLabel = Add<UILabel>("InfoLabel", root);
@@ -226,18 +202,18 @@ namespace Game.Tests
 			d.m_CharaTypeLabel = Add<UILabel>("CharaTypeLabel", root);
 			d.m_TotalExpLabel = Add<UILabel>("TotalExpLabel", root);
 			d.m_JewelryLabel = Add<UILabel>("JewelryLabel", root);
-			d.m_GachaNewSprite = Obj("NewSprite", root);
-			d.m_LevelupButton = Button("LevelupButton", d, "GachaLevelupButton_onClick", root);
+			d.m_GachaNewSprite = Create("NewSprite", root);
+			d.m_LevelupButton = Button("LevelupButton", root, d, "GachaLevelupButton_onClick");
 			d.m_LevelupBtnLabel = Add<UILabel>("LevelupBtnLabel", d.m_LevelupButton);
-			d.m_ExpButton = Button("ExpButton", d, "onClick_CharaToExpExchangeBtn", root);
-			d.m_ClassChengeEffect = Obj("ClassChangeEffect", root);
+			d.m_ExpButton = Button("ExpButton", root, d, "onClick_CharaToExpExchangeBtn");
+			d.m_ClassChengeEffect = Create("ClassChangeEffect", root);
 			d.m_LevelupEffect = Add<ParticleSystem>("LevelupEffect", root);
 			var dialog = Add<CommonYesNoDialog>("CharaYesNoDialog", root);
 			dialog.m_TitleLabel = Add<UILabel>("DialogTitle", dialog.gameObject);
 			dialog.m_InfoLabel = Add<UILabel>("DialogInfo", dialog.gameObject);
-			dialog.m_YesBtn = Button("DialogYes", dialog, "YesBtn_OnClick", dialog.gameObject);
-			dialog.m_NoBtn = Button("DialogNo", dialog, "NoBtn_OnClick", dialog.gameObject);
-			dialog.m_OkBtn = Button("DialogOk", dialog, "OkBtn_OnClick", dialog.gameObject);
+			dialog.m_YesBtn = Button("DialogYes", dialog.gameObject, dialog, "YesBtn_OnClick");
+			dialog.m_NoBtn = Button("DialogNo", dialog.gameObject, dialog, "NoBtn_OnClick");
+			dialog.m_OkBtn = Button("DialogOk", dialog.gameObject, dialog, "OkBtn_OnClick");
 			d.m_CommonYesNoDialog = dialog.gameObject;
 		}
 
@@ -347,7 +323,7 @@ namespace Game.Tests
 			Gdm.newCharaAdd("SupporterR");
 			s_Scenes["SceneFormation"] = FormationScene;
 			var team = Add<TeamBtn>("TeamBtn");
-			team.ui = Button("TeamButton", team, "showFormationWindow", team.gameObject).GetComponent<UIButton>();
+			team.ui = Button("TeamButton", team.gameObject, team, "showFormationWindow").GetComponent<UIButton>();
 			Engine.Step();
 			Click("TeamBtn/TeamButton");
 			Assert.Equal(0f, Time.timeScale);

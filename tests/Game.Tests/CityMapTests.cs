@@ -2,6 +2,7 @@ using System.IO;
 using CreativeSpore.RpgMapEditor;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Launcher;
 
 namespace Game.Tests
 {
@@ -18,20 +19,13 @@ namespace Game.Tests
 			public EventManager Events;
 		}
 
-		static T Add<T>(string name, Transform parent = null) where T : Component
-		{
-			var go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent;
-			return go.AddComponent<T>();
-		}
-
 		static SsSprite Anime(string name) { return Engine.CreatePrefab(name).AddComponent<SsSprite>(); }
 
 		static City Build()
 		{
 			Engine.Reset();
 			var city = new City();
-			new GameObject("GlobalDataManager").AddComponent<CharaStatusInitLoad>();
+			Add<CharaStatusInitLoad>("GlobalDataManager");
 			Engine.Step();
 			city.Data = MonoSingleton<GlobalDataManager>.Instance;
 			GlobalDataManager.gSaveGameData.CurrentStageName = "City001";	// as CommonCityDialog sets it
@@ -136,8 +130,7 @@ namespace Game.Tests
 			// the name typed on the first start's panel is kept in the save that the city starts from
 			Application.persistentDataPath = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
 			Launcher.Launch();
-			GameObject.Find("StartButton").SendMessage("OnClick");
-			Engine.RunFor(2f);
+			Click("StartButton", 2f);
 			GameObject.Find("PlayerNamePanel").GetComponentInChildren<UIInput>().value = "Taro";
 			GameObject.Find("PlayerNamePanel/PlayerNameOkButton").SendMessage("OnClick");
 			var city = Build();
@@ -158,7 +151,7 @@ namespace Game.Tests
 			elder.SendMessage("OnCollisionEnter2D", new Collision2D { collider = city.Player.GetComponent<Collider2D>() });
 			Tap(city, elder.transform.position);
 			Engine.Step();
-			Assert.Equal("長老", GameObject.Find("MessegeTextCharaName").GetComponent<UILabel>().text);
+			Assert.Equal("長老", Text("MessegeTextCharaName"));
 			Assert.StartsWith("よく来たな、Taroよ", city.Events.m_MessegeText.text);
 			Assert.Equal("elder_yoko", chara.m_DispSprite.Animation.name);	// facing left, to the hero
 			Assert.False(chara.m_DispSprite.hFlip);

@@ -1,5 +1,6 @@
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Launcher;
 
 namespace Game.Tests
 {
@@ -9,32 +10,10 @@ namespace Game.Tests
 		static GlobalDataManager Open()
 		{
 			Engine.Reset();
-			new GameObject("GlobalDataManager").AddComponent<CharaStatusInitLoad>();
-			new GameObject("SceneManager").AddComponent<SceneManager>();
+			Add<CharaStatusInitLoad>("GlobalDataManager");
+			Add<SceneManager>("SceneManager");
 			Engine.Step();
 			return MonoSingleton<GlobalDataManager>.Instance;
-		}
-
-		static T Touchable<T>(string name, Transform parent = null) where T : Component
-		{
-			var go = new GameObject(name);
-			go.AddComponent<BoxCollider>();
-			if (parent != null) go.transform.parent = parent;
-			return go.AddComponent<T>();
-		}
-
-		static UIButton Button(string name, string tag)
-		{
-			var b = Touchable<UIButton>(name);
-			b.gameObject.tag = tag;
-			return b;
-		}
-
-		static void Tap(Component c)
-		{
-			Assert.True(c.GetComponent<Collider>().enabled, c.name + " takes no touch");
-			c.gameObject.SendMessage("OnClick");
-			Engine.Step();
 		}
 
 		[Fact]
@@ -103,7 +82,7 @@ namespace Game.Tests
 		static GameObject BannerPopup()
 		{
 			var popup = new GameObject("GachaResultPopup");
-			var banner = new GameObject("iMobileBanner").AddComponent<iMobileBanner>();
+			var banner = Add<iMobileBanner>("iMobileBanner");
 			banner.CurrentSceneName = "SceneCharaDialog";
 			banner.transform.parent = popup.transform;
 			var close = Touchable<BannerSceneClose>("BannerClose", popup.transform);
@@ -136,7 +115,7 @@ namespace Game.Tests
 		public void TheBackKeyOnTheTitleQuits()
 		{
 			Engine.Reset();
-			new GameObject("TitleFinish").AddComponent<TitleFinish>();
+			Add<TitleFinish>("TitleFinish");
 			Engine.Step();
 			Assert.False(Application.hasQuit);
 

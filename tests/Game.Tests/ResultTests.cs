@@ -7,6 +7,7 @@ using Host;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
+using static Game.Tests.Launcher;
 
 namespace Game.Tests
 {
@@ -36,10 +37,10 @@ namespace Game.Tests
 				if (level == "SceneBattlePause") PauseBox();
 				Launcher.GiftsDialog(level);
 			});
-			Press("StartButton");
-			Press("PlayerNamePanel/PlayerNameOkButton");
+			Click("StartButton", 2f);
+			Click("PlayerNamePanel/PlayerNameOkButton", 2f);
 			PlayerPrefs.SetInt("EveryDayLoginBonusCount", 31);
-			Press("CommonGiftsDialog/DailyTicketGetBtn");
+			Click("CommonGiftsDialog/DailyTicketGetBtn", 2f);
 
 			Save.ActionPointNow -= 5;
 			Gdm.g_BattleData.TargetStageActionPoint = 5;
@@ -60,10 +61,10 @@ namespace Game.Tests
 		/// <summary>The world map's first chapter mark.</summary>
 		static MapMarkCtrl ChapterMark()
 		{
-			var mark = New("MarkChapter001", null, typeof(SpriteRenderer)).AddComponent<MapMarkCtrl>();
+			var mark = Create("MarkChapter001", null, typeof(SpriteRenderer)).AddComponent<MapMarkCtrl>();
 			mark.m_ChapterName = "Chapter001_Tutorial";
-			mark.m_InfoNewSprite = New("InfoNew", mark.gameObject);
-			mark.m_effect = New("Effect", mark.gameObject);
+			mark.m_InfoNewSprite = Create("InfoNew", mark.gameObject);
+			mark.m_effect = Create("Effect", mark.gameObject);
 			Engine.RunFor(5f);
 			return mark;
 		}
@@ -75,102 +76,79 @@ namespace Game.Tests
 			Assert.Equal("SceneStageSelect", Engine.Levels[Engine.Levels.Count - 1]);
 		}
 
-		static void Press(string name, float seconds = 2f)
-		{
-			GameObject.Find(name).SendMessage("OnClick");
-			Engine.RunFor(seconds);
-		}
-
 		// ---- scenes: the objects the scripts look up by name and their Inspector fields ----
 
-		static GameObject New(string name, GameObject parent = null, params Type[] components)
-		{
-			var go = new GameObject(name, components);
-			if (parent != null) go.transform.parent = parent.transform;
-			return go;
-		}
-		static UILabel Label(string name, GameObject parent) { return New(name, parent).AddComponent<UILabel>(); }
-		static GameObject Button(string name, GameObject parent, MonoBehaviour target, string method)
-		{
-			var go = New(name, parent, typeof(BoxCollider), typeof(UIButton));
-			go.GetComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-			return go;
-		}
-		static void SetField(object target, string field, object value)
-		{
-			target.GetType().GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(target, value);
-		}
 		static GameObject ServerDialog(GameObject parent)
 		{
-			var dialog = New("CommonServerDialog", parent).AddComponent<CommonYesNoDialog>();
-			dialog.m_YesBtn = New("YesBtn", dialog.gameObject);
-			dialog.m_NoBtn = New("NoBtn", dialog.gameObject);
-			dialog.m_OkBtn = New("OkBtn", dialog.gameObject);
+			var dialog = Add<CommonYesNoDialog>("CommonServerDialog", parent);
+			dialog.m_YesBtn = Create("YesBtn", dialog.gameObject);
+			dialog.m_NoBtn = Create("NoBtn", dialog.gameObject);
+			dialog.m_OkBtn = Create("OkBtn", dialog.gameObject);
 			return dialog.gameObject;
 		}
 
 		static void BattleScene()
 		{
-			var bm = New("BattleManager").AddComponent<BattleManager>();
+			var bm = Add<BattleManager>("BattleManager");
 			bm.m_ManaLabelNow = Label("ManaLabel", bm.gameObject);
 			bm.m_CharaApperCountLbl = Label("CharaCountLabel", bm.gameObject);
 			bm.m_LevelLabel = Label("LevelLabel", bm.gameObject);
 			bm.m_ProductCostLabe = Label("CostLabel", bm.gameObject);
-			bm.m_PowerUpBtn = New("PowerUpBtn", bm.gameObject, typeof(BoxCollider)).AddComponent<UIButton>();
-			bm.m_MaskSprite = New("Mask", bm.gameObject).AddComponent<UISprite>();
-			bm.m_ManaEffect = New("ManaEffect", bm.gameObject);
-			bm.m_Background = New("Background", bm.gameObject, typeof(TweenScale));
-			New("CastleEnemy");
-			New("UICannonBtn", null, typeof(BoxCollider), typeof(UIButton), typeof(CannonController));
-			var castle = New("CastleSuppoter", null, typeof(SpriteRenderer)).AddComponent<CastleSupporterCtrl>();
+			bm.m_PowerUpBtn = Create("PowerUpBtn", bm.gameObject, typeof(BoxCollider)).AddComponent<UIButton>();
+			bm.m_MaskSprite = Add<UISprite>("Mask", bm.gameObject);
+			bm.m_ManaEffect = Create("ManaEffect", bm.gameObject);
+			bm.m_Background = Create("Background", bm.gameObject, typeof(TweenScale));
+			Create("CastleEnemy");
+			Create("UICannonBtn", null, typeof(BoxCollider), typeof(UIButton), typeof(CannonController));
+			var castle = Create("CastleSuppoter", null, typeof(SpriteRenderer)).AddComponent<CastleSupporterCtrl>();
 			castle.m_parentObject = castle.m_CameraPosObject = castle.gameObject;
-			castle.m_CastleLife = New("CastleLife", castle.gameObject).AddComponent<CastleLife>();
-			SetField(castle.m_CastleLife, "lifeSlider", New("LifeSlider", castle.gameObject).AddComponent<Slider>());
-			SetField(castle.m_CastleLife, "lifeSliderDelayed", New("LifeSliderDelayed", castle.gameObject).AddComponent<Slider>());
-			SetField(castle.m_CastleLife, "counterText", New("LifeText", castle.gameObject).AddComponent<Text>());
+			castle.m_CastleLife = Add<CastleLife>("CastleLife", castle.gameObject);
+			SetField(castle.m_CastleLife, "lifeSlider", Add<Slider>("LifeSlider", castle.gameObject));
+			SetField(castle.m_CastleLife, "lifeSliderDelayed", Add<Slider>("LifeSliderDelayed", castle.gameObject));
+			SetField(castle.m_CastleLife, "counterText", Add<Text>("LifeText", castle.gameObject));
 		}
 
 		static void ResultScene()
 		{
-			var root = New("UIRootEnd");
-			var disp = New("Result", root).AddComponent<BattleResultDisp>();
-			disp.m_WinSprite = New("WinSprite", root);
-			disp.m_LoseSprite = New("LoseSprite", root);
-			disp.m_GetItemGrid = New("ItemGrid", root).AddComponent<UIGrid>();
+			var root = Create("UIRootEnd");
+			var disp = Add<BattleResultDisp>("Result", root);
+			disp.m_WinSprite = Create("WinSprite", root);
+			disp.m_LoseSprite = Create("LoseSprite", root);
+			disp.m_GetItemGrid = Add<UIGrid>("ItemGrid", root);
 			disp.m_EXPlabel = Label("EXPLabel", root);
 			disp.m_CommonServerDialog = ServerDialog(root);
-			disp.m_ItemInvocationSprite = New("ItemInvocationSprite", root);
+			disp.m_ItemInvocationSprite = Create("ItemInvocationSprite", root);
 			Label("ItemInvocationDisp", disp.m_ItemInvocationSprite);
-			var finish = New("FinishButton", root, typeof(BoxCollider)).AddComponent<BattleFinish>();
+			var finish = Create("FinishButton", root, typeof(BoxCollider)).AddComponent<BattleFinish>();
 			finish.m_CloseObject = root;
-			finish.m_TouchLabel = New("TouchLabel", root);
+			finish.m_TouchLabel = Create("TouchLabel", root);
 		}
 
 		static void EndlessResultScene()
 		{
-			var root = New("UIRootEnd");
-			var disp = New("Result", root).AddComponent<BattleResultDispEndless>();
-			disp.m_ResultSprite = New("ResultSprite", root);
-			disp.m_GetItemGrid = New("ItemGrid", root).AddComponent<UIGrid>();
+			var root = Create("UIRootEnd");
+			var disp = Add<BattleResultDispEndless>("Result", root);
+			disp.m_ResultSprite = Create("ResultSprite", root);
+			disp.m_GetItemGrid = Add<UIGrid>("ItemGrid", root);
 			disp.m_EXPlabel = Label("EXPLabel", root);
 			disp.m_CommonServerDialog = ServerDialog(root);
-			disp.m_ItemInvocationSprite = New("ItemInvocationSprite", root);
-			var finish = New("FinishButton", root, typeof(BoxCollider)).AddComponent<BattleFinishEndless>();
+			disp.m_ItemInvocationSprite = Create("ItemInvocationSprite", root);
+			var finish = Create("FinishButton", root, typeof(BoxCollider)).AddComponent<BattleFinishEndless>();
 			finish.m_CloseObject = root;
-			finish.m_TouchLabel = New("TouchLabel", root);
+			finish.m_TouchLabel = Create("TouchLabel", root);
 		}
 
 		static void TreasureScene()
 		{
-			var root = New("TreasureRoot");
-			var treasure = New("GetTreasure", root).AddComponent<SceneGetTreasure>();
-			treasure.m_GoldTreasureSprite = New("Gold", root);
-			treasure.m_SilverTreasureSprite = New("Silver", root);
-			treasure.m_CopperTreasureSprite = New("Copper", root);
+			var root = Create("TreasureRoot");
+			var treasure = Add<SceneGetTreasure>("GetTreasure", root);
+			treasure.m_GoldTreasureSprite = Create("Gold", root);
+			treasure.m_SilverTreasureSprite = Create("Silver", root);
+			treasure.m_CopperTreasureSprite = Create("Copper", root);
 			treasure.m_InfoLabel = Label("TreasureInfo", root);
 			treasure.m_CloseObject = root;
-			treasure.m_HeaderSprite = New("Header", root);
-			treasure.m_TreasureInvocationSprite = New("TreasureInvocationSprite", root);
+			treasure.m_HeaderSprite = Create("Header", root);
+			treasure.m_TreasureInvocationSprite = Create("TreasureInvocationSprite", root);
 			Label("TreasureInvocationDisp", treasure.m_TreasureInvocationSprite);
 		}
 
@@ -178,25 +156,25 @@ namespace Game.Tests
 		{
 			var icon = Engine.CreatePrefab("GetItemStageResult");
 			icon.AddComponent<GetItemStageResult>();
-			New("GetItemSprite", icon).AddComponent<UISprite>();
-			New("FlashSprite", icon).AddComponent<TweenAlpha>();
-			New("TresureBoxSprite", icon);
+			Add<UISprite>("GetItemSprite", icon);
+			Add<TweenAlpha>("FlashSprite", icon);
+			Create("TresureBoxSprite", icon);
 		}
 
 		const string ContinueText = "ジュエリーを20個使ってコンティニューしますか？";
 
 		static void ContinueDialog()
 		{
-			var root = New("ContineDialog");
+			var root = Create("ContineDialog");
 			var info = Label("ContinueInfo", root);
 			info.text = ContinueText;
-			var yes = New("ContinueYes", root, typeof(BoxCollider)).AddComponent<BattleContinue>();
+			var yes = Create("ContinueYes", root, typeof(BoxCollider)).AddComponent<BattleContinue>();
 			yes.m_CloseScene = root;
 			yes.m_InfoLabel = info;
-			var ok = New("ContinueOk", root, typeof(BoxCollider)).AddComponent<BattleContineEnd>();
+			var ok = Create("ContinueOk", root, typeof(BoxCollider)).AddComponent<BattleContineEnd>();
 			ok.m_CloseObject = root;
 			ok.gameObject.SetActive(false);
-			var no = New("ContinueNo", root, typeof(BoxCollider)).AddComponent<BattleContineNo>();
+			var no = Create("ContinueNo", root, typeof(BoxCollider)).AddComponent<BattleContineNo>();
 			no.m_YesButton = yes.gameObject;
 			no.m_OkButton = ok.gameObject;
 			no.m_InfoLabel = info;
@@ -204,14 +182,14 @@ namespace Game.Tests
 
 		static void PauseBox()
 		{
-			var root = New("BattlePauseBox");
-			var finish = New("PauseFinish", root).AddComponent<BattlePauseFinish>();
+			var root = Create("BattlePauseBox");
+			var finish = Add<BattlePauseFinish>("PauseFinish", root);
 			finish.m_PauseInfoLabel = Label("PauseInfo", root);
 			finish.m_CloseObject = root;
 			finish.m_Btnworldmap = Button("BattleEndBtn", root, finish, "BattleEndBtn_OnClick");
 			finish.m_YesBtn = Button("PauseYesBtn", root, finish, "YesBtn_OnClick");
 			finish.m_NoBtn = Button("PauseNoBtn", root, finish, "NoBtn_OnClick");
-			New("PauseCancelBtn", root, typeof(BoxCollider)).AddComponent<BattlePauseCancel>().CloseObject = root;
+			Create("PauseCancelBtn", root, typeof(BoxCollider)).AddComponent<BattlePauseCancel>().CloseObject = root;
 		}
 
 		// ---- jobs ----
@@ -227,31 +205,31 @@ namespace Game.Tests
 			EndBattle(true);
 
 			Assert.True(GameObject.Find("UIRootEnd/WinSprite").activeSelf);
-			Assert.Equal("100", GameObject.Find("UIRootEnd/EXPLabel").GetComponent<UILabel>().text);
+			Assert.Equal("100", Text("UIRootEnd/EXPLabel"));
 			Assert.Equal("1", m_Progress[0]["ClearTimes"]);
 			Engine.RunFor(2f);
 			Assert.Equal("ItemShell", GameObject.Find("UIRootEnd/ItemGrid").GetComponentInChildren<UISprite>().spriteName);
 			Assert.Equal(100, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().TotalExpNow);
-			Press("UIRootEnd/FinishButton");
+			Click("UIRootEnd/FinishButton", 2f);
 			Assert.Equal("worldmap", Application.loadedLevelName);
 			Assert.Equal(1f, Time.timeScale);
 			int points = Save.ActionPointNow;
 			Engine.RunFor(180f);
 			Assert.Equal(points + 3, Save.ActionPointNow);
 			// the world map's guide: the next stage's monster joins, then the guide goes on to the power-up
-			var guide = New("WorldMapNaviButton", null, typeof(BoxCollider)).AddComponent<WorldMapNaviCtrl>();
+			var guide = Create("WorldMapNaviButton", null, typeof(BoxCollider)).AddComponent<WorldMapNaviCtrl>();
 			guide.m_NaviLabel = Label("NaviLabel", guide.gameObject);
-			guide.m_NaviDispSprite = New("NaviDisp", guide.gameObject);
-			guide.m_JoinCharaSprite = New("JoinChara", guide.gameObject).AddComponent<UISprite>();
+			guide.m_NaviDispSprite = Create("NaviDisp", guide.gameObject);
+			guide.m_JoinCharaSprite = Add<UISprite>("JoinChara", guide.gameObject);
 			ChapterMark();
 			Assert.StartsWith("新しいモンスターが", guide.m_NaviLabel.text);
 			Assert.Equal("SupporterR", guide.m_JoinCharaSprite.spriteName);
-			Press("WorldMapNaviButton", 0.1f);
+			Click("WorldMapNaviButton", 0.1f);
 			Assert.StartsWith("ステージクリアおめでとう♪", guide.m_NaviLabel.text);
 			Application.Quit();
 
 			Engine.Reset();
-			new GameObject("GlobalDataManager").AddComponent<CharaStatusInitLoad>();
+			Add<CharaStatusInitLoad>("GlobalDataManager");
 			Engine.Step();
 			Assert.Equal(1, Gdm.dictSaveMapStageData["BattleGrassland001_01_01"].CurrentStageClearTimes);
 			Assert.True(Gdm.dictSaveMapStageData.ContainsKey("BattleGrassland001_01_02"));
@@ -285,8 +263,6 @@ namespace Game.Tests
 			Engine.RunFor(2.1f);
 		}
 
-		static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-
 		[Fact]
 		public void ContinueWithTwentyJewelsSpendsThemAndRestoresTheCastle()
 		{
@@ -294,7 +270,7 @@ namespace Game.Tests
 			LoseBattle();
 			int jewels = Save.JewelyNow;
 
-			Press("ContineDialog/ContinueYes");
+			Click("ContineDialog/ContinueYes", 2f);
 
 			Assert.Equal(jewels - 20, Save.JewelyNow);
 			Assert.Equal(jewels - 20, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().JewelyNow);
@@ -312,9 +288,9 @@ namespace Game.Tests
 			LoseBattle();
 			Save.JewelyNow = 10;
 
-			Press("ContineDialog/ContinueYes");
+			Click("ContineDialog/ContinueYes", 2f);
 			Assert.StartsWith("ジュエリーが不足しています。", Text("ContineDialog/ContinueInfo"));
-			Press("ContineDialog/ContinueYes");
+			Click("ContineDialog/ContinueYes", 2f);
 
 			Assert.Equal("SceneShopBillingBattleEnd", Engine.Levels[Engine.Levels.Count - 1]);
 			Assert.Equal(10, Save.JewelyNow);
@@ -328,10 +304,10 @@ namespace Game.Tests
 			StartBattle("BattleGrassland001_01_01");
 			LoseBattle();
 
-			Press("ContineDialog/ContinueNo");
+			Click("ContineDialog/ContinueNo", 2f);
 			Assert.StartsWith("【Ｔｉｐｓ】", Text("ContineDialog/ContinueInfo"));
 			Assert.Null(GameObject.Find("ContineDialog/ContinueYes"));
-			Press("ContineDialog/ContinueOk", 3f);
+			Click("ContineDialog/ContinueOk", 3f);
 
 			Assert.Equal("worldmap", Application.loadedLevelName);
 			Assert.Equal(0, Gdm.dictSaveMapStageData["BattleGrassland001_01_01"].CurrentStageClearTimes);
@@ -355,9 +331,9 @@ namespace Game.Tests
 			Assert.Equal(0f, Time.timeScale);
 			Assert.Equal(Save.ActionPointMax - 5, Save.ActionPointNow);
 
-			Press("BattlePauseBox/BattleEndBtn");
+			Click("BattlePauseBox/BattleEndBtn", 2f);
 			Assert.Contains("行動力が戻ります", Text("BattlePauseBox/PauseInfo"));
-			Press("BattlePauseBox/PauseYesBtn", 3f);
+			Click("BattlePauseBox/PauseYesBtn", 3f);
 
 			Assert.Equal(Save.ActionPointMax, Save.ActionPointNow);
 			Assert.Equal(1, Save.useItemSpeedUpStock);
@@ -371,10 +347,10 @@ namespace Game.Tests
 			StartBattle("BattleGrassland001_01_01");
 			PauseAfter(61f);
 
-			Press("BattlePauseBox/BattleEndBtn");
+			Click("BattlePauseBox/BattleEndBtn", 2f);
 			Assert.DoesNotContain("行動力が戻ります", Text("BattlePauseBox/PauseInfo"));
 			int points = Save.ActionPointNow;
-			Press("BattlePauseBox/PauseYesBtn", 3f);
+			Click("BattlePauseBox/PauseYesBtn", 3f);
 
 			Assert.Equal(points, Save.ActionPointNow);
 			Assert.Equal("worldmap", Application.loadedLevelName);
@@ -387,10 +363,10 @@ namespace Game.Tests
 			PauseAfter(5f);
 			string first = Text("BattlePauseBox/PauseInfo");
 
-			Press("BattlePauseBox/BattleEndBtn");
-			Press("BattlePauseBox/PauseNoBtn");
+			Click("BattlePauseBox/BattleEndBtn", 2f);
+			Click("BattlePauseBox/PauseNoBtn", 2f);
 			Assert.Equal(first, Text("BattlePauseBox/PauseInfo"));
-			Press("BattlePauseBox/PauseCancelBtn");
+			Click("BattlePauseBox/PauseCancelBtn", 2f);
 
 			Assert.Null(GameObject.Find("BattlePauseBox"));
 			Assert.False(Gdm.g_isPauseFlg);
@@ -410,7 +386,7 @@ namespace Game.Tests
 			Assert.Equal(exp + 250, Save.TotalExpNow);
 			Assert.Equal("1", m_Progress[0]["ClearTimes"]);
 			Engine.RunFor(2f);
-			Press("UIRootEnd/FinishButton", 3f);
+			Click("UIRootEnd/FinishButton", 3f);
 			Assert.Equal("worldmap", Application.loadedLevelName);
 		}
 

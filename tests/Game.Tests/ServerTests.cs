@@ -7,6 +7,7 @@ using BackendlessAPI.Persistence;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Launcher;
 using Gift = BackendlessConsts.UserPrivateGifts;
 using Info = BackendlessConsts.UserPrivateInfo;
 using Notice = BackendlessConsts.AllUserNotification;
@@ -35,19 +36,6 @@ namespace Game.Tests
 				DispTitle = title, isActive = true, isLocalAcquisitioned = taken, StartDate = DateTime.UtcNow.AddDays(-1), DeadlineDate = DateTime.UtcNow.AddDays(7) });
 		}
 
-		static GameObject Create(string name, GameObject parent = null)
-		{
-			var go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
-			return go;
-		}
-
-		static void Click(string name)
-		{
-			GameObject.Find(name).SendMessage("OnClick");
-			Engine.RunFor(0.2f);
-		}
-
 		/// <summary>The gift box: the row prefab that GiftItemGrid loads, the scroll view with the grid, and the receive-all button.</summary>
 		internal static void BuildGiftBox()
 		{
@@ -67,7 +55,7 @@ namespace Game.Tests
 			var grid = Create("GiftItemGrid", view);
 			grid.AddComponent<UIGrid>();
 			grid.AddComponent<GiftItemGrid>().m_NoGiftsLabel = Create("NoGiftsLabel", view);
-			Create("AllGiftsReciveButton").AddComponent<AllGiftsReciveButton>();
+			Add<AllGiftsReciveButton>("AllGiftsReciveButton");
 			Engine.RunFor(0.2f);
 		}
 
@@ -154,7 +142,7 @@ namespace Game.Tests
 				notices.Save(new Notice { NotificationType = "present", PresentID = "P4", isActive = true, PresentTargetDay = Now.AddDays(-9), DeadlineDate = Now.AddDays(-2) });
 				Backendless.Events.Handle("AllUserSendPresent", args => new Hashtable { { "result", true }, { "PresentID_Count", args.Count } });
 			});
-			var mark = Create("GiftInfoMark").AddComponent<GiftInfoMark>();
+			var mark = Add<GiftInfoMark>("GiftInfoMark");
 			mark.m_InfoMarkSprite = Create("InfoMarkSprite", mark.gameObject);
 			Engine.Step();
 
@@ -168,8 +156,8 @@ namespace Game.Tests
 		/// <summary>The daily ticket's dialog, its button, and the login bonus scene's close button when that scene is added.</summary>
 		static void BuildDailyTicketDialog()
 		{
-			var dialog = Create("CommonGiftsDialog").AddComponent<CommonGiftsDialog>();
-			dialog.m_TitleLabel = Create("Title", dialog.gameObject).AddComponent<UILabel>();
+			var dialog = Add<CommonGiftsDialog>("CommonGiftsDialog");
+			dialog.m_TitleLabel = Add<UILabel>("Title", dialog.gameObject);
 			dialog.m_NomalticketSprite = Create("NomalTicket", dialog.gameObject);
 			dialog.m_PlatinumTicketSprite = Create("PlatinumTicket", dialog.gameObject);
 			dialog.m_OkBtn = Create("DailyTicketGetBtn", dialog.gameObject);
@@ -177,7 +165,7 @@ namespace Game.Tests
 			Engine.LevelLoaded = level => {
 				if (level != "SceneOptionLoginBonus") return;
 				var root = Create("SceneOptionLoginBonus");
-				Create("CloseBtn", root).AddComponent<SceneOptionLoginBonusCloseBtn>().m_closeObject = root;
+				Add<SceneOptionLoginBonusCloseBtn>("CloseBtn", root).m_closeObject = root;
 			};
 			Engine.Step();
 		}
@@ -247,7 +235,7 @@ namespace Game.Tests
 		{
 			Launcher.Launch();
 			PlayerPrefs.SetInt("EveryDayLoginBonusCount", 31);
-			Create("test").AddComponent<test>();
+			Add<test>("test");
 			Engine.Step();
 
 			Click("test");
@@ -270,9 +258,9 @@ namespace Game.Tests
 			btn.m_Panel = panel;
 			btn.m_InputObjects = Create("Input", panel);
 			btn.m_InputField = btn.m_InputObjects.AddComponent<UnityEngine.UI.InputField>();
-			btn.m_ErrText = Create("ErrText", panel).AddComponent<UILabel>();
+			btn.m_ErrText = Add<UILabel>("ErrText", panel);
 			btn.m_ConfirmationObjects = Create("Confirmation", panel);
-			btn.m_ConfirmationText = Create("ConfirmationText", btn.m_ConfirmationObjects).AddComponent<UILabel>();
+			btn.m_ConfirmationText = Add<UILabel>("ConfirmationText", btn.m_ConfirmationObjects);
 			Engine.Step();
 
 			Click("SerialNoPanel/SerialNoSendBtn");

@@ -1,28 +1,12 @@
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Launcher;
 
 namespace Game.Tests
 {
 	/// <summary>The battle-item shop ("SceneShopBillingBattleEnd"): items and the carry limit bought with jewels.</summary>
 	public class ShopTests
 	{
-		static GameObject Create(string name, GameObject parent, params System.Type[] components)
-		{
-			var go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
-			foreach (var t in components) go.AddComponent(t);
-			return go;
-		}
-
-		static GameObject Button(string name, GameObject parent, MonoBehaviour target, string method)
-		{
-			var go = Create(name, parent, typeof(BoxCollider), typeof(UIButton));
-			go.GetComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-			return go;
-		}
-
-		static UILabel Label(string name, GameObject parent) { return Create(name, parent, typeof(UILabel)).GetComponent<UILabel>(); }
-
 		/// <summary>The title's data manager, then the shop scene as it is loaded over the map: its dialog, tabs, jewel label, one entry with its stock label and description, the close button.</summary>
 		static GameObject OpenShop(useItemBtn.ItemName item, int pack, int cost)
 		{
@@ -68,14 +52,6 @@ namespace Game.Tests
 			return root;
 		}
 
-		static void Press(string path)
-		{
-			GameObject.Find(path).SendMessage("OnClick");
-			Engine.Step();
-		}
-
-		static string Text(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-
 		[Fact]
 		public void BuyingAnItemAfterYesAddsItsPackSpendsThePriceAndTheShopCloses()
 		{
@@ -86,14 +62,14 @@ namespace Game.Tests
 			Engine.Step();
 			Assert.Equal("3個セット", Text("UI RootBilling/SpeedUp/Set"));
 			Assert.Null(GameObject.Find("UI RootBilling/CommonYesNoDialog"));
-			Press("UI RootBilling/SpeedUp/InfoButton");
-			Press("UI RootBilling/DescriptionPanel/CloseButton");
+			Click("UI RootBilling/SpeedUp/InfoButton");
+			Click("UI RootBilling/DescriptionPanel/CloseButton");
 			Assert.Null(GameObject.Find("UI RootBilling/DescriptionPanel"));
 
-			Press("UI RootBilling/SpeedUp/ExchengeButton");
+			Click("UI RootBilling/SpeedUp/ExchengeButton");
 			Assert.Equal("購入確認", Text("UI RootBilling/CommonYesNoDialog/Title"));
 			Assert.Equal(0, GlobalDataManager.gSaveGameData.useItemSpeedUpStock);
-			Press("UI RootBilling/CommonYesNoDialog/YesBtn");
+			Click("UI RootBilling/CommonYesNoDialog/YesBtn");
 			Engine.Step();
 
 			Assert.Equal(3, GlobalDataManager.gSaveGameData.useItemSpeedUpStock);
@@ -104,7 +80,7 @@ namespace Game.Tests
 			Assert.Equal("70", Text("UI RootBilling/Jewely"));
 			Assert.Null(GameObject.Find("UI RootBilling/CommonYesNoDialog"));
 
-			Press("UI RootBilling/CloseButton");
+			Click("UI RootBilling/CloseButton");
 			Assert.Null(GameObject.Find("UI RootBilling"));
 		}
 
@@ -114,10 +90,10 @@ namespace Game.Tests
 			OpenShop(useItemBtn.ItemName.Bomb, 5, 50);
 			GlobalDataManager.gSaveGameData.JewelyNow = 40;
 
-			Press("UI RootBilling/Bomb/ExchengeButton");
+			Click("UI RootBilling/Bomb/ExchengeButton");
 			Assert.Equal("ジュエリー不足", Text("UI RootBilling/CommonYesNoDialog/Title"));
 			Assert.Null(GameObject.Find("UI RootBilling/CommonYesNoDialog/YesBtn"));
-			Press("UI RootBilling/CommonYesNoDialog/OkBtn");
+			Click("UI RootBilling/CommonYesNoDialog/OkBtn");
 			Engine.Step();
 
 			Assert.True(GameObject.Find("JewelryTab").GetComponent<UIToggle>().value);
@@ -135,8 +111,8 @@ namespace Game.Tests
 			Assert.Equal("80", Text("UI RootBilling/MaxHolding/Cost"));
 			Assert.Equal("+1(現在:1個)", Text("UI RootBilling/MaxHolding/Set"));
 
-			Press("UI RootBilling/MaxHolding/ExchengeButton");
-			Press("UI RootBilling/CommonYesNoDialog/YesBtn");
+			Click("UI RootBilling/MaxHolding/ExchengeButton");
+			Click("UI RootBilling/CommonYesNoDialog/YesBtn");
 			Engine.Step();
 
 			Assert.Equal(2, GlobalDataManager.gSaveGameData.BattleItemMaxHolding);

@@ -3,6 +3,7 @@ using System.IO;
 using BackendlessAPI;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Launcher;
 
 namespace Game.Tests
 {
@@ -16,17 +17,11 @@ namespace Game.Tests
 			if (Directory.Exists(m_Data)) Directory.Delete(m_Data, true);
 		}
 
-		static void Press(string name)
-		{
-			GameObject.Find(name).SendMessage("OnClick");
-			Engine.RunFor(2f);
-		}
-
 		[Fact]
 		public void FirstStartRegistersTheUserAndShowsTheNamePanel()
 		{
 			Launcher.Launch();
-			Press("StartButton");
+			Click("StartButton", 2f);
 
 			Assert.Equal(SystemInfo.deviceUniqueIdentifier, Backendless.UserService.CurrentUser.GetProperty("localuserId"));
 			Assert.Equal(GlobalDataManager.gSaveGameData.DisplayUserID, Backendless.UserService.CurrentUser.GetProperty("displayUserID"));
@@ -43,11 +38,11 @@ namespace Game.Tests
 		{
 			Application.persistentDataPath = m_Data;
 			Launcher.Launch(null, Launcher.GiftsDialog);
-			Press("StartButton");
-			Press("PlayerNamePanel/PlayerNameOkButton");
+			Click("StartButton", 2f);
+			Click("PlayerNamePanel/PlayerNameOkButton", 2f);
 			Assert.Equal("worldmap", Application.loadedLevelName);
 			Assert.True(GameObject.Find("CommonGiftsDialog/NomalTicket").activeSelf);
-			Press("CommonGiftsDialog/DailyTicketGetBtn");
+			Click("CommonGiftsDialog/DailyTicketGetBtn", 2f);
 			Assert.Equal(1, GlobalDataManager.gSaveGameData.Now_GachaTicketNomal);
 			Assert.Equal(1, Backendless.Persistence.Of<BackendlessConsts.UserPrivateInfo>().FindFirst().GachaTicketNomalCountNow);
 			Assert.Equal("SceneOptionLoginBonus", Engine.Levels[Engine.Levels.Count - 1]);
@@ -55,7 +50,7 @@ namespace Game.Tests
 			Application.Quit();
 
 			Launcher.Launch(null, Launcher.GiftsDialog);
-			Press("StartButton");
+			Click("StartButton", 2f);
 
 			Assert.Equal(user, Backendless.UserService.CurrentUser.UserId);
 			Assert.Single(Backendless.Persistence.Of<BackendlessConsts.Users>().Find(new BackendlessAPI.Persistence.BackendlessDataQuery()).Data);

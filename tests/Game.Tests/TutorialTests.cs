@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Launcher;
 
 namespace Game.Tests
 {
@@ -11,35 +12,8 @@ namespace Game.Tests
 		{
 			Engine.Reset();
 			BackendlessAPI.Backendless.Reset();
-			new GameObject("GlobalDataManager").AddComponent<CharaStatusInitLoad>();
-			new GameObject("SceneManager").AddComponent<SceneManager>();
-			Engine.Step();
-		}
-
-		static T Add<T>(string name, Transform parent = null) where T : Component
-		{
-			var go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent;
-			return go.AddComponent<T>();
-		}
-
-		static T Touchable<T>(string name, Transform parent = null) where T : Component
-		{
-			return Add<BoxCollider>(name, parent).gameObject.AddComponent<T>();
-		}
-
-		static UIButton Button(string name, Transform parent = null)
-		{
-			var b = Touchable<UIButton>(name, parent);
-			b.gameObject.tag = "UIButton";
-			return b;
-		}
-
-		/// <summary>A tap as NGUI gives it: only to an object whose collider is on.</summary>
-		static void Tap(Component c)
-		{
-			Assert.True(c.GetComponent<Collider>().enabled, c.name + " takes no touch");
-			c.gameObject.SendMessage("OnClick");
+			Add<CharaStatusInitLoad>("GlobalDataManager");
+			Add<SceneManager>("SceneManager");
 			Engine.Step();
 		}
 
@@ -125,7 +99,7 @@ namespace Game.Tests
 		static UIButton WorldMap(out MapMarkCtrl mark, out WorldMapNaviCtrl navi)
 		{
 			Engine.LevelLoaded = level => { if (level == "SceneStageSelect") StageSelect(); };
-			var button = Button("PowerupButton");
+			var button = Button("PowerupButton", "UIButton");
 			mark = Add<SpriteRenderer>("MapMark").gameObject.AddComponent<MapMarkCtrl>();
 			mark.gameObject.tag = "UIButton";
 			mark.m_ChapterName = "Chapter001_Tutorial";

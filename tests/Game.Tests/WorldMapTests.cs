@@ -3,6 +3,7 @@ using BackendlessAPI;
 using Host;
 using UnityEngine;
 using Xunit;
+using static Game.Tests.Launcher;
 
 namespace Game.Tests
 {
@@ -30,34 +31,14 @@ namespace Game.Tests
 		}
 
 		// ---- scene building ----
-		static GameObject Obj(string name, GameObject parent, params Type[] types)
-		{
-			var go = new GameObject(name);
-			if (parent != null) go.transform.parent = parent.transform;
-			foreach (var t in types) go.AddComponent(t);
-			return go;
-		}
-		static T Add<T>(string name, GameObject parent) where T : Component { return Obj(name, parent, typeof(T)).GetComponent<T>(); }
-		static GameObject Button(string name, GameObject parent, MonoBehaviour target, string method)
-		{
-			var go = Obj(name, parent, typeof(BoxCollider), typeof(UIButton));
-			go.GetComponent<UIButton>().onClick.Add(new EventDelegate(target, method));
-			return go;
-		}
 
 		const string Map = "UI Root/WorldPanel/", Panel = "StageSelectPopup/StageSelectPanel/", Row = Panel + "ScrollView/Grid/99_StageInfoItem",
 			Battle = Panel + "isBattleDialog(Clone)/", Refill = "StageSelectPopup/ActionPointMaxDialog/ActionPointCamera/";
 
-		static void Press(string path, float seconds = 0.1f)
-		{
-			GameObject.Find(path).SendMessage("OnClick");
-			Engine.RunFor(seconds);
-		}
-
 		/// <summary>The world map: its panel, the city dialog, the chapter marks, and the action point button with its dialog.</summary>
 		static void WorldMap()
 		{
-			var panel = Obj("WorldPanel", Obj("UI Root", null));
+			var panel = Create("WorldPanel", Create("UI Root"));
 			var city = Add<CommonCityDialog>("CommonCityDialog", panel);
 			city.m_TitleLabel = Add<UILabel>("Title", city.gameObject);
 			city.m_InfoLabel = Add<UILabel>("Info", city.gameObject);
@@ -69,20 +50,20 @@ namespace Game.Tests
 			joinDialog.m_CharaSprite = Add<UISprite>("Chara", join);
 			Button("CloseBtn", join, joinDialog, "MonsterJoinDialogClose");
 			foreach (var chapter in new[] { "Chapter001_Tutorial", "Chapter002_Grassland", "City001" }) {
-				var go = Obj(chapter, panel, typeof(SpriteRenderer), typeof(BoxCollider2D));
+				var go = Create(chapter, panel, typeof(SpriteRenderer), typeof(BoxCollider2D));
 				go.tag = "UIButton";
 				var mark = go.AddComponent<MapMarkCtrl>();
 				mark.m_ChapterName = chapter;
 				mark.m_OpenMode = chapter == "City001" ? MapMarkCtrl.OpenMode.city : MapMarkCtrl.OpenMode.Battle;
-				mark.m_InfoNewSprite = Obj("InfoNew", go);
-				mark.m_effect = Obj("Effect", go);
+				mark.m_InfoNewSprite = Create("InfoNew", go);
+				mark.m_effect = Create("Effect", go);
 				mark.m_MonsterJoinDialog = join;
 			}
 
-			var apButton = Obj("ActionPointButton", panel, typeof(BoxCollider)).AddComponent<ActionPointCommonDialogOpen>();
+			var apButton = Create("ActionPointButton", panel, typeof(BoxCollider)).AddComponent<ActionPointCommonDialogOpen>();
 			apButton.m_CommonYesNoDialog = YesNoDialog("ActionPointDialog", panel).gameObject;
-			var eventButton = Obj("EventStageButton", panel, typeof(BoxCollider)).AddComponent<EventStageCtrl>();
-			eventButton.m_InfoNewSprite = Obj("InfoNew", eventButton.gameObject);
+			var eventButton = Create("EventStageButton", panel, typeof(BoxCollider)).AddComponent<EventStageCtrl>();
+			eventButton.m_InfoNewSprite = Create("InfoNew", eventButton.gameObject);
 			Engine.Run(2);
 		}
 
@@ -101,9 +82,9 @@ namespace Game.Tests
 		/// the battle dialog prefab that a row opens, the refill dialog shown through its camera, a close button and the training navi.</summary>
 		static void StageSelectScene<T>() where T : MonoBehaviour
 		{
-			var popup = Obj("StageSelectPopup", null);
-			var panel = Obj("StageSelectPanel", popup);
-			var grid = Add<UIGrid>("Grid", Obj("ScrollView", panel, typeof(UIScrollView)));
+			var popup = Create("StageSelectPopup");
+			var panel = Create("StageSelectPanel", popup);
+			var grid = Add<UIGrid>("Grid", Create("ScrollView", panel, typeof(UIScrollView)));
 
 			var battle = Engine.CreatePrefab("isBattleDialog");
 			var battleDialog = battle.AddComponent<isBattleDialog>();
@@ -120,8 +101,8 @@ namespace Game.Tests
 				var item = row.AddComponent<StageInfoItem>();
 				item.m_TitleLabel = Add<UILabel>("Title", row);
 				item.m_DescriptionLabel = Add<UILabel>("Description", row);
-				item.m_StatusNewLabel = Obj("New", row);
-				item.m_StatusClearLabel = Obj("Clear", row);
+				item.m_StatusNewLabel = Create("New", row);
+				item.m_StatusClearLabel = Create("Clear", row);
 				item.m_SutaminaLabel = Add<UILabel>("Sutamina", row);
 				item.m_MedalSprite = Add<UISprite>("Medal", row);
 				item.isBattleDialogOrg = battleDialog;
@@ -129,30 +110,30 @@ namespace Game.Tests
 				var item = row.AddComponent<EventStageItem>();
 				item.m_TitleLabel = Add<UILabel>("Title", row);
 				item.m_DescriptionLabel = Add<UILabel>("Description", row);
-				item.m_StatusNewLabel = Obj("New", row);
-				item.m_StatusClearLabel = Obj("Clear", row);
+				item.m_StatusNewLabel = Create("New", row);
+				item.m_StatusClearLabel = Create("Clear", row);
 				item.m_SutaminaLabel = Add<UILabel>("Sutamina", row);
 				item.m_DeadlineLabel = Add<UILabel>("Deadline", row);
 				item.isBattleDialogOrg = battleDialog;
 			}
 
 			var refill = YesNoDialog("ActionPointMaxDialog", popup);
-			var camera = Obj("ActionPointCamera", refill.gameObject);
+			var camera = Create("ActionPointCamera", refill.gameObject);
 			foreach (var part in new Component[] { refill.m_TitleLabel, refill.m_InfoLabel, refill.m_YesBtn.transform, refill.m_NoBtn.transform, refill.m_OkBtn.transform })
 				part.transform.parent = camera.transform;
 			camera.SetActive(false);
 
-			var select = Obj("StageSelect", panel).AddComponent<T>();
+			var select = Add<T>("StageSelect", panel);
 			var header = Add<UILabel>("Header", panel);
-			var clear = Obj("ClearLabel", panel);
-			var crown = Obj("ClownSprite", panel);
+			var clear = Create("ClearLabel", panel);
+			var crown = Create("ClownSprite", panel);
 			if (select is StageSelectCtrl s) {
 				s.m_HeaderLabel = header; s.m_ItemGrid = grid.gameObject; s.m_StageInfoItemPrefabs_org = row; s.m_ClearLabel = clear; s.m_ClownSprite = crown;
 			} else if (select is EventStageSelect e) {
 				e.m_HeaderLabel = header; e.m_ItemGrid = grid.gameObject; e.m_EventStageItemBtnPrefabs_org = row; e.m_ClearLabel = clear; e.m_ClownSprite = crown;
 			}
-			Obj("CloseBtn", panel, typeof(BoxCollider)).AddComponent<CloseStageSelectPopup>().CloseObject = popup;
-			Obj("TrainingNavi", panel).AddComponent<TutorialDisp>().m_DispMode = TutorialDisp.DispMode.TutorialPlayNow;
+			Create("CloseBtn", panel, typeof(BoxCollider)).AddComponent<CloseStageSelectPopup>().CloseObject = popup;
+			Add<TutorialDisp>("TrainingNavi", panel).m_DispMode = TutorialDisp.DispMode.TutorialPlayNow;
 		}
 
 		static GameObject[] Rows() { return Array.ConvertAll(GameObject.Find(Panel + "ScrollView/Grid").GetComponent<UIGrid>().GetChildList().ToArray(), t => t.gameObject); }
@@ -176,14 +157,14 @@ namespace Game.Tests
 
 			Tap("Chapter001_Tutorial");
 			Assert.Contains("SceneStageSelect", Engine.Levels);
-			Assert.Equal("Tutorial", GameObject.Find(Panel + "Header").GetComponent<UILabel>().text);
+			Assert.Equal("Tutorial", Text(Panel + "Header"));
 
-			Press(Panel + "CloseBtn");
+			Click(Panel + "CloseBtn");
 			Assert.Null(GameObject.Find("StageSelectPopup"));
 			Tap("City001");
-			Assert.Equal("【City】に移動しますか？", GameObject.Find(Map + "CommonCityDialog/Info").GetComponent<UILabel>().text);
+			Assert.Equal("【City】に移動しますか？", Text(Map + "CommonCityDialog/Info"));
 			Engine.RunFor(0.5f);
-			Press(Map + "CommonCityDialog/EnterBtn", 1f);
+			Click(Map + "CommonCityDialog/EnterBtn", 1f);
 			Assert.Equal("TransInfo", Application.loadedLevelName);
 			Assert.Equal("City001", Save.CurrentChapterName);
 		}
@@ -217,7 +198,7 @@ namespace Game.Tests
 
 			Assert.Equal("SupporterR", GameObject.Find(Map + "MonsterJoinDialog(Clone)/Chara").GetComponent<UISprite>().spriteName);
 			Assert.True(GlobalDataManager.dictSaveCharaStatus["SupporterR"].isTeamJoin);
-			Press(Map + "MonsterJoinDialog(Clone)/CloseBtn");
+			Click(Map + "MonsterJoinDialog(Clone)/CloseBtn");
 			Assert.Null(GameObject.Find(Map + "MonsterJoinDialog(Clone)"));
 
 			Application.LoadLevel("worldmap");
@@ -232,9 +213,9 @@ namespace Game.Tests
 			Launch();
 			WorldMap();
 			GameObject.Find(Map + "Chapter001_Tutorial").transform.position = new Vector3(5f, 3f, 0f);
-			var map = Obj("BaseUI", null, typeof(SpriteRenderer), typeof(ObjectUtil));
+			var map = Create("BaseUI", null, typeof(SpriteRenderer), typeof(ObjectUtil));
 			map.GetComponent<SpriteRenderer>().bounds = new Bounds(Vector3.zero, new Vector3(40f, 30f, 0f));
-			var cam = Obj("Main Camera", null, typeof(Camera));
+			var cam = Create("Main Camera", null, typeof(Camera));
 			cam.tag = "MainCamera";
 			cam.GetComponent<Camera>().orthographicSize = 11f;
 			cam.transform.position = new Vector3(0f, 0f, -10f);
@@ -257,22 +238,22 @@ namespace Game.Tests
 			Launch();
 			PlayerPrefs.SetInt("CityTutorial", 1);
 			WorldMap();
-			var label = Obj("MapLabel", null, typeof(UILabel)).AddComponent<MapLabelCtrl>();
+			var label = Create("MapLabel", null, typeof(UILabel)).AddComponent<MapLabelCtrl>();
 			label.setParam("Grassland");
-			Obj("SubQuestNavi", GameObject.Find("UI Root/WorldPanel"), typeof(BoxCollider)).AddComponent<NaviBtnCtrl>().m_Mode = NaviBtnCtrl.Mode.SubQuestInfo;
-			Obj("CityName", null).AddComponent<CityNameSprite>();
-			Obj("CityGuide", null).AddComponent<CityPlayerPrefsCheck>().m_KeyName = "CityTutorial";
-			Obj("CityGuideReverse", null).AddComponent<CityPlayerPrefsCheck>().m_KeyName = "CityTutorialNotPlayed";
+			Create("SubQuestNavi", GameObject.Find("UI Root/WorldPanel"), typeof(BoxCollider)).AddComponent<NaviBtnCtrl>().m_Mode = NaviBtnCtrl.Mode.SubQuestInfo;
+			Add<CityNameSprite>("CityName");
+			Add<CityPlayerPrefsCheck>("CityGuide").m_KeyName = "CityTutorial";
+			Add<CityPlayerPrefsCheck>("CityGuideReverse").m_KeyName = "CityTutorialNotPlayed";
 			Engine.Step();
 
-			Assert.Equal("Grassland", GameObject.Find(Map + "MapLabel").GetComponent<UILabel>().text);
+			Assert.Equal("Grassland", Text(Map + "MapLabel"));
 			Assert.True(Shown("CityGuide"));
 			Assert.False(Shown("CityGuideReverse"));
-			Press(Map + "SubQuestNavi", 5.5f);
+			Click(Map + "SubQuestNavi", 5.5f);
 			Assert.False(Shown(Map + "SubQuestNavi"));
 			Assert.False(Shown("CityName"));
 			Application.LoadLevel("worldmap");
-			Obj("SubQuestNavi", null, typeof(BoxCollider)).AddComponent<NaviBtnCtrl>().m_Mode = NaviBtnCtrl.Mode.SubQuestInfo;
+			Create("SubQuestNavi", null, typeof(BoxCollider)).AddComponent<NaviBtnCtrl>().m_Mode = NaviBtnCtrl.Mode.SubQuestInfo;
 			Engine.Step();
 			Assert.False(Shown("SubQuestNavi"));
 		}
@@ -306,19 +287,19 @@ namespace Game.Tests
 		public void StartingAStageSpendsItsPointsAndLoadsItsScene()
 		{
 			Launch();
-			Press("StartButton");
-			Press("PlayerNamePanel/PlayerNameOkButton", 1.1f);
+			Click("StartButton");
+			Click("PlayerNamePanel/PlayerNameOkButton", 1.1f);
 			Assert.Equal("worldmap", Application.loadedLevelName);
 			PlayerPrefs.SetInt("EveryDayLoginBonusCount", 31);
-			Press("CommonGiftsDialog/DailyTicketGetBtn");	// the day's ticket, taken first
+			Click("CommonGiftsDialog/DailyTicketGetBtn");	// the day's ticket, taken first
 			WorldMap();
 			Tap("Chapter001_Tutorial");
 			int points = Save.ActionPointNow;
 
 			// still within the map's 1 s fade-in
-			Press(Row);
-			Assert.Equal("-5", Label(GameObject.Find(Panel + "isBattleDialog(Clone)"), "ActionPoint"));
-			Press(Battle + "YesBtn", 2.5f);
+			Click(Row);
+			Assert.Equal("-5", Text(Battle + "ActionPoint"));
+			Click(Battle + "YesBtn", 2.5f);
 
 			Assert.Equal(points - 5, Save.ActionPointNow);
 			Assert.Equal("BattleGrassland001_01_01", Save.CurrentStageName);
@@ -337,15 +318,15 @@ namespace Game.Tests
 			int jewels = Save.JewelyNow;
 			WorldMap();
 			Tap("Chapter001_Tutorial");
-			Press(Row);
-			Press(Battle + "YesBtn");
+			Click(Row);
+			Click(Battle + "YesBtn");
 
-			Assert.StartsWith("ジュエリー２０個で", Label(GameObject.Find("StageSelectPopup/ActionPointMaxDialog"), "ActionPointCamera/Info"));
-			Press(Refill + "YesBtn");
+			Assert.StartsWith("ジュエリー２０個で", Text(Refill + "Info"));
+			Click(Refill + "YesBtn");
 			Assert.Equal(Save.ActionPointMax, Save.ActionPointNow);
 			Assert.Equal(jewels - 20, Save.JewelyNow);
-			Assert.Equal("行動力全回復完了", Label(GameObject.Find("StageSelectPopup/ActionPointMaxDialog"), "ActionPointCamera/Title"));
-			Press(Refill + "OkBtn");
+			Assert.Equal("行動力全回復完了", Text(Refill + "Title"));
+			Click(Refill + "OkBtn");
 			Assert.False(Shown(Refill + "OkBtn"));
 			Assert.DoesNotContain("BattleGrassland001_01_01", Engine.Levels);
 		}
@@ -356,27 +337,27 @@ namespace Game.Tests
 			Launch();
 			WorldMap();
 			const string Dialog = Map + "ActionPointDialog";
-			Press(Map + "ActionPointButton");
-			Assert.Equal("行動力は満タンです。", Label(GameObject.Find(Dialog), "Info"));
-			Press(Dialog + "/OkBtn");
+			Click(Map + "ActionPointButton");
+			Assert.Equal("行動力は満タンです。", Text(Dialog + "/Info"));
+			Click(Dialog + "/OkBtn");
 			Assert.False(Shown(Dialog));
 
 			Save.ActionPointNow = 3;
 			Save.JewelyNow = 10;
-			Press(Map + "ActionPointButton");
-			Press(Dialog + "/YesBtn");
-			Assert.Equal("ジュエリー不足", Label(GameObject.Find(Dialog), "Title"));
-			Press(Dialog + "/YesBtn");
+			Click(Map + "ActionPointButton");
+			Click(Dialog + "/YesBtn");
+			Assert.Equal("ジュエリー不足", Text(Dialog + "/Title"));
+			Click(Dialog + "/YesBtn");
 			Assert.Contains("SceneShopBillingBattleEnd", Engine.Levels);
 			Assert.False(Shown(Dialog));
 
 			Tap("Chapter001_Tutorial");
 			Assert.Contains("SceneStageSelect", Engine.Levels);
-			Press(Panel + "CloseBtn");
+			Click(Panel + "CloseBtn");
 
 			Save.JewelyNow = 30;
-			Press(Map + "ActionPointButton");
-			Press(Dialog + "/YesBtn");
+			Click(Map + "ActionPointButton");
+			Click(Dialog + "/YesBtn");
 			Assert.Equal(Save.ActionPointMax, Save.ActionPointNow);
 			Assert.Equal(10, Save.JewelyNow);
 		}
@@ -402,12 +383,12 @@ namespace Game.Tests
 			WorldMap();
 			int points = Save.ActionPointNow;
 
-			Press(Map + "EventStageButton");
+			Click(Map + "EventStageButton");
 			var rows = Rows();
 			Assert.Equal(new[] { "May event" }, Array.ConvertAll(rows, r => Label(r, "Title")));
 
-			Press(Row);
-			Press(Battle + "YesBtn", 1.2f);
+			Click(Row);
+			Click(Battle + "YesBtn", 1.2f);
 			Assert.Equal(points - 5, Save.ActionPointNow);
 			Assert.Equal("BattleEvent001_01_01", Application.loadedLevelName);
 		}
@@ -422,14 +403,14 @@ namespace Game.Tests
 			Save.ActionPointNow = 1;
 			Save.JewelyNow = 10;
 			WorldMap();
-			Press(Map + "EventStageButton");
+			Click(Map + "EventStageButton");
 			Action startShort = () => {
-				Press(Row);
-				Press(Battle + "YesBtn");
-				Press(Refill + "YesBtn");
+				Click(Row);
+				Click(Battle + "YesBtn");
+				Click(Refill + "YesBtn");
 			};
 			startShort();
-			Press(Refill + "YesBtn");
+			Click(Refill + "YesBtn");
 			Assert.Contains("SceneShopBillingBattleEnd", Engine.Levels);
 
 			Save.JewelyNow = 30;
