@@ -50,8 +50,9 @@ public class GimmickCityItemGet : MonoBehaviour {
 	void Start () {
 		// 取得済みのアイテム（UniqueIDが現在のステージに記録済み）はマップに置かない
 		string stageName = GlobalDataManager.gSaveGameData.CurrentStageName;
-		if(GetComponent<ItemUID>() != null && MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData.ContainsKey(stageName)
-			&& MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData[stageName].PlacementItemUID.Contains(GetComponent<ItemUID>().uid)){
+		ItemUID itemUid = GetComponent<ItemUID>();
+		if(itemUid != null && MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData.ContainsKey(stageName)
+			&& MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData[stageName].PlacementItemUID.Contains(itemUid.uid)){
 			this.gameObject.SetActive(false);
 			return;
 		}

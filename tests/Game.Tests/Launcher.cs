@@ -22,6 +22,17 @@ namespace Game.Tests
 			Engine.RunFor(2f);
 		}
 
+		/// <summary>A new game with the title's data and scene managers only, no login.</summary>
+		public static GlobalDataManager NewGame()
+		{
+			Engine.Reset();
+			Backendless.Reset();
+			new GameObject("GlobalDataManager").AddComponent<CharaStatusInitLoad>();
+			new GameObject("SceneManager").AddComponent<SceneManager>();
+			Engine.Step();
+			return MonoSingleton<GlobalDataManager>.Instance;
+		}
+
 		/// <summary>The daily ticket's dialog scene, which the world map adds after a login that brought the day's ticket: its ticket sprites and its button.</summary>
 		public static void GiftsDialog(string level)
 		{

@@ -7,19 +7,10 @@ namespace Game.Tests
 	/// <summary>Popups and their locks, web pages, ad banners, quitting.</summary>
 	public class OptionTests
 	{
-		static GlobalDataManager Open()
-		{
-			Engine.Reset();
-			Add<CharaStatusInitLoad>("GlobalDataManager");
-			Add<SceneManager>("SceneManager");
-			Engine.Step();
-			return MonoSingleton<GlobalDataManager>.Instance;
-		}
-
 		[Fact]
 		public void APopupLocksTheTaggedButtonsAndItsCloseUnlocksThem()
 		{
-			var gdm = Open();
+			var gdm = NewGame();
 			Engine.LevelLoaded = level => {
 				if (level != "SceneOptionLoginBonus") return;
 				var popup = new GameObject("LoginBonusPopup");
@@ -55,7 +46,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheInfoPageOpensItsAddressInTheWebViewAndOfflineShowsTheMessage()
 		{
-			var gdm = Open();
+			var gdm = NewGame();
 			var option = Button("InfoButton", "OptionBtn");
 			// the option menu locks its buttons and picks the page before it opens the web view
 			MonoSingleton<SceneManager>.Instance.OptionButtonPauseCtrl(true);
@@ -95,7 +86,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheScenesBannerIsRegisteredOnceShownAndHiddenWithItsPopup()
 		{
-			Open();
+			NewGame();
 			var ad = iMobleManager.GetInstance().SPAds.Find(a => a.SceneName == "SceneCharaDialog");
 			int views = IMobileSdkAdsUnityPlugin.visibility.Count + (ad.AdViewId.HasValue ? 0 : 1);
 

@@ -8,15 +8,6 @@ namespace Game.Tests
 	/// <summary>The guides: first battle, world map, power-up screen. Each keeps its step in PlayerPrefs.</summary>
 	public class TutorialTests
 	{
-		static void NewGame()
-		{
-			Engine.Reset();
-			BackendlessAPI.Backendless.Reset();
-			Add<CharaStatusInitLoad>("GlobalDataManager");
-			Add<SceneManager>("SceneManager");
-			Engine.Step();
-		}
-
 		static int Step(string key) { return PlayerPrefs.GetInt(key, 0); }
 
 		// ---- first battle ----
