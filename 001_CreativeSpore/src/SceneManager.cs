@@ -88,8 +88,9 @@ public class SceneManager : MonoSingleton<SceneManager> {
 		// speed again during the fade, after transBattleEndtoWorldMap has set 1.
 		Time.timeScale = 1.0f;
 		// The day's ticket, marked as sent on the server at login, is handed over in its dialog
-		// when the world map opens; DailyTicketGetBtn clears the flag.
-		if ( Application.loadedLevelName == "worldmap" && MonoSingleton<GlobalDataManager>.Instance.isDailyTicketGet ) {
+		// when the world map opens after the first-start guide; DailyTicketGetBtn clears the flag.
+		if ( Application.loadedLevelName == "worldmap" && MonoSingleton<GlobalDataManager>.Instance.isDailyTicketGet
+			&& bool.Parse( PlayerPrefs.GetString( "isTutorial_Complate", "false" ) ) ) {
 			ShowBaseSceneAdd( "SceneCommonGiftsDialog" );
 		}
 	}
@@ -115,9 +116,11 @@ public class SceneManager : MonoSingleton<SceneManager> {
 	///都市マップへ遷移する処理
 	///</summary>
 	public void ExitCityMap( ) {
-		//プレイヤー名のパネルで入力された名前を保存
-		GlobalDataManager.gSaveGameData.PlayerName = m_PlayerNamePanel.GetComponentInChildren<UIInput>( ).value;
-		MonoSingleton<GlobalDataManager>.Instance.AllDataSave( );
+		//プレイヤー名のパネルで入力された名前を保存 (the panel is the title's; it is gone in the city)
+		if ( m_PlayerNamePanel != null ) {
+			GlobalDataManager.gSaveGameData.PlayerName = m_PlayerNamePanel.GetComponentInChildren<UIInput>( ).value;
+			MonoSingleton<GlobalDataManager>.Instance.AllDataSave( );
+		}
 		MonoSingleton<FadeManager>.Instance.LoadLevel( "worldmap", 1.0f );
 	}
 

@@ -133,6 +133,13 @@ namespace Game.Tests
 			Click("StartButton", 2f);
 			GameObject.Find("PlayerNamePanel").GetComponentInChildren<UIInput>().value = "Taro";
 			GameObject.Find("PlayerNamePanel/PlayerNameOkButton").SendMessage("OnClick");
+			Engine.RunFor(2f);
+			FadeManager.Instance.LoadLevel("TransInfo", 0.5f);	// into the city, and back by its way to the map
+			Engine.RunFor(1f);
+			MonoSingleton<SceneManager>.Instance.ExitCityMap();
+			Engine.RunFor(2f);
+			Assert.Equal("worldmap", Application.loadedLevelName);
+			Assert.Equal("Taro", GlobalDataManager.gSaveGameData.PlayerName);
 			var city = Build();
 			Directory.Delete(Application.persistentDataPath, true);
 			Application.persistentDataPath = "";

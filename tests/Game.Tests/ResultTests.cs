@@ -35,12 +35,9 @@ namespace Game.Tests
 				if (level == "SceneGetTreasure") TreasureScene();
 				if (level == "SceneContineDialog") ContinueDialog();
 				if (level == "SceneBattlePause") PauseBox();
-				Launcher.GiftsDialog(level);
 			});
 			Click("StartButton", 2f);
 			Click("PlayerNamePanel/PlayerNameOkButton", 2f);
-			PlayerPrefs.SetInt("EveryDayLoginBonusCount", 31);
-			Click("CommonGiftsDialog/DailyTicketGetBtn", 2f);
 
 			Save.ActionPointNow -= 5;
 			Gdm.g_BattleData.TargetStageActionPoint = 5;

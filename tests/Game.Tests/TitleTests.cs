@@ -41,6 +41,10 @@ namespace Game.Tests
 			Click("StartButton", 2f);
 			Click("PlayerNamePanel/PlayerNameOkButton", 2f);
 			Assert.Equal("worldmap", Application.loadedLevelName);
+			Assert.Null(GameObject.Find("CommonGiftsDialog"));	// the first start's guide runs first
+			PlayerPrefs.SetString("isTutorial_Complate", "true");
+			Application.LoadLevel("worldmap");
+			Engine.Step();
 			Assert.True(GameObject.Find("CommonGiftsDialog/NomalTicket").activeSelf);
 			Click("CommonGiftsDialog/DailyTicketGetBtn", 2f);
 			Assert.Equal(1, GlobalDataManager.gSaveGameData.Now_GachaTicketNomal);

@@ -86,10 +86,11 @@ namespace Game.Tests
 			return navi;
 		}
 
-		/// <summary>The world map: a button, the tutorial chapter's mark and the guide.</summary>
+		/// <summary>The world map as its level loads: a button, the tutorial chapter's mark and the guide.</summary>
 		static UIButton WorldMap(out MapMarkCtrl mark, out WorldMapNaviCtrl navi)
 		{
-			Engine.LevelLoaded = level => { if (level == "SceneStageSelect") StageSelect(); };
+			Engine.LevelLoaded = level => { if (level == "SceneStageSelect") StageSelect(); Launcher.GiftsDialog(level); };
+			Application.LoadLevel("worldmap");
 			var button = Button("PowerupButton", "UIButton");
 			mark = Add<SpriteRenderer>("MapMark").gameObject.AddComponent<MapMarkCtrl>();
 			mark.gameObject.tag = "UIButton";
@@ -134,13 +135,14 @@ namespace Game.Tests
 		[Fact]
 		public void WorldMapGuideLocksTheMapUntilItsFirstTapThenTheStageTapMovesItOn()
 		{
-			NewGame();
+			NewGame().isDailyTicketGet = true;	// the day's first login
 			var button = WorldMap(out var mark, out var navi);
 
 			Assert.StartsWith("モンスターブレイクへようこそ！", navi.m_NaviLabel.text);
+			Assert.Null(GameObject.Find("CommonGiftsDialog"));	// the ticket waits for the guide's end
 			Assert.False(button.isEnabled);
 			mark.SendMessage("OnMouseDown");
-			Assert.Empty(Engine.Levels);
+			Assert.Equal(new[] { "worldmap" }, Engine.Levels);
 
 			Tap(navi);
 			Assert.Equal(1, Step("WorldMapNavi_No"));
@@ -148,7 +150,7 @@ namespace Game.Tests
 			Assert.True(button.isEnabled);
 			mark.SendMessage("OnMouseDown");
 			Engine.Step();
-			Assert.Equal(new[] { "SceneStageSelect" }, Engine.Levels);
+			Assert.Equal(new[] { "worldmap", "SceneStageSelect" }, Engine.Levels);
 			Assert.StartsWith("ステージを選択するわよ。", Find("StageSelectNavi").m_NaviLabel.text);
 
 			Tap(GameObject.Find("StageInfoItem").transform);
