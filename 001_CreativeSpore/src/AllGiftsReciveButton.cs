@@ -20,7 +20,7 @@ public class AllGiftsReciveButton : MonoBehaviour {
 	void OnClick()
 	{
 
-		// A single tap is allowed for the life of this button.
+		// A single tap is allowed for the life of this button, unless the server refused a gift.
 		if (m_OnceClickFlg) return;
 		
 		bool getServerFlag = false;
@@ -42,7 +42,8 @@ public class AllGiftsReciveButton : MonoBehaviour {
 					getFlagCount ++;
 				} else {
 					// Stops at the first server refusal. Gifts claimed before it stay granted and
-					// counted.
+					// counted, and the button can be tapped again.
+					m_OnceClickFlg = false;
 					break;
 				}
 			}
@@ -53,8 +54,10 @@ public class AllGiftsReciveButton : MonoBehaviour {
 				Debug.Log ("gift get");
 			});
 			
-			// The unclaimed count is cleared only when at least one gift was received.
-			GlobalDataManager.gSaveGameData.UnacquiredGiftsCount = 0;
+			// The unclaimed count is cleared only when no gift was refused.
+			if(getServerFlag){
+				GlobalDataManager.gSaveGameData.UnacquiredGiftsCount = 0;
+			}
 		}
 	}
 

@@ -77,7 +77,7 @@ public class AssetBundleReferenceManager : MonoBehaviour {
 			m_ProgressBar.value=AssetBundleManager.Instance.DownloadProgress();
 			// These two status texts show no percentage. Any other text gets the floored progress
 			// appended, e.g. progress 0.457 shows "Updating Data...45%".
-			if(m_TouchScreeenLabelText == "Loading Data...." || m_TouchScreeenLabelText == "Checking data..."){
+			if(m_TouchScreeenLabelText == "Loading...." || m_TouchScreeenLabelText == "Checking data..."){
 				m_TouchScreeenLabel.text = m_TouchScreeenLabelText;
 			}else{
 				m_TouchScreeenLabel.text = m_TouchScreeenLabelText + System.Math.Floor(AssetBundleManager.Instance.DownloadProgress() * 100)+ "%";

@@ -6,6 +6,7 @@ using System;
 /// </summary>
 public class DialogYesNo : MonoBehaviour {
 
+	[SerializeField]
 	private UILabel InfoText;
 	// Use this for initialization
 	void Start () {

@@ -218,6 +218,8 @@ public class EventStageSelect : MonoBehaviour {
 				createEventStageItemLocal(tempEventStageList);
 			}
 		}
+		
+		m_ItemGrid.GetComponent<UIGrid>().repositionNow = true;
 	}
 
 	private void createEventStageItemLocal(GDEEventStageListData key) {

@@ -41,6 +41,13 @@ public class FileServiceImage : MonoBehaviour
 		WWW www = new WWW( url );
 		yield return www;
 
+		// A failed download stores nothing, so the slot or the list is left without a texture.
+		if( !string.IsNullOrEmpty( www.error ) )
+		{
+			www.Dispose();
+			yield break;
+		}
+
 		Debug.Log("Downloaded image from File Service, URL is "+url);
 		
 		if( slot != -1 )
@@ -53,5 +60,6 @@ public class FileServiceImage : MonoBehaviour
 		{
 			textureList.Add( www.texture );
 		}
+		www.Dispose();
 	}
 }

@@ -83,6 +83,7 @@ public class GiftItem : MonoBehaviour {
 		if(m_GiftItemData.GiftType.Equals("JewelyPresent")){
 			GlobalDataManager.gSaveGameData.JewelyNow += m_GiftItemData.GiftQuantity;
 			GlobalDataManager.gSaveGameData.JewelyPresent += m_GiftItemData.GiftQuantity;
+			acquisitionedItemName = "JewelyPresent";
 		}
 
 		DialogManager.Instance.ShowSubmitDialog("ギフト取得" ,  string.Empty + acquisitionedItemName + "をＧＥＴしました！",(bool result) => {

@@ -66,9 +66,9 @@ public class GiftItemGrid : MonoBehaviour {
 
 		//更新時はいったん先頭に戻る
 		transform.parent.GetComponentInParent<UIScrollView>().ResetPosition();
-		// The label is keyed to the raw list count, so a list of only claimed or inactive gifts
-		// shows neither rows nor the label.
-		if(MonoSingleton<ServerManager>.Instance.m_UserPrivateGifts.Count == 0){
+		// The label is keyed to the rows made, so a list of only claimed or inactive gifts
+		// shows the label too.
+		if(i == 1){
 			m_NoGiftsLabel.SetActive(true);
 		}
 	
@@ -98,7 +98,7 @@ public class GiftItemGrid : MonoBehaviour {
 	public void RemoveChild (GiftItem child)
 	{
 		child.gameObject.transform.parent = null;
-		NGUITools.Destroy(child);
+		NGUITools.Destroy(child.gameObject);
 		m_ItemGrid.Reposition();
 	}
 }

@@ -708,7 +708,16 @@ public class ServerManager : MonoSingleton<ServerManager>
         user.Password = m_password;//端末IDをハッシュ化したものをパスワードにする。
         user.AddProperty("displayUserID", m_displayUserID);
         user.AddProperty("TotalLoginCount", 1);
-        user.AddProperty("InfoObjectId", CreatePrivateInfo());
+        string infoObjectId = CreatePrivateInfo();
+        if (infoObjectId == string.Empty)
+        {
+            //ユーザー情報が作れなかった場合は登録せずにリトライする
+            m_isFaultFlg = true;
+            m_strErrNo = "Error004";
+            m_Retry_MemethodName = RETRY_MEMETHODNAME.createUser;
+            return;
+        }
+        user.AddProperty("InfoObjectId", infoObjectId);
         string os = "pc";
 
 #if UNITY_ANDROID
@@ -923,6 +932,7 @@ public class ServerManager : MonoSingleton<ServerManager>
         }
 
         StopCoroutine(fadeInCoroutine);
+        Handheld.StopActivityIndicator();
         Dictionary<string, string> retDictionary = new Dictionary<string, string>();
         retDictionary.Add("result", IsSerialNoPresent);
         retDictionary.Add("DispTitle", DispTitle);
@@ -948,6 +958,7 @@ public class ServerManager : MonoSingleton<ServerManager>
         }
 
         StopCoroutine(fadeInCoroutine);
+        Handheld.StopActivityIndicator();
         return result;
     }
 
@@ -1004,6 +1015,7 @@ public class ServerManager : MonoSingleton<ServerManager>
         }
 
         StopCoroutine(fadeInCoroutine);
+        Handheld.StopActivityIndicator();
         return result;
     }
 
@@ -1020,7 +1032,7 @@ public class ServerManager : MonoSingleton<ServerManager>
             return;
         }
 
-        m_RetryEventArgs = eventArgs;
+        m_RetryEventArgs = new Dictionary<string, string>(eventArgs);
 
 
         if (Application.internetReachability == NetworkReachability.NotReachable)
@@ -1045,9 +1057,10 @@ public class ServerManager : MonoSingleton<ServerManager>
                 Debug.Log("★★##### sendProgressInfo BackendlessException - " + fault);
             });
 
-        Backendless.Events.Dispatch("ProgressInformation", eventArgs, callback);
+        Backendless.Events.Dispatch("ProgressInformation", m_RetryEventArgs, callback);
         eventArgs.Clear();
         StopCoroutine(fadeInCoroutine);
+        Handheld.StopActivityIndicator();
     }
 
     //公開済みのイベントデータを取得する
@@ -1151,6 +1164,7 @@ public class ServerManager : MonoSingleton<ServerManager>
 
         Debug.Log("★★★★★★★★★★★★★★ sendBaseInfo＝" + MonoSingleton<GlobalDataManager>.Instance.isDailyTicketGet);
         StopCoroutine(fadeInCoroutine);
+        Handheld.StopActivityIndicator();
     }
 
     //再ログインを実行する
@@ -1183,6 +1197,7 @@ public class ServerManager : MonoSingleton<ServerManager>
             Debug.Log(exception);
         }
         StopCoroutine(fadeInCoroutine);
+        Handheld.StopActivityIndicator();
 
         return result;
     }
@@ -1260,9 +1275,13 @@ public class ServerManager : MonoSingleton<ServerManager>
         }
 
 
-        m_AppVersion = GetAppVersionName_Android();
+        //Android以外ではバージョン名を取れないので確認しない
+        if (Application.platform == RuntimePlatform.Android)
+        {
+            m_AppVersion = GetAppVersionName_Android();
+        }
 
-        if (m_AppVersion.CompareTo(m_GlobalOperationalStatus.CurrentVersion) < 0)
+        if (Application.platform == RuntimePlatform.Android && new Version(m_AppVersion) < new Version(m_GlobalOperationalStatus.CurrentVersion))
         {
             m_CommonServerDialog.GetComponent<CommonYesNoDialog>().setTitle("更新のお知らせ");
             m_CommonServerDialog.GetComponent<CommonYesNoDialog>().setInfo("新しいバージョンがあります。" + Environment.NewLine + "アプリを更新してください。");

@@ -21,6 +21,7 @@ class ShopPanelControl: BaseObject
 			{
 			case "show":
 				gameObject.SetActive(true);
+				m_isClose = false;
 				m_isShowing = true;
 				return true;
 			}

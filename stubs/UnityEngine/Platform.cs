@@ -29,8 +29,11 @@ namespace UnityEngine
 	public enum AndroidActivityIndicatorStyle { Small = 2, InversedSmall = 3 }
 	public static class Handheld
 	{
+		// not Unity API: whether the activity indicator is spinning
+		public static bool activityIndicatorShown { get; private set; }
 		public static void SetActivityIndicatorStyle(AndroidActivityIndicatorStyle style) { }
-		public static void StartActivityIndicator() { }
+		public static void StartActivityIndicator() { activityIndicatorShown = true; }
+		public static void StopActivityIndicator() { activityIndicatorShown = false; }
 	}
 
 	public static class SystemInfo

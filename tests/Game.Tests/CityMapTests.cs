@@ -246,5 +246,20 @@ namespace Game.Tests
 			Engine.Step();
 			Assert.Null(GameObject.Find("Herb1"));
 		}
+
+		[Fact]
+		public void ShopPanelShownAgainAfterItsCloseReportsShowing()
+		{
+			Engine.Reset();
+			var panel = Add<ShopPanelControl>("ShopPanel");
+			var close = Button("CloseBtn", panel.gameObject, panel, "close");
+			Assert.True(panel.updateMessage("show", null));
+			Launcher.Tap(close.GetComponent<UIButton>());
+			Assert.False(panel.updateMessage(string.Empty, null));
+
+			Assert.True(panel.updateMessage("show", null));
+			Assert.True(panel.updateMessage(string.Empty, null));
+			Assert.True(panel.gameObject.activeSelf);
+		}
 	}
 }

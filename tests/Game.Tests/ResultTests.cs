@@ -78,6 +78,8 @@ namespace Game.Tests
 		static GameObject ServerDialog(GameObject parent)
 		{
 			var dialog = Add<CommonYesNoDialog>("CommonServerDialog", parent);
+			dialog.m_TitleLabel = Label("Title", dialog.gameObject);
+			dialog.m_InfoLabel = Label("Info", dialog.gameObject);
 			dialog.m_YesBtn = Create("YesBtn", dialog.gameObject);
 			dialog.m_NoBtn = Create("NoBtn", dialog.gameObject);
 			dialog.m_OkBtn = Create("OkBtn", dialog.gameObject);
@@ -393,13 +395,19 @@ namespace Game.Tests
 			StartBattle("BattleGrassland001_01_01");
 			Gdm.dictSaveMapStageData.Add("BattleGrassland001_01_02", new GlobalDataManager.MapStageData { StageName = "BattleGrassland001_01_02", getTreasureType = 3 });
 			Gdm.g_UseItemList.TreasureHunter = 1;
+			Application.internetReachability = NetworkReachability.NotReachable;
 			EndBattle(true);
 			Engine.RunFor(4f);
+			Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 
 			Assert.Equal("金メダルＧＥＴ!!", Text("TreasureRoot/TreasureInfo"));
 			Assert.Equal(3, Gdm.dictSaveMapStageData["BattleGrassland001_01_01"].getTreasureType);
 			Assert.Equal(100, Save.treManaChargeSpeed);
 			Assert.Equal("お宝「Treasure 1」発動！！", Text("TreasureRoot/TreasureInvocationSprite/TreasureInvocationDisp"));
+			// sent offline: the connection error's OK sends the medal again
+			Assert.Equal("接続エラー", Text("UIRootEnd/CommonServerDialog/Title"));
+			GameObject.Find("UIRootEnd/CommonServerDialog").SendMessage("OkBtn_OnClick");
+			Engine.RunFor(2f);
 			Assert.Equal("3", m_Progress[m_Progress.Count - 1]["TresureType"]);
 		}
 

@@ -82,6 +82,27 @@ namespace Game.Tests
 			Assert.Equal(1, PrivateInfo().TotalLoginCount);
 		}
 
+		static void Versions(string app, string server)
+		{
+			AndroidJavaObject.Values["versionName"] = app;
+			var status = Backendless.Persistence.Of<BackendlessConsts.GlobalOperationalStatus>();
+			var current = status.FindFirst();
+			current.CurrentVersion = server;
+			status.Save(current);
+		}
+
+		[Fact]
+		public void OnlyAnAppOlderThanTheServersVersionIsAskedToUpdate()
+		{
+			Launcher.Launch(() => Versions("1.10", "1.9"));
+			Assert.False(ServerManager.Instance.m_CommonServerDialog.activeSelf);
+			Assert.Equal(1, PrivateInfo().TotalLoginCount);
+
+			Launcher.Launch(() => Versions("1.9", "1.10"));
+			Assert.Equal("更新のお知らせ", ServerManager.Instance.m_CommonServerDialog.GetComponent<CommonYesNoDialog>().m_TitleLabel.text);
+			Assert.Null(Backendless.UserService.CurrentUser);
+		}
+
 		[Fact]
 		public void GiftsAreListedAndEachOneReceivedIsGrantedAndMarkedTaken()
 		{
@@ -102,6 +123,7 @@ namespace Game.Tests
 			Assert.True(Gifts()[0].isLocalAcquisitioned);
 			Assert.Equal(3, PrivateInfo().GachaTicketPlatinumCountNow);
 			Assert.Equal("ギフト取得", DialogManager.Instance.title);
+			Assert.False(Handheld.activityIndicatorShown);
 			Assert.Equal(new[] { "ジュエル×50" }, Rows());
 			Assert.Equal(1, save.UnacquiredGiftsCount);
 
