@@ -130,14 +130,16 @@ public class GimmickSpawnerBigRocks : MonoBehaviour {
 				break;
 				
 				case SpawnMode.CastleDamegeTriggerRepeat:
-				// Fires once when the castle's damage rate drops to the threshold; nextSpawnFlame
-				// starts at 0, so the repeat also fires on the same step.
+				// Fires once when the castle's damage rate drops to the threshold, then repeats after
+				// the respawn delay.
 				m_CastleDamegeRate = m_CastleEnemyCtrl.getCastleDamageRate();
 
 				if (m_CastleDamegeRate <= rock.SpCastleDamegeRate && !rock.isFirstSapwn) {
 					
 					rock.isFirstSapwn = true;
 					Spawner(rock);
+					int rebornFrame = Random.Range(rock.SpRebornFlameMin, rock.SpRebornFlameMin + rock.SpRebornFlameRange + 1);
+					rock.nextSpawnFlame = m_FlameCounter + rebornFrame;
 					
 				}
 				
@@ -160,9 +162,7 @@ public class GimmickSpawnerBigRocks : MonoBehaviour {
 						rock.isFirstSapwn = true;
 						
 						int rebornFrame = Random.Range(rock.SpRebornFlameMin, rock.SpRebornFlameMin + rock.SpRebornFlameRange + 1);
-						// Based on SpFirstFlame, not the current frame, so if the touch comes
-						// late, the repeat can be due on the next step.
-						rock.nextSpawnFlame = rock.SpFirstFlame + rebornFrame;
+						rock.nextSpawnFlame = m_FlameCounter + rebornFrame;
 						
 					}
 					
@@ -273,9 +273,14 @@ public class GimmickSpawnerBigRocks : MonoBehaviour {
 	public void ReciveSwitchStatus (bool OnOff) {
 		
 		m_isGimmickSwicthON = OnOff;
-		// Re-arms both big-rock modes so a switch change can produce a new first rock.
+		// Re-arms both big-rock modes so a switch change can produce a new first rock, and the
+		// switch mode so it starts again with its count refilled.
 		m_BigRockModeFirstFlg = true;
 		isReBornSpawnerFlg = true;
+		foreach(rocksStatus item in m_rocksSettings)
+		{
+			if (item.SpawnMode == SpawnMode.GimmickSwicthMode) item.isFirstSapwn = false;
+		}
 	}
 	
 	public void SpawnerBigRockstDestoryed () {

@@ -150,6 +150,8 @@ public class GimmickSpawnerRocks : MonoBehaviour
 							//最初の岩を出す
 							obj.isFirstSapwn = true;	
 							this.Spawner (obj);
+							int reserveFrame = Random.Range (obj.SpRebornFlameMin, obj.SpRebornFlameMin + obj.SpRebornFlameRange + 1);
+							obj.nextSpawnFlame = m_FlameCounter + reserveFrame;
 
 						}
 
@@ -176,10 +178,7 @@ public class GimmickSpawnerRocks : MonoBehaviour
 								this.Spawner (obj);
 								obj.isFirstSapwn = true;
 								int reserveFrame = Random.Range (obj.SpRebornFlameMin, obj.SpRebornFlameMin + obj.SpRebornFlameRange + 1);
-								// This schedules from SpFirstFlame rather than the current frame,
-								// so if the touch comes late the repeat test below can pass on the
-								// next touched frame.
-								obj.nextSpawnFlame = obj.SpFirstFlame + reserveFrame;
+								obj.nextSpawnFlame = this.m_FlameCounter + reserveFrame;
 
 							}
 
@@ -227,7 +226,7 @@ public class GimmickSpawnerRocks : MonoBehaviour
 
 
 						// While the switch is off, nothing in this mode runs, so scheduled repeats
-						// are held back; an exact-match frame missed while off never comes again.
+						// are held back; each switch message starts the mode over.
 						if(m_isGimmickSwicthON){
 							if (!obj.isFirstSapwn) {
 
@@ -293,11 +292,14 @@ public class GimmickSpawnerRocks : MonoBehaviour
 
 
 		/// <summary>
-		/// Receives the switch state by SendMessage from GimmickSwitchContoller; it only gates the
-		/// two switch modes.
+		/// Receives the switch state by SendMessage from GimmickSwitchContoller; it gates the two
+		/// switch modes and starts GimmickSwicthRepeatMode again.
 		/// </summary>
 		public void ReciveSwitchStatus(bool OnOff){
 						this.m_isGimmickSwicthON = OnOff;
+						foreach(rocksStatus obj in this.m_rocksSettings){
+							if(obj.SpawnMode == SpawnMode.GimmickSwicthRepeatMode) obj.isFirstSapwn = false;
+						}
 		}
 
 

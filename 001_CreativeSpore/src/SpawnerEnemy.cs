@@ -79,7 +79,7 @@ public class SpawnerEnemy : MonoBehaviour {
 	private Vector2 m_AddforceShockWaveTmp= Vector2.one;
 	
 	public GameObject [] ShockWaveEffects;
-	private enemiesStatus m_Boss;
+	private System.Collections.Generic.Queue<enemiesStatus> m_Boss = new System.Collections.Generic.Queue<enemiesStatus>();
 	
 	// Use this for initialization
 	void Start () {
@@ -103,13 +103,12 @@ public class SpawnerEnemy : MonoBehaviour {
 			{
 				weight = 1.0f;
 				m_AddforceShockWaveTmp = m_AddforceShockWave;
-				// The null check only guards the mass scaling; AddForce below still reads
-				// rigidbody2D, so every tagged supporter needs one.
+				// A supporter-tagged object without a rigidbody is not pushed.
 				if(obj.rigidbody2D!=null && obj.rigidbody2D.mass > 1){
 					weight = obj.rigidbody2D.mass * 1.2f;
 					m_AddforceShockWaveTmp = m_AddforceShockWave * weight;
 				}
-				obj.rigidbody2D.AddForce(m_AddforceShockWaveTmp);
+				if(obj.rigidbody2D!=null) obj.rigidbody2D.AddForce(m_AddforceShockWaveTmp);
 				// Receivers get the unscaled force, not the mass-scaled one.
 				obj.SendMessage("ReciveShockWave",m_AddforceShockWave,SendMessageOptions.DontRequireReceiver);
 			}
@@ -158,9 +157,8 @@ public class SpawnerEnemy : MonoBehaviour {
 					if(enemies.useShockWave && !enemies.isShockWaveShot){
 						enemies.isShockWaveShot = true;
 						ShockWave();
-						// The boss is held here and spawned later by DispBoss; a second shockwave
-						// entry before then replaces the held one.
-						m_Boss = enemies;
+						// The boss is held here and spawned later by DispBoss, one for each shockwave.
+						m_Boss.Enqueue(enemies);
 					}else{
 						this.Spawner(enemies);
 					}
@@ -171,10 +169,12 @@ public class SpawnerEnemy : MonoBehaviour {
 				m_CastleDamegeRate = m_CastleEnemyCtrl.getCastleDamageRate();
 				if(m_CastleDamegeRate <= enemies.SpCastleDamegeRate && !enemies.isFirstSapwn){   // 出現条件
 					enemies.isFirstSapwn = true;
+					int rand = Random.Range(enemies.SpRebornFlameMin, enemies.SpRebornFlameMin + enemies.SpRebornFlameRange);
+					enemies.nextSpawnFlame = m_FlameCounter + rand;
 					if(enemies.useShockWave && !enemies.isShockWaveShot){
 						enemies.isShockWaveShot = true;
 						ShockWave();
-						m_Boss = enemies;
+						m_Boss.Enqueue(enemies);
 					}else{
 						this.Spawner(enemies);
 					}
@@ -288,7 +288,7 @@ public class SpawnerEnemy : MonoBehaviour {
 	}
 	
 	private void DispBoss(){
-		this.Spawner(m_Boss);	
+		this.Spawner(m_Boss.Dequeue());	
 	}
 	
 	/// <summary>

@@ -75,7 +75,7 @@ public class SpawnerEnemyEndless : MonoBehaviour{
 	private Vector2						m_AddforceShockWaveTmp	=		 Vector2.one	;
 	private float						m_CastleDamegeRate = 1;
 	public	GameObject[]			ShockWaveEffects;	
-	private enemiesStatus m_Boss;		
+	private System.Collections.Generic.Queue<enemiesStatus> m_Boss = new System.Collections.Generic.Queue<enemiesStatus>();		
 	
 
 	void Start () {
@@ -110,7 +110,7 @@ public class SpawnerEnemyEndless : MonoBehaviour{
 					mass = _supporter.rigidbody2D.mass*1.2f;
 					m_AddforceShockWaveTmp	=   m_AddforceShockWave * mass;
 				}
-				_supporter.rigidbody2D.AddForce(m_AddforceShockWaveTmp);
+				if(_supporter.rigidbody2D != null) _supporter.rigidbody2D.AddForce(m_AddforceShockWaveTmp);
 				_supporter.SendMessage("ReciveShockWave" ,m_AddforceShockWave,SendMessageOptions.DontRequireReceiver);
 			}
 			isShockWaveShotFlg = false;
@@ -161,12 +161,12 @@ public class SpawnerEnemyEndless : MonoBehaviour{
 					if(m_CastleDamegeRate <= _obj.SpCastleDamegeRate && !_obj.isSpawnerEND){
 						// One-shot: isSpawnerEND stops this entry from firing again.
 						_obj.isSpawnerEND = true;
-						// With a shock wave, the enemy is not spawned here; DispBoss spawns m_Boss
+						// With a shock wave, the enemy is not spawned here; DispBoss spawns it
 						// 1.5 s later.
 						if( _obj.useShockWave && !_obj.isShockWaveShot){
 							_obj.isShockWaveShot = true;
 							ShockWave();
-							m_Boss = _obj;
+							m_Boss.Enqueue(_obj);
 						}
 						else{
 							Spawner(_obj);						
@@ -179,10 +179,12 @@ public class SpawnerEnemyEndless : MonoBehaviour{
 					//姫騎士の現在のHPの割合が、設定した割合以下なら
 					if(m_CastleDamegeRate <= _obj.SpCastleDamegeRate && !_obj.isFirstSapwn){
 						_obj.isFirstSapwn = true;
+						int rebornYEAR	 = UnityEngine.Random.Range(_obj.SpRebornFlameMin,_obj.SpRebornFlameMin+_obj.SpRebornFlameRange);
+						_obj.nextSpawnFlame = (m_FlameCounter + rebornYEAR);
 						if( _obj.useShockWave && !_obj.isShockWaveShot){
 							_obj.isShockWaveShot = true;
 							ShockWave();
-							m_Boss = _obj;
+							m_Boss.Enqueue(_obj);
 						}
 						else{
 							Spawner(_obj);						
@@ -313,7 +315,7 @@ public class SpawnerEnemyEndless : MonoBehaviour{
 	}
 
 	private void DispBoss(){
-		Spawner(m_Boss);
+		Spawner(m_Boss.Dequeue());
 	}
 	
 	

@@ -224,6 +224,35 @@ namespace Game.Tests
 			Assert.Equal("  10 /   20", HP("CastleEnemy"));
 		}
 
+		[Theory, InlineData(false), InlineData(true)]
+		public void ARepeatingWaveStartsWithOneBossAfterTheShockwaveThenSendsTheNextAfterItsDelay(bool endless)
+		{
+			Battle(endless, enemyCastleHP: 20);
+			new GameObject("SupporterFlag") { tag = "supporter" };	// a supporter-tagged scene object with no rigidbody
+			var prefab = UnitPrefab("EnemyBoss_1", "EnemyBoss", "enemy");
+			var spawner = new GameObject("EnemyObject").AddComponent(endless ? typeof(SpawnerEnemyEndless) : typeof(SpawnerEnemy));
+			SetField(spawner, "ShockWaveEffects", new GameObject[0]);
+			if (endless)
+				SetField(spawner, "m_enemies", new[] { new SpawnerEnemyEndless.enemiesStatus { SpawnMode = SpawnerEnemyEndless.SpawnMode.CastleDamegeTriggerRepeat,
+					SpCastleDamegeRate = 0.5f, useShockWave = true, SpCount = 2, SpRebornFlameMin = 240, enemyObject = prefab } });
+			else
+				SetField(spawner, "m_enemies", new[] { new SpawnerEnemy.enemiesStatus { SpawnMode = SpawnerEnemy.SpawnMode.CastleDamegeTriggerRepeat,
+					SpCastleDamegeRate = 0.5f, useShockWave = true, SpCount = 2, SpRebornFlameMin = 240, enemyObject = prefab } });
+			var axe = Add<GimmickAxe>("Axe");
+			axe.m_AttackPoint = 100;	// a tenth of it, 10, to the enemy castle
+			Engine.Run(30);
+
+			axe.SendMessage("OnTriggerEnter2D", GameObject.Find("CastleEnemy").GetComponent<Collider2D>());
+			Engine.Run(55);
+			Assert.Empty(Units("enemy"));
+			Engine.Run(10);
+			Assert.Single(Units("enemy"));	// the boss, 1.5 s after the shockwave (the battle runs at 1.5 times)
+			Engine.Run(100);
+			Assert.Single(Units("enemy"));
+			Engine.Run(100);
+			Assert.Equal(2, Units("enemy").Length);	// the next, 240 frames after the castle was hit
+		}
+
 		[Fact]
 		public void EnemiesThatBeatTheOwnCastleLoseTheStage()
 		{
@@ -517,6 +546,85 @@ namespace Game.Tests
 			Gesture.Swipe(new SwipeInfo { speed = 1000f, direction = Vector2.right, startPoint = new Vector2(400, 360), endPoint = new Vector2(700, 360) });
 			Engine.RunFor(0.5f, 1f / 60f);
 			Assert.True(GameObject.Find("BaseUI").transform.position.x > 1f);
+		}
+
+		static GameObject BigRockPrefab(string name, float lifeTime, GimmickRockfallBigCtrl.SpawnMode mode = GimmickRockfallBigCtrl.SpawnMode.ReSpawnerMode)
+		{
+			var prefab = Engine.CreatePrefab(name);
+			prefab.AddComponent<Rigidbody2D>();
+			prefab.AddComponent<CircleCollider2D>().isTrigger = true;
+			var rock = prefab.AddComponent<GimmickRockfallBigCtrl>();
+			rock.m_LifeTime = lifeTime;
+			rock.m_SpawnMode = mode;
+			return prefab;
+		}
+
+		static int OnField(string name) { return GameObject.Find("BaseUI").transform.Cast<Transform>().Count(t => t.name == name); }
+
+		[Fact]
+		public void RockSpawnersRepeatAfterTheirDelayFromTheCastleHitAndFromALateFirstTouch()
+		{
+			Battle(enemyCastleHP: 20);
+			var sw = Add<EventSwitchEnemySpawn>("EventSwitch");
+			var big = Add<GimmickSpawnerBigRocks>("BigRockSpawner");
+			big.m_rocksSettings = new[] {
+				new GimmickSpawnerBigRocks.rocksStatus { SpawnMode = GimmickSpawnerBigRocks.SpawnMode.CastleDamegeTriggerRepeat, SpCastleDamegeRate = 0.5f,
+					SpCount = 3, SpRebornFlameMin = 60, rocksObjectPrefabs = BigRockPrefab("BigCastleRock", 100f) },
+				new GimmickSpawnerBigRocks.rocksStatus { SpawnMode = GimmickSpawnerBigRocks.SpawnMode.GimmickToutchTriggerRepeat, EventSwitchEnemySpawn = sw,
+					SpCount = 3, SpRebornFlameMin = 60, rocksObjectPrefabs = BigRockPrefab("BigTouchRock", 100f) } };
+			var small = Add<GimmickSpawnerRocks>("RockSpawner");
+			small.m_rocksSettings = new[] {
+				new GimmickSpawnerRocks.rocksStatus { SpawnMode = GimmickSpawnerRocks.SpawnMode.CastleDamegeTriggerRepeat, SpCastleDamegeRate = 0.5f,
+					SpCount = 3, SpRebornFlameMin = 60, rocksObjectPrefabs = Engine.CreatePrefab("CastleRock") },
+				new GimmickSpawnerRocks.rocksStatus { SpawnMode = GimmickSpawnerRocks.SpawnMode.GimmickToutchTriggerRepeat, EventSwitchEnemySpawn = sw,
+					SpCount = 3, SpRebornFlameMin = 60, rocksObjectPrefabs = Engine.CreatePrefab("TouchRock") } };
+			var axe = Add<GimmickAxe>("Axe");
+			axe.m_AttackPoint = 100;	// a tenth of it, 10, to the enemy castle
+			Engine.Run(120);	// later than the first frame plus the delay
+
+			axe.SendMessage("OnTriggerEnter2D", GameObject.Find("CastleEnemy").GetComponent<Collider2D>());
+			sw.SendMessage("OnTriggerEnter2D", new GameObject("Unit") { tag = "supporter" }.AddComponent<BoxCollider2D>());
+			Engine.Run(2);
+			var rocks = new[] { "BigCastleRock", "BigTouchRock", "CastleRock", "TouchRock" };
+			Assert.All(rocks, r => Assert.Equal(1, OnField(r)));
+			Engine.Run(50);
+			Assert.All(rocks, r => Assert.Equal(1, OnField(r)));
+			Engine.Run(20);
+			Assert.All(rocks, r => Assert.Equal(2, OnField(r)));
+		}
+
+		[Fact]
+		public void ARockSwitchDropsItsRocksAgainWhenTouchedAgainAfterItsBigRockIsGone()
+		{
+			Battle();
+			var sprite = Add<SsSprite>("RockSwitch");
+			sprite.Animation = new SsAnimation { name = "RockSwitch" };	// the switch's resting animation
+			var sw = sprite.gameObject.AddComponent<GimmickSwitchContoller>();
+			sw.m_Mode = GimmickSwitchContoller.SwitchMode.BlueOnOffRepeat;
+			sw.m_GimmickSwitch_BlueToOn = Add<SsSprite>("BlueToOn", sw.gameObject);
+			var big = Add<GimmickSpawnerBigRocks>("BigRockSpawner");
+			big.m_ParentSwitchObject = sw;
+			big.m_rocksSettings = new[] { new GimmickSpawnerBigRocks.rocksStatus { SpawnMode = GimmickSpawnerBigRocks.SpawnMode.GimmickSwicthMode,
+				SpRebornFlameMin = 600, rocksObjectPrefabs = BigRockPrefab("BigRock", 1f, GimmickRockfallBigCtrl.SpawnMode.SwicthMode) } };
+			var small = Add<GimmickSpawnerRocks>("RockSpawner");
+			small.m_rocksSettings = new[] { new GimmickSpawnerRocks.rocksStatus { SpawnMode = GimmickSpawnerRocks.SpawnMode.GimmickSwicthRepeatMode,
+				SpRebornFlameMin = 600, rocksObjectPrefabs = Engine.CreatePrefab("Rock") } };
+			sw.m_TargetObjects = new[] { big.gameObject, small.gameObject };
+			var unit = new GameObject("Unit") { tag = "supporter" }.AddComponent<BoxCollider2D>();
+			Engine.Step();
+
+			sw.SendMessage("OnTriggerStay2D", unit);
+			Engine.Run(2);
+			Assert.Equal(1, OnField("BigRock"));
+			Assert.Equal(1, OnField("Rock"));
+			RunUntil(() => OnField("BigRock") == 0, 300);
+			Assert.Equal(0, OnField("BigRock"));	// gone: the switch is reset
+
+			sw.SendMessage("OnTriggerExit2D", unit);
+			sw.SendMessage("OnTriggerStay2D", unit);
+			Engine.Run(2);
+			Assert.Equal(1, OnField("BigRock"));
+			Assert.Equal(2, OnField("Rock"));
 		}
 
 		[Fact]
