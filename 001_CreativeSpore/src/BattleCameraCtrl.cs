@@ -145,6 +145,7 @@ public class BattleCameraCtrl : MonoBehaviour
 		
 
 		// ------- 減衰 ---------
+		TrnsSpeedLR *= 1 - Time.deltaTime * 3;
 		TrnsSpeedUD *= 1 - Time.deltaTime * 3;
 		
 		// The edges are tested at the position after this frame's step, so the stop happens before
@@ -452,6 +453,8 @@ public class BattleCameraCtrl : MonoBehaviour
 			}
 			else {
 				pos.x -= ( Horizontal );
+				// As in AutoScroll, moving away from one side clears the opposite end flag.
+				m_leftEndFlag = false;
 			}
 		}
 		if( drag_directionLR.Equals( directionLR.left ) ){	// 左側
@@ -466,6 +469,7 @@ public class BattleCameraCtrl : MonoBehaviour
 			}
 			else {
 				pos.x -= ( Horizontal );
+				m_rightEndFlag = false;
 			}
 		}
 
@@ -482,6 +486,7 @@ public class BattleCameraCtrl : MonoBehaviour
 			}
 			else {
 				pos.y -= ( Vertical );
+				m_bottomEndFlag = false;
 			}
 		}
 		if( drag_directionUD.Equals( directionUD.down ) ){	// 下側
@@ -496,6 +501,7 @@ public class BattleCameraCtrl : MonoBehaviour
 			}
 			else {
 				pos.y -= ( Vertical );
+				m_topEndFlag = false;
 			}
 		}
 		transform.position = pos;

@@ -3,7 +3,7 @@ using UnityEngine;
 public class BattleEffectCtrl : MonoBehaviour
 {
 	void Callback_AnimationFinished( SsSprite sprite ) {
-		// Removes only this component when the animation finishes; the GameObject stays.
-		Destroy(this);
+		// Removes the effect's GameObject when the animation finishes.
+		Destroy(gameObject);
 	}
 }

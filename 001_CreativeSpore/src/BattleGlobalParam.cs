@@ -16,7 +16,7 @@ class BattleGlobalParam : MonoBehaviour {
 	}
 
 	public string getBattleSceneScriptFiles(){
-		string path = Application.streamingAssetsPath+"!/assets/c00_main.txt";
+		string path = Application.streamingAssetsPath+"/c00_main.txt";
 		return path;
 	}
 

@@ -541,7 +541,7 @@ public class BattleManager : MonoBehaviour
 		m_CastleSuppoter.setCastleContinueMode();
 
 		// 戦闘データ初期化
-		MonoSingleton<GlobalDataManager>.Instance.g_BattleData.BattleTime = 0 ;
+		MonoSingleton<GlobalDataManager>.Instance.g_BattleData.BattleTime = Time.time ;
 		MonoSingleton<GlobalDataManager>.Instance.g_BattleData.isBattleComplateFlg = false;
 		MonoSingleton<GlobalDataManager>.Instance.g_BattleData.isBattleWindowLockFlg = false;
 		MonoSingleton<GlobalDataManager>.Instance.g_BattleData.isBattleWinFlg = false;

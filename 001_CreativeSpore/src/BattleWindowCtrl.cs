@@ -181,7 +181,9 @@ public class BattleWindowCtrl : MonoBehaviour {
 			ReposionNow(dragInfo);
 			mouseScreen3d = Camera.main.ScreenToWorldPoint(new Vector3(dragInfo.pos.x, dragInfo.pos.y, 10f));
 			next_pos = m_offsetPos + mouseScreen3d;
-			mouseScreenPerOldView3d = Camera.main.WorldToViewportPoint(mouseScreen3d);
+			mouseScreenPerOldView3d = Camera.main.WorldToViewportPoint(next_pos);
+			mouseScreenPerOldViewLT3d = Camera.main.WorldToViewportPoint(new Vector3(next_pos.x-ww,next_pos.y-wh,next_pos.z));
+			mouseScreenPerOldViewRB3d = Camera.main.WorldToViewportPoint(new Vector3(next_pos.x+ww,next_pos.y+wh,next_pos.z));
 			
 			m_ScreenEdgeFlagLR = false;			
 		}
@@ -190,7 +192,9 @@ public class BattleWindowCtrl : MonoBehaviour {
 			ReposionNow(dragInfo);
 			mouseScreen3d = Camera.main.ScreenToWorldPoint(new Vector3(dragInfo.pos.x, dragInfo.pos.y, 10f));
 			next_pos = m_offsetPos + mouseScreen3d;
-			mouseScreenPerOldView3d = Camera.main.WorldToViewportPoint(mouseScreen3d);
+			mouseScreenPerOldView3d = Camera.main.WorldToViewportPoint(next_pos);
+			mouseScreenPerOldViewLT3d = Camera.main.WorldToViewportPoint(new Vector3(next_pos.x-ww,next_pos.y-wh,next_pos.z));
+			mouseScreenPerOldViewRB3d = Camera.main.WorldToViewportPoint(new Vector3(next_pos.x+ww,next_pos.y+wh,next_pos.z));
 			
 			m_ScreenEdgeFlagUD = false;			
 		}

@@ -615,9 +615,10 @@ public class CharaController : MonoBehaviour {
             this.m_isCharaDeadFlag = false;
         }
 
-        // This runs after the death check, so a lethal hit also takes the knockback branch. The
-        // damage animation must finish for Callback_AnimationFinished to destroy the unit.
-        if (this.m_HitPoint <= this.m_KnockBackPoint && !this.m_isDamageFlg)
+        // This runs after the death check, so a lethal hit also takes the knockback branch, even
+        // within the damage lockout. The damage animation must finish for Callback_AnimationFinished
+        // to destroy the unit.
+        if (this.m_HitPoint <= this.m_KnockBackPoint && (this.m_isCharaDeadFlag || !this.m_isDamageFlg))
         {
             m_SpriteWalkAnime.PlayCount = 1;
             this.ChangeAnime(m_SpriteDamageAnime.name);
@@ -849,9 +850,11 @@ public class CharaController : MonoBehaviour {
                     //死亡
                     if (!this.m_CharaStatus.isSupporter)
                     {
-                        // m_BattleManager stays null when no BattleManager object exists, so
-                        // enemies dying without one would throw here.
-                        this.m_BattleManager.addEnemyDeadExp(this.m_CharaStatus.Score);
+                        // m_BattleManager stays null when no BattleManager object exists.
+                        if (this.m_BattleManager != null)
+                        {
+                            this.m_BattleManager.addEnemyDeadExp(this.m_CharaStatus.Score);
+                        }
                         if (MonoSingleton<GlobalDataManager>.Instance.dictEnemyAppearCount.ContainsKey(this.m_key_CharaName))
                         {
                             MonoSingleton<GlobalDataManager>.Instance.dictEnemyAppearCount[this.m_key_CharaName]++;

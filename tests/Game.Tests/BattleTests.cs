@@ -428,11 +428,11 @@ namespace Game.Tests
 			Assert.Equal("EnemyNormal_damage_ssa", sprite.Animation.name);
 			Assert.True(enemy.GetComponent<Rigidbody2D>().velocity.x < 0);
 			hit();	// ignored while knocked back
-			Engine.RunFor(3f);
+			Engine.RunFor(1.5f);	// walking again, while the knockback's 2.5 s lockout still runs
 			Assert.False(enemy == null);
 			Assert.Equal("EnemyNormal_walk_ssa", sprite.Animation.name);
 
-			hit();	// 32 -> -2
+			hit();	// 32 -> -2: lethal even inside the lockout
 			RunUntil(() => enemy == null, 300);
 			Assert.True(enemy == null);
 		}
@@ -510,6 +510,33 @@ namespace Game.Tests
 			Assert.Equal(size + 0.7f, Camera.main.orthographicSize, 3);
 		}
 
+		static void Swipe(Vector2 direction, float speed) { Gesture.Swipe(new SwipeInfo { speed = speed, direction = direction, startPoint = new Vector2(640, 360), endPoint = new Vector2(640 + 300 * direction.x, 360) }); }
+
+		[Fact]
+		public void ASwipeGlidesTheBattleCameraToAStopOrToTheEdgeAgainAfterADragAway()
+		{
+			Battle(scene: () => { Field(); Camera.main.gameObject.AddComponent<BattleCameraCtrl>(); });
+			var camera = Camera.main.transform;
+			Swipe(Vector2.right, 1000f);	// 8 units a second, slowing down
+			Engine.RunFor(3f);
+			float x = camera.position.x;
+			Assert.InRange(x, -3f, -2f);
+			Engine.RunFor(1f);
+			Assert.Equal(x, camera.position.x, 2);
+
+			float edge = 30f - Camera.main.orthographicSize * Camera.main.aspect;	// the field's right edge on the screen's
+			Swipe(-Vector2.right, 10000f);
+			Engine.RunFor(3f);
+			Assert.Equal(edge, camera.position.x, 3);
+			Gesture.DraggingStart(new DragInfo { isMouse = true });
+			Gesture.Dragging(new DragInfo { isMouse = true, delta = new Vector2(100, 0) });
+			Gesture.DraggingEnd(new DragInfo { isMouse = true });
+			Assert.True(camera.position.x < edge - 1f);
+			Swipe(-Vector2.right, 1000f);
+			Engine.RunFor(3f);
+			Assert.Equal(edge, camera.position.x, 3);
+		}
+
 		[Fact]
 		public void ASwipeGlidesTheField()
 		{
@@ -517,6 +544,27 @@ namespace Game.Tests
 			Gesture.Swipe(new SwipeInfo { speed = 1000f, direction = Vector2.right, startPoint = new Vector2(400, 360), endPoint = new Vector2(700, 360) });
 			Engine.RunFor(0.5f, 1f / 60f);
 			Assert.True(GameObject.Find("BaseUI").transform.position.x > 1f);
+		}
+
+		[Fact]
+		public void ADragThatTurnsAtTheFieldsEdgeMovesTheFieldWithTheFinger()
+		{
+			Battle(scene: () => { Field(); Add<BattleWindowCtrl>("BattleWindow"); });
+			var field = GameObject.Find("BaseUI").transform;
+			Action<float, float> drag = (x, y) => { Input.mousePosition = new Vector3(x, y, 0); Gesture.Dragging(new DragInfo { isMouse = true, pos = new Vector2(x, y) }); };
+			foreach (var y in new[] { 360f, 200f })	// two drags to the left, the second past the field's right edge
+			{
+				Input.mousePosition = new Vector3(1200, y, 0);
+				Gesture.DraggingStart(new DragInfo { isMouse = true });
+				drag(1200, y);
+				drag(y == 360f ? 80 : 700, y);
+			}
+			Assert.Equal(-(30f - Camera.main.orthographicSize * Camera.main.aspect), field.position.x, 3);
+
+			drag(700, 600);	// the drag turns upward: the field is taken where it stands
+			Assert.Equal(0f, field.position.y, 3);
+			drag(700, 700);
+			Assert.Equal(100f / Screen.height * 2f * Camera.main.orthographicSize, field.position.y, 3);
 		}
 
 		[Fact]
