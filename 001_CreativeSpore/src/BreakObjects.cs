@@ -47,8 +47,9 @@ public class BreakObjects : MonoBehaviour {
 			m_BreakObjectsHP_Now -= (int)AttackPoint;
 
 		// The battle-complete check keeps the break effect and delayed destroy from running once
-		// the battle has ended; HP then stays at or below zero with no effect.
-		if (m_BreakObjectsHP_Now <= 0 && !MonoSingleton<GlobalDataManager>.Instance.g_BattleData.isBattleComplateFlg){
+		// the battle has ended; HP then stays at or below zero with no effect. A hit while the
+		// destroy is already pending breaks nothing again.
+		if (m_BreakObjectsHP_Now <= 0 && !IsInvoking("DestroyObjects") && !MonoSingleton<GlobalDataManager>.Instance.g_BattleData.isBattleComplateFlg){
 			m_BreakObjectsHP_Now = 0;
 			breokenEffects();
 		}

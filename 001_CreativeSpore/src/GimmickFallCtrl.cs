@@ -69,6 +69,7 @@ public class GimmickFallCtrl : MonoBehaviour {
 		// would not reach the joint.
 		jm.motorSpeed = m_speedNow;
 		slider.motor = jm;
+		slider.useMotor = true;
 		isIntervalFlg = false;
 	}
 }

@@ -43,8 +43,7 @@ public class GimmickMagmaBurst : MonoBehaviour {
 	/// </summary>
 	void OnTriggerStay2D( Collider2D col ){
 		if(col.gameObject.tag == "enemy" || col.gameObject.tag == "supporter" ) { 
-			// Stay adds each collider once, but Enter adds without checking, so one unit can be
-			// listed twice and hit twice in a tick.
+			// Stay and Enter add each collider once, so a unit is hit once a tick.
 			if(!m_contactingObjects.Contains( col )){
 				m_contactingObjects.Add( col );
 			}
@@ -56,7 +55,9 @@ public class GimmickMagmaBurst : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter2D( Collider2D col ){
 		if(col.gameObject.tag == "enemy" || col.gameObject.tag == "supporter" ) { 
-			m_contactingObjects.Add( col );
+			if(!m_contactingObjects.Contains( col )){
+				m_contactingObjects.Add( col );
+			}
 		}
 	}
 	

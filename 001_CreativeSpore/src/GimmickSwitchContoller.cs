@@ -85,7 +85,7 @@ public class GimmickSwitchContoller : MonoBehaviour
 				}
 
 				// m_isTouching stops the switch firing again every frame while something stays
-				// inside; only a supporter leaving clears it.
+				// inside; it is cleared when that leaves.
 				if (col.gameObject.tag == m_TagSupporter ||col.gameObject.tag == m_TagCannonball || col.gameObject.tag == m_TagEnemy) {
 					if (!m_isTouching) {
 						SwitchChange (m_isBlueActive);
@@ -104,9 +104,8 @@ public class GimmickSwitchContoller : MonoBehaviour
 		}
 		void OnTriggerExit2D(Collider2D col)
 		{
-			// Only a supporter's exit clears the touch lock, so a cannonball or enemy that leaves
-			// does not make the switch ready again.
-			if (col.gameObject.tag == m_TagSupporter) {
+			// Whatever can set the touch lock clears it when it leaves, so the switch is ready again.
+			if (col.gameObject.tag == m_TagSupporter || col.gameObject.tag == m_TagCannonball || col.gameObject.tag == m_TagEnemy) {
 				m_isTouching = false;
 			}
 		}
@@ -203,8 +202,8 @@ public class GimmickSwitchContoller : MonoBehaviour
 			switch (m_Mode) {													
 			case SwitchMode.BlueOnOff:
 
-				// BlueOnOff and RedOnOff toggle only once in their lifetime;
-				// m_SwitchChangeCallTimes is never reset, not even by ReciveReset.
+				// BlueOnOff and RedOnOff toggle only once until ReciveReset clears
+				// m_SwitchChangeCallTimes.
 				if(m_SwitchChangeCallTimes > 0){
 					return;
 				}
@@ -353,10 +352,12 @@ public class GimmickSwitchContoller : MonoBehaviour
 
 	//リセット処理
 	public void ReciveReset(){
-		// The reset puts back the state saved in Start and opens the send lock, then plays the
-		// start animation again.
+		// The reset puts back the state saved in Start and opens the send lock and the call count,
+		// then plays the start animation again.
 		m_isSwitchON = m_isInitSwitchON;
 		m_isSwicthSending = false;
+		m_SwitchChangeCallTimes = 0;
+		m_isTouching = false;
 		init (m_isBlueActive);
 	}
 		

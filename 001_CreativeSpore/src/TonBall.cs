@@ -45,6 +45,12 @@ public class TonBall : MonoBehaviour {
 
 	}
 
+	void OnTriggerExit2D(Collider2D col)
+	{
+		// What leaves the zone is no longer hit by the blast.
+		m_contactingObjects.Remove (col);
+	}
+
 	void Start () {
 
 		controller = FindObjectOfType<CannonController> ();

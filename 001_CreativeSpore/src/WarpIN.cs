@@ -14,11 +14,11 @@ public class WarpIN : MonoBehaviour {
 			return;
 		}
 		
-		if (col.gameObject.tag == m_TargetObject && (m_TransToObject != null)) {
+		if (col.gameObject.tag == m_TargetObject && (m_TransToObject != null) && !IsInvoking ("Rate")) {
 			
 			m_col = col;
-			// Invoke is queued on every physics step while inside, so warps keep happening; only
-			// the last collider is moved.
+			// One warp is queued at a time; a target still inside after it is taken on a later
+			// physics step.
 			Invoke ("Rate", m_TransRateTime);
 		}
 	}

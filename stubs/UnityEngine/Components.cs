@@ -72,7 +72,7 @@ namespace UnityEngine
 
 	public struct JointMotor2D { public float motorSpeed { get; set; } }
 	public enum JointLimitState2D { Inactive, LowerLimit, UpperLimit }
-	public class SliderJoint2D : Behaviour { public bool useMotor { get; set; } public JointMotor2D motor { get; set; } public JointLimitState2D limitState { get; } }
+	public class SliderJoint2D : Behaviour { public bool useMotor { get; set; } public JointMotor2D motor { get; set; } public JointLimitState2D limitState { get; set; } }
 
 	public class Collision2D
 	{

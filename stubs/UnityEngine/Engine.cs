@@ -327,6 +327,7 @@ namespace UnityEngine
 			s_Invokes.Add(new InvokeEntry { target = target, method = method, at = Time.time + time, repeat = repeat });
 		}
 		internal static void CancelInvoke(MonoBehaviour target, string method) { s_Invokes.RemoveAll(i => i.target == (object)target && (method == null || i.method == method)); }
+		internal static bool IsInvoking(MonoBehaviour target, string method) { return s_Invokes.Exists(i => i.target == (object)target && i.method == method); }
 		static void RunInvokes()
 		{
 			foreach (var inv in s_Invokes.ToArray())

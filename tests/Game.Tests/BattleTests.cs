@@ -363,6 +363,40 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASwitchSendsItsBigRockAndOnceTheRockIsGoneSendsAnotherOnTheNextTouch()
+		{
+			Battle();
+			var prefab = Engine.CreatePrefab("BigRock");
+			prefab.AddComponent<Rigidbody2D>();
+			var rock = prefab.AddComponent<GimmickRockfallBigCtrl>();
+			rock.m_LifeTime = 1f;
+			rock.m_SpawnMode = GimmickRockfallBigCtrl.SpawnMode.SwicthMode;
+			var spawner = Add<GimmickSpawnerBigRocks>("RockSpawner");
+			spawner.m_rocksSettings = new[] { new GimmickSpawnerBigRocks.rocksStatus {
+				SpawnMode = GimmickSpawnerBigRocks.SpawnMode.GimmickBigRockSwitchMode, isInfiniteFlg = true, rocksObjectPrefabs = prefab } };
+			var sw = Add<SsSprite>("GimmickSwitch").gameObject.AddComponent<GimmickSwitchContoller>();
+			sw.GetComponent<SsSprite>().Animation = new SsAnimation { name = "GimmickSwitch" };	// blue, off
+			sw.m_GimmickSwitch_BlueToOn = Add<SsSprite>("gimmick_switch_blue_on");
+			sw.m_TargetObjects = new[] { spawner.gameObject };
+			spawner.m_ParentSwitchObject = sw;
+			var supporter = Create("Supporter", null, typeof(BoxCollider2D));
+			supporter.tag = "supporter";
+			Engine.Step();
+
+			for (int touch = 0; touch < 2; touch++)
+			{
+				sw.SendMessage("OnTriggerStay2D", supporter.GetComponent<Collider2D>());
+				sw.SendMessage("OnTriggerExit2D", supporter.GetComponent<Collider2D>());
+				Engine.Step();
+				Assert.Equal("gimmick_switch_blue_on", sw.GetComponent<SsSprite>().Animation.name);
+				var big = GameObject.Find("BigRock");
+				Assert.NotNull(big);
+				RunUntil(() => big == null, 300);
+				Assert.Equal("GimmickSwitch", sw.GetComponent<SsSprite>().Animation.name);
+			}
+		}
+
+		[Fact]
 		public void AnAxeHazardKillsASupporterItHits()
 		{
 			Battle();
@@ -377,6 +411,50 @@ namespace Game.Tests
 
 			Assert.Empty(Units("supporter"));
 			Assert.Equal(0, MonoSingleton<GlobalDataManager>.Instance.g_CharaApperCountSupporter);
+		}
+
+		[Fact]
+		public void AWarpSendsEachEnemyInsideToItsExitOnce()
+		{
+			Battle();
+			var exit = new GameObject("WarpOut");
+			exit.transform.position = new Vector3(20, 0, 0);
+			var warp = Add<WarpIN>("WarpIn");
+			warp.m_TransToObject = exit;
+			var enemies = new[] { Create("Enemy1", null, typeof(BoxCollider2D)), Create("Enemy2", null, typeof(BoxCollider2D)) };
+			foreach (var e in enemies) e.tag = "enemy";
+			var warps = new int[2];
+			for (int i = 0; i < 120; i++)
+			{
+				// Unity reports each physics step that an enemy is inside; one that came out at the exit walks on
+				foreach (var e in enemies)
+					if (e.transform.position.x < 20) warp.SendMessage("OnTriggerStay2D", e.GetComponent<Collider2D>());
+					else e.transform.position += new Vector3(1, 0, 0);
+				Engine.Step();
+				for (int k = 0; k < 2; k++) if (enemies[k].transform.position.x == 20) warps[k]++;
+			}
+			Assert.Equal(new[] { 1, 1 }, warps);
+		}
+
+		[Fact]
+		public void AFallingFloorRisesAgainAfterItsPauseAtTheTop()
+		{
+			Battle();
+			var floor = new GameObject("FallFloor");
+			var joint = floor.AddComponent<SliderJoint2D>();
+			joint.useMotor = true;
+			var fall = floor.AddComponent<GimmickFallCtrl>();
+			fall.m_speed = 3f;
+			fall.m_IntervalTime = 1f;
+			Engine.Step();
+
+			joint.limitState = JointLimitState2D.UpperLimit;	// its motor has driven it to the top
+			Engine.Step();
+			Assert.False(joint.useMotor);
+			joint.limitState = JointLimitState2D.LowerLimit;	// it has fallen
+			Engine.RunFor(1.5f);
+			Assert.True(joint.useMotor);
+			Assert.Equal(3f, joint.motor.motorSpeed);
 		}
 
 		// ---- rules the battle rests on ----
