@@ -31,10 +31,11 @@ public class CityMapCameraController : MonoBehaviour
         m_vCamRealPos = transform.position;
 
         Vector3 pos = transform.position;
-        float unitPerPix = 1 / (Zoom * PixelToUnits);
+        // The view is 2 * orthographicSize units high over Screen.height pixels.
+        float unitPerPix = 2f * Camera.orthographicSize / Screen.height;
 
-        // Take away the remainder so that corner lands on a pixel grid. With Zoom 1 and
-        // PixelToUnits 100, one pixel is 0.01 units.
+        // Take away the remainder so that corner lands on a pixel grid. With Zoom 1 on a
+        // 720-pixel-high screen, one pixel is 2/720 units.
         pos.x -= o.x % unitPerPix;
         pos.y -= o.y % unitPerPix;
 

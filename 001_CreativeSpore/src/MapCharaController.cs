@@ -514,9 +514,12 @@ public class MapCharaController : MonoBehaviour
     private CharacterDirection isCharactorDirection(Vector3 dir)
     {
 
-        // A zero vector normalizes to zero and Atan2(0,0) is 0, so it reports right; none is never
-        // returned.
+        // A zero vector (no step) has no heading and reports none.
         CharacterDirection currentDir = CharacterDirection.none;
+        if (dir.sqrMagnitude == 0)
+        {
+            return currentDir;
+        }
         dir = dir.normalized;
         float angle = Mathf.Atan2(dir.y, dir.x) * 180f / Mathf.PI;
 

@@ -96,6 +96,10 @@ namespace Game.Tests
 			Vector3 view = city.Camera.WorldToViewportPoint(city.Player.transform.position);
 			Assert.Equal(0.5f, view.x, 1);
 			Assert.Equal(0.4f, view.y, 1);
+			// the view's corner lies on a whole screen pixel
+			Vector3 corner = city.Camera.ScreenPointToRay(Vector3.zero).origin / (2f * city.Camera.orthographicSize / Screen.height);
+			Assert.Equal(System.MathF.Round(corner.x), corner.x, 2);
+			Assert.Equal(System.MathF.Round(corner.y), corner.y, 2);
 
 			float size = city.Camera.orthographicSize;
 			Input.SetAxis("Mouse ScrollWheel", 0.1f);
@@ -183,6 +187,23 @@ namespace Game.Tests
 			Assert.True(city.Data.dictSaveChapterOpendList.ContainsKey("Chapter002_Grassland"));
 			Assert.False(city.Events.isExecutingEvents());
 			Assert.False(city.Panel.activeSelf);
+		}
+
+		[Fact]
+		public void TownspersonWithNoStepKeepsItsPose()
+		{
+			var city = Build();
+			for (int x = 4; x <= 7; x++) for (int y = -8; y <= -5; y++) city.Map.SetTileCollision(x, y, AutoTileMap.eTileCollisionType.BLOCK);
+			var chara = Add<MapCharaController>("Townsperson");	// walled in by tiles: every heading gives no step
+			chara.transform.position = new Vector3(2f, 2f, 0f);
+			chara.m_DispSprite = Add<SsSprite>("Sprite", chara.transform);
+			chara.m_SpriteAnime_Mae = Anime("towna_mae");
+			chara.m_SpriteAnime_Ushiro = Anime("towna_ushiro");
+			chara.m_SpriteAnime_Yoko = Anime("towna_yoko");
+			Engine.RunFor(4f);
+			Assert.Equal(new Vector3(2f, 2f, 0.02f), chara.transform.position);
+			Assert.Equal("towna_mae", chara.m_DispSprite.Animation.name);
+			Assert.False(chara.m_DispSprite.hFlip);
 		}
 
 		[Fact]
