@@ -367,6 +367,9 @@ public class WorldMapCameraCtrl : MonoBehaviour {
 			return;	//メニュー表示中は処理を行わない
 		}
 
+		// A new swipe may scroll toward an end again, since a drag or zoom may have left it.
+		m_leftEndFlag = m_rightEndFlag = m_topEndFlag = m_bottomEndFlag = false;
+
 		// Swipe speed is scaled and capped: a speed of 2000 gives 16, never more than 1000.
 		float tmp_speedFlick = Mathf.Min(sw.speed * 0.008f,1000);
 

@@ -228,6 +228,16 @@ namespace Game.Tests
 			Gesture.DraggingStart(new DragInfo { isMouse = true, pos = new Vector2(400f, 300f) });
 			Gesture.Dragging(new DragInfo { isMouse = true, pos = new Vector2(300f, 300f), delta = new Vector2(-100f, 0f) });
 			Assert.True(cam.transform.position.x > 5f);
+			// a swipe stops at the map's right end; dragged back, the next swipe scrolls there again
+			var swipe = new SwipeInfo { speed = 20000f, direction = new Vector2(-1f, 0f), startPoint = new Vector2(800f, 300f), endPoint = new Vector2(200f, 300f) };
+			Gesture.Swipe(swipe);
+			Engine.RunFor(3f);
+			Assert.Equal(20f - 2f * 16f / 9f, cam.transform.position.x, 2);
+			Gesture.Dragging(new DragInfo { isMouse = true, pos = new Vector2(400f, 300f), delta = new Vector2(2000f, 0f) });
+			Assert.True(cam.transform.position.x < 16f);
+			Gesture.Swipe(swipe);
+			Engine.RunFor(3f);
+			Assert.Equal(20f - 2f * 16f / 9f, cam.transform.position.x, 2);
 			for (int i = 0; i < 5; i++) { Gesture.Pinch(new PinchInfo { magnitude = 20f }); Engine.Step(); }
 			Assert.True(cam.GetComponent<Camera>().orthographicSize > 3f);
 		}
