@@ -187,6 +187,7 @@ public class GimmickCityItemGet : MonoBehaviour {
 		m_EventManager.m_MessegeText.text = m_DispText;
 
 		// アニメーション表示
+		m_ItemPickupAnime.SetActive (true);
 		Object.Destroy (m_ItemPickupAnime, 4f);
 		
 		// アイテム取得フラグ

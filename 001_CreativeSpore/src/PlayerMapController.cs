@@ -370,7 +370,7 @@ public class PlayerMapController : MonoBehaviour{
 		sin = _angle;
 
 		//処理を場合分け：右,上,左,下
-		if( ( 0 <= _angle && _angle <= 45) || (315 < _angle && _angle < 359) ){
+		if( ( 0 <= _angle && _angle <= 45) || (315 < _angle && _angle <= 360) ){
 			_sprite.hFlip = true;
 			ChangeAnime(boy_yoko.name);
 

@@ -250,7 +250,7 @@ public class WorldMapNaviCtrl : MonoBehaviour {
 				
 				case 5: 
 					if (m_JoinCharaSprite != null
-						&& m_JoinMonsterName != string.Empty)
+						&& !string.IsNullOrEmpty(m_JoinMonsterName))
 					{
 						m_JoinCharaSprite.spriteName = m_JoinMonsterName;
 						m_JoinCharaSprite.gameObject.SetActive(true);
@@ -263,10 +263,11 @@ public class WorldMapNaviCtrl : MonoBehaviour {
 					}
 					else
 					{
-						// With no joined monster the step jumps to 6 in memory only. The label
-						// stays empty, so the panel stays hidden even though isMsgSet is forced
-						// true below.
+						// With no joined monster (none joined since this map was loaded) the step
+						// jumps to 6 and is saved, so the next Update shows step 6. The label stays
+						// empty, so the panel stays hidden even though isMsgSet is forced true below.
 						WorldMapNavi_No = 6;
+						PlayerPrefs.SetInt("WorldMapNavi_No", WorldMapNavi_No);
 						isMsgSet = false;
 					}
 					

@@ -27,6 +27,7 @@ namespace CreativeSpore.RpgMapEditor
             texture.SetPixel(0, 0, color);
             texture.Apply();
             GUI.DrawTexture(rect, texture);
+            Object.DestroyImmediate(texture);
         }
     }
 
