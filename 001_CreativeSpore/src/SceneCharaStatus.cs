@@ -276,14 +276,14 @@ public class SceneCharaStatus : MonoBehaviour {
 
 	/// <summary>
 	/// The cost is taken at the current level before Level rises, and a pool exactly equal to the
-	/// cost is enough. Otherwise nothing changes.
+	/// cost is enough. At pwLevelMax (shown as Max), or without the exp, nothing changes.
 	/// </summary>
 	public void LevelupButton_onClick(){
 
 		//（ GlobalDataManager.TotalExpNow ｰ  ExpInitValue + ExpIncValue （CharaLevel * （CharaLevel ＋ 1） ／ 2 ＋ （CharaLevel ー 2）） ＋（CharaLevel ー 1） * （ExpIncValue  ／ 2））＞＝0
 		int totalExp = GlobalDataManager.gSaveGameData.TotalExpNow;
 		int nextExp = CalcNextExp(currentCharaName);
-		if((totalExp - nextExp) >= 0){
+		if((totalExp - nextExp) >= 0 && GlobalDataManager.dictSaveCharaStatus[currentCharaName].Level < GlobalDataManager.gSaveGameData.pwLevelMax){
 			// Level must rise before CharaStatusLevelup, which reads it to recompute HP and
 			// attack; the exp is spent first so that its redraw shows the new total.
 			GlobalDataManager.dictSaveCharaStatus[currentCharaName].Level++;

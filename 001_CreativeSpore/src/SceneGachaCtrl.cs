@@ -237,7 +237,7 @@ public class SceneGachaCtrl : MonoBehaviour {
 		// UR, SSR and SR show the gold animation and R shows the silver one; the normal gacha
 		// animation is hidden.
 		m_GachaSprite.gameObject.SetActive(false);
-		int charaValue = UnityEngine.Random.Range(0, 99);
+		int charaValue = UnityEngine.Random.Range(0, 100);
 		if (charaValue < 5) {
 			int RarityGroupNum = m_CharaRarityGroupUR.Count;
 			int SelectCharaNum = UnityEngine.Random.Range(0, RarityGroupNum);

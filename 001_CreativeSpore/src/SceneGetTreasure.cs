@@ -177,11 +177,11 @@ public class SceneGetTreasure : MonoBehaviour {
 		}
 
 		//メダルのポイントから達成率を計算する
-		if (isFindTreasureData && CheckStageCount > 1) {
+		if (isFindTreasureData && CheckStageCount > 0) {
 			float UpAchievementRate = (100f / (CheckStageCount * GOLDMEDAL));
 			int NewAchievementRate = Mathf.FloorToInt((MedalPoint * UpAchievementRate));
-			// Only an exact 100 can exceed 99, so every value from 0 to 99 is kept as computed.
-			if (NewAchievementRate > 99) {		// 小数点第１位四捨五入のため、99以上は100にする
+			// 99 or more counts as 100, so an all-gold group whose product floors to 99 is full.
+			if (NewAchievementRate >= 99) {		// 小数点第１位四捨五入のため、99以上は100にする
 				NewAchievementRate = 100;
 			}
 			CheckTargetTreasureInvocation (TargetTreasureName, NewAchievementRate);

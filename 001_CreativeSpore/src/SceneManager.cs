@@ -15,10 +15,11 @@ public class SceneManager : MonoSingleton<SceneManager> {
 	public float m_timeScale = 1.0f;
 
 	/// <summary>
-	/// Seconds between action-point ticks, also the first delay. Each tick adds one point, so a
+	/// Real seconds between action-point ticks, also the first delay. Each tick adds one point, so a
 	/// full refill of N missing points takes N minutes.
 	/// </summary>
 	private float m_RecoveryTimer = 60.0f;//行動力回復までにない時間
+	private float m_RecoveryTime;// realtimeSinceStartup of the next tick
 
 	public override void OnInitialize( ) {
 		Debug.Log( "SceneManager：OnInitialize" );
@@ -50,7 +51,7 @@ public class SceneManager : MonoSingleton<SceneManager> {
 		MonoSingleton<SoundManager>.Instance.StopBGM( );
 
 		//行動力回復のメソッドをよびだして発火
-		this.InvokeRepeating( "ActionPointRecoveryAdd", m_RecoveryTimer, m_RecoveryTimer );
+		m_RecoveryTime = Time.realtimeSinceStartup + m_RecoveryTimer;
 
 		//基本的にデバック情報などは出さない
 		bool DbDispHitFlg = MonoSingleton<GlobalDataManager>.Instance.g_DebugFlg;
@@ -69,6 +70,15 @@ public class SceneManager : MonoSingleton<SceneManager> {
 
 	}
 
+
+	// The ticks are counted in real time, so a battle's speed (1.5 or 3) or a pause (0) does not
+	// change the minute.
+	void Update( ) {
+		if ( Time.realtimeSinceStartup >= m_RecoveryTime ) {
+			m_RecoveryTime += m_RecoveryTimer;
+			ActionPointRecoveryAdd( );
+		}
+	}
 
 	/// <summary>
 	/// 行動力の回復処理
@@ -285,7 +295,7 @@ public class SceneManager : MonoSingleton<SceneManager> {
 			MonoSingleton<GlobalDataManager>.Instance.AllDataSave( );
 			// Stops ticks while in the background. Missed minutes are added back in one step by
 			// ActionPointCale on resume.
-			this.CancelInvoke("ActionPointRecoveryAdd");
+			m_RecoveryTime = float.MaxValue;
 			MonoSingleton<GlobalDataManager>.Instance.g_ApplicationPauseTime = Time.realtimeSinceStartup;
 			// Wall-clock time is saved because realtimeSinceStartup does not survive the process
 			// being killed. ActionPointCale needs this key to exist.
@@ -387,9 +397,7 @@ public class SceneManager : MonoSingleton<SceneManager> {
 		}
 
 		//行動力回復のメソッドをよびだして発火
-		this.CancelInvoke( "ActionPointRecoveryAdd" );
-		// The old repeat is cancelled first so two timers never tick at once.
-		this.InvokeRepeating( "ActionPointRecoveryAdd", m_RecoveryTimer, m_RecoveryTimer );
+		m_RecoveryTime = Time.realtimeSinceStartup + m_RecoveryTimer;
 	}
 
 	private void AutoFinish( ) {

@@ -297,6 +297,15 @@ namespace Game.Tests
 			Click("CloseButton");
 			Assert.Null(GameObject.Find("UIRootCharaStatus"));
 			Assert.Equal("Lv.2", Text("UIRootPowerUp/pwListItem_zonbi/LevelLabel"));
+
+			Saved("zonbi").Level = Save.pwLevelMax;	// at the maximum, with the exp for the next level
+			Save.TotalExpNow = 100000;
+			Click("pwListItem_zonbi");
+			Assert.Equal("Lv.Max", Text("UIRootCharaStatus/LevelLabel"));
+			Click("LevelupButton");
+			Assert.Equal(Save.pwLevelMax, Saved("zonbi").Level);
+			Assert.Equal(100000, Save.TotalExpNow);
+			Assert.Single(s_Progress);
 		}
 
 		[Fact]

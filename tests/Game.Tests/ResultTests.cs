@@ -368,6 +368,9 @@ namespace Game.Tests
 			Assert.Null(GameObject.Find("BattlePauseBox"));
 			Assert.False(Gdm.g_isPauseFlg);
 			Assert.Equal(1.5f, Time.timeScale);
+			int points = Save.ActionPointNow;
+			Engine.RunFor(120f);
+			Assert.Equal(points + 2, Save.ActionPointNow);	// one a minute, not faster at the battle's speed
 		}
 
 		[Fact]
