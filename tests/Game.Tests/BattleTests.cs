@@ -395,11 +395,7 @@ namespace Game.Tests
 		public void ASwitchSendsItsBigRockAndOnceTheRockIsGoneSendsAnotherOnTheNextTouch()
 		{
 			Battle();
-			var prefab = Engine.CreatePrefab("BigRock");
-			prefab.AddComponent<Rigidbody2D>();
-			var rock = prefab.AddComponent<GimmickRockfallBigCtrl>();
-			rock.m_LifeTime = 1f;
-			rock.m_SpawnMode = GimmickRockfallBigCtrl.SpawnMode.SwicthMode;
+			var prefab = BigRockPrefab("BigRock", 1f, GimmickRockfallBigCtrl.SpawnMode.SwicthMode);
 			var spawner = Add<GimmickSpawnerBigRocks>("RockSpawner");
 			spawner.m_rocksSettings = new[] { new GimmickSpawnerBigRocks.rocksStatus {
 				SpawnMode = GimmickSpawnerBigRocks.SpawnMode.GimmickBigRockSwitchMode, isInfiniteFlg = true, rocksObjectPrefabs = prefab } };
@@ -757,10 +753,7 @@ namespace Game.Tests
 		public void ABigRockSpawnerSendsTheNextRockWhenTheLastOneIsGone()
 		{
 			Battle();
-			var prefab = Engine.CreatePrefab("BigRock");
-			prefab.AddComponent<Rigidbody2D>();
-			prefab.AddComponent<CircleCollider2D>().isTrigger = true;
-			prefab.AddComponent<GimmickRockfallBigCtrl>().m_LifeTime = 1f;
+			var prefab = BigRockPrefab("BigRock", 1f);
 			var spawner = Add<GimmickSpawnerBigRocks>("RockSpawner");
 			spawner.m_rocksSettings = new[] { new GimmickSpawnerBigRocks.rocksStatus {
 				SpawnMode = GimmickSpawnerBigRocks.SpawnMode.GimmickBigRockMode, isInfiniteFlg = true, SpRebornFlameMin = 30, rocksObjectPrefabs = prefab } };
