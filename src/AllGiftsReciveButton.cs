@@ -28,17 +28,17 @@ public class AllGiftsReciveButton : MonoBehaviour {
 		
 		m_OnceClickFlg = true;
 
-		foreach (BackendlessConsts.UserPrivateGifts tempObj in MonoSingleton<ServerManager>.Instance.m_UserPrivateGifts) {
+		foreach (BackendlessConsts.UserPrivateGifts gift in MonoSingleton<ServerManager>.Instance.m_UserPrivateGifts) {
 			
 			// Skips null, id-less, already claimed or inactive gifts.
-			if(tempObj != null && tempObj.ObjectId != string.Empty
-			   && !tempObj.isLocalAcquisitioned && tempObj.isActive){
+			if(gift != null && gift.ObjectId != string.Empty
+			   && !gift.isLocalAcquisitioned && gift.isActive){
 				
-				getServerFlag = MonoSingleton<ServerManager>.Instance.AcquisitionedGifts(tempObj.ObjectId);
+				getServerFlag = MonoSingleton<ServerManager>.Instance.AcquisitionedGifts(gift.ObjectId);
 				
 				if(getServerFlag){
-					ItemAcquisitioned(tempObj);
-					tempObj.isLocalAcquisitioned = true;
+					ItemAcquisitioned(gift);
+					gift.isLocalAcquisitioned = true;
 					getFlagCount ++;
 				} else {
 					// Stops at the first server refusal. Gifts claimed before it stay granted and
@@ -93,7 +93,7 @@ public class AllGiftsReciveButton : MonoBehaviour {
 		MonoSingleton<ServerManager> .Instance.sendBaseInfo();
 		
 		MonoSingleton<ServerManager>.Instance.getGifts ();
-		((GameObject)m_GiftItemGrid.gameObject).GetComponent<GiftItemGrid>().setItemValue ();
+		m_GiftItemGrid.gameObject.GetComponent<GiftItemGrid>().setItemValue ();
 
 		Debug.Log("Reposition");
 	}
