@@ -298,11 +298,11 @@ public class BattleCameraCtrl : MonoBehaviour
 		
 		// Wheel input builds up and only starts a zoom above ±0.1; the amount then scales with the
 		// built-up value, e.g. 0.3 gives a pitch of 0.15.
-		if((double)ZoomSpeedMouse > 0.1) {
+		if(ZoomSpeedMouse > 0.1) {
 		zoomPictchAdd = 0.5f;
 		zoomPictchAdd *= ZoomSpeedMouse;
 		zoomOnFlag = true;
-		} else if((double)ZoomSpeedMouse < -0.1) {
+		} else if(ZoomSpeedMouse < -0.1) {
 		zoomPictchAdd = -0.5f;
 		zoomPictchAdd *= -ZoomSpeedMouse;
 		zoomOnFlag = true;
