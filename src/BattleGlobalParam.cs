@@ -16,8 +16,7 @@ class BattleGlobalParam : MonoBehaviour {
 	}
 
 	public string getBattleSceneScriptFiles(){
-		string path = Application.streamingAssetsPath+"/c00_main.txt";
-		return path;
+		return Application.streamingAssetsPath+"/c00_main.txt";
 	}
 
 	//--------------------------------------------------------
