@@ -31,7 +31,7 @@ public class BattleResultDispEndless : MonoBehaviour
 		m_BattleManager.CharaAllEnable(false);
 		//リザルト画面表示
 		m_ResultSprite.SetActive(true);
-		MonoSingleton<SoundManager>.Instance.PlaySE(10);
+		MonoSingleton<SoundManager>.Instance.PlaySE((int)SoundManager.SEID.WIN_STAGE);
 		m_EXPlabel.gameObject.SetActive(true);
 
 		//デバッグモードじゃなければクリアをカウントする
@@ -87,9 +87,9 @@ public class BattleResultDispEndless : MonoBehaviour
 	/// アイテムリストを削除する
 	/// </summary>
 	private void GridClear(){
-		List<Transform> list = m_GetItemGrid.GetChildList ();
+		List<Transform> children = m_GetItemGrid.GetChildList ();
 		
-		foreach( Transform t in list ) {
+		foreach( Transform t in children ) {
 			// Grid から Game Object を削除
 			m_GetItemGrid.RemoveChild( t );
 			NGUITools.Destroy( t.gameObject );
