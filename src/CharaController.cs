@@ -4,7 +4,7 @@ using System.Collections.Generic;
 public class CharaController : MonoBehaviour {
 
 	public string m_key_CharaName = "zonbi";
-	//**[REVIEW]キャラ情報
+	//キャラ情報
 	public GlobalDataManager.CharaStatus m_CharaStatus;
 
 	[HideInInspector]
@@ -265,13 +265,13 @@ public class CharaController : MonoBehaviour {
             if (GlobalDataManager.dictSaveCharaStatus.ContainsKey(this.m_key_CharaName))
             {
                 //キャラに対して、ツリーの粮基礎がUpしている場合はステータスアップ補正
-                //**[REVIEW]ツリー強化HP
+                //ツリー強化HP
                 int treCharaHp = GlobalDataManager.gSaveGameData.treCharaHP;
                 // A tree bonus of treCharaHP percent scales by 1.5 per percent. Saved HP 200 with
                 // a bonus of 20 gives 200 * (1 + 1.5*0.2) = 260, cast to int.
                 this.m_HitPoint = (int)((GlobalDataManager.dictSaveCharaStatus[this.m_key_CharaName].nowHP) * (1 + 1.5f * ((float)treCharaHp / 100)) );
 
-                //**[REVIEW]ツリー強化攻撃力
+                //ツリー強化攻撃力
                 int treCharaAttack = GlobalDataManager.gSaveGameData.treCharaAttack;
                 this.m_AttackPoint = (int)((GlobalDataManager.dictSaveCharaStatus[this.m_key_CharaName].nowAttackPoint) * (1 + 1.5f * ((float)treCharaAttack / 100)) );
 
@@ -443,7 +443,7 @@ public class CharaController : MonoBehaviour {
                 m_JumpAddPowY = 450;
             }
 
-            m_Vector2Pos.x = (float)m_JumpAddPowX * Direction;
+            m_Vector2Pos.x = m_JumpAddPowX * Direction;
             m_Vector2Pos.y = m_JumpAddPowY;
             gameObject.rigidbody2D.AddForce(m_Vector2Pos);
             m_isJumpingFlg = false;
@@ -546,7 +546,7 @@ public class CharaController : MonoBehaviour {
         {
             attackFlameCounter++;
 
-            //**[REVIEW]攻撃インターバル反映
+            //攻撃インターバル反映
             if (attackFlameCounter > this.m_CharaStatus.AttackInterval)
             {
                 m_isAttackStartFlg = false;
@@ -602,7 +602,7 @@ public class CharaController : MonoBehaviour {
         // The damage is a float, so HP can drop by a fraction when a type rate applies.
         this.m_HitPoint -= this.DamegeCalc(AttackParam);
         DispDamageEffect(this.transform.collider2D);
-        //**[REVIEW] 死亡
+        //死亡
         if (this.m_HitPoint <= 0)
         {
             this.m_isCharaDeadFlag = true;
@@ -676,7 +676,7 @@ public class CharaController : MonoBehaviour {
         //属性による攻撃ボーナス
         this.m_DamegeCalcResult = AttackParam.AttackPoint;
 
-        //**[REVIEW]ダメージ計算
+        //ダメージ計算
         switch (this.m_CharaStatus.CharaType)
         {
             case "Floating": //水属性
@@ -799,7 +799,7 @@ public class CharaController : MonoBehaviour {
         m_isJumpingFlg = true;
         m_JumpAddPowX = JumpAddPowX;
         m_JumpAddPowY = JumpAddPowY;
-        //**[REVIEW] ジャンプング時はスルー
+        //ジャンプング時はスルー
         m_isDamageFlg = true;
         Invoke("damageFlgReset", 2.0f);
     }
@@ -909,7 +909,7 @@ public class CharaController : MonoBehaviour {
     public bool ChangeAnime( string name )
     {
 
-        //**[REVIEW]アニメション時の色変更を防止
+        //アニメション時の色変更を防止
 
         int index = name.IndexOf("_ssa");
         if (index > 0)
@@ -952,7 +952,7 @@ public class CharaController : MonoBehaviour {
                 Destroy(this.AttackEreaObject,0);
             }
 
-            //**[REVIEW]カウンタリセット
+            //カウンタリセット
             if (this.gameObject.tag =="enemy")
             {
                 MonoSingleton<GlobalDataManager>.Instance.g_CharaApperCountEnemy--;
