@@ -206,16 +206,13 @@ public class CharaBtnCtrl : MonoBehaviour
 			return;
 		}
 
-		int num = PlayerPrefs.GetInt("FirstStageTutorial_No",0);
 		// Advances the tutorial step from 3 to 4 on the first permitted summon attempt.
-		if(num == 3){
+		if(PlayerPrefs.GetInt("FirstStageTutorial_No",0) == 3){
 			PlayerPrefs.SetInt("FirstStageTutorial_No",4);
 		}
 
 		// Mana is spent only if isDecrimentNowMana reports success; the cooldown starts only then.
-		bool isDecrimentNowMana = m_BattleManager.isDecrimentNowMana(m_CharaProductCost);
-
-		if(isDecrimentNowMana)
+		if(m_BattleManager.isDecrimentNowMana(m_CharaProductCost))
 		{
 			m_charaBtn.isEnabled	= false;
 			m_isPregressComplate	= false;
@@ -224,11 +221,11 @@ public class CharaBtnCtrl : MonoBehaviour
 			progressingBtnDisp();
 
 			m_SpawnerSupporter.selectBtn(gameObject);
-			MonoSingleton<SoundManager>.Instance.PlaySE(6);
+			MonoSingleton<SoundManager>.Instance.PlaySE((int)SoundNumberManager.SE.RECV_OK);
 		}
 		else
 		{
-			MonoSingleton<SoundManager>.Instance.PlaySE(5);
+			MonoSingleton<SoundManager>.Instance.PlaySE((int)SoundNumberManager.SE.RECV_NG);
 		}
 	}
 	
