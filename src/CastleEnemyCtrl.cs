@@ -92,9 +92,9 @@ public class CastleEnemyCtrl : MonoBehaviour {
 	private void CameraCtrl()
 	{
 		float posZ = Camera.main.transform.gameObject.transform.position.z;
-		Vector3 startPos = m_CameraPosObject.transform.position;
-		startPos.z = posZ;
-		iTween.MoveTo(Camera.main.transform.gameObject,startPos, 2.0f);
+		Vector3 targetPos = m_CameraPosObject.transform.position;
+		targetPos.z = posZ;
+		iTween.MoveTo(Camera.main.transform.gameObject,targetPos, 2.0f);
 		
 		///////////////////////
 		//game camera ズーム用
