@@ -93,7 +93,7 @@ public class GiftItem : MonoBehaviour {
 		MonoSingleton<ServerManager> .Instance.sendBaseInfo();
 
 		MonoSingleton<ServerManager>.Instance.getGifts ();
-		((GameObject)m_GiftItemGrid.gameObject).GetComponent<GiftItemGrid>().setItemValue ();
+		m_GiftItemGrid.gameObject.GetComponent<GiftItemGrid>().setItemValue ();
 		Debug.Log("Reposition");
 
 		// Decremented only while positive, so it never goes below zero.
