@@ -63,8 +63,7 @@ internal class EventActorAddChapter : EventActor
     {       
         if ( parameters.Length == 1 )
         {
-            EventActorAddChapter inst = new EventActorAddChapter(parameters[0]);
-            return inst;
+            return new EventActorAddChapter(parameters[0]);
         }
         Debug.LogError("Failed to create an actor.");
         return null;
@@ -79,8 +78,7 @@ internal class EventActorAddChapter : EventActor
         GDEDataManager.Init("gde_data", false);
         // 次のステージ
         GDEStageDataData _StageData;
-        Dictionary<string, object> CharacterDataDictonary = GDEDataManager.DataDictionary;
-        CharacterDataDictonary.TryGetCustom(openStageName, out _StageData);
+        GDEDataManager.DataDictionary.TryGetCustom(openStageName, out _StageData);
         AppearancNextStage(_StageData, 0);
         // 次のステージ
         GlobalDataManager.MapStageData SaveMapStageData = GlobalDataManager.Instance.dictSaveMapStageData[openStageName];
@@ -161,8 +159,7 @@ internal class EventActorCallEvent : EventActor
         if ( parameters.Length >= 1 )
         {
             int eventIndex = manager.GetComponent<EventManager>().getEventIndexByName(parameters[0]);
-            EventActorCallEvent inst = new EventActorCallEvent(eventIndex);
-            return inst;
+            return new EventActorCallEvent(eventIndex);
         }
         Debug.LogError("Failed to create an actor.");
         return null;
@@ -261,8 +258,7 @@ internal class EventActorConfirmation : EventActor
 				// Every parameter after the object name is joined with "\n" into the text.
 				string[] textLines = new string[parameters.Length - 1];
 				Array.Copy(parameters, 1, textLines, 0, textLines.Length);
-				EventActorConfirmation inst = new EventActorConfirmation(baseObject, String.Join("\n", textLines));
-				return inst;
+				return new EventActorConfirmation(baseObject, String.Join("\n", textLines));
 			}
 			else
 			{
