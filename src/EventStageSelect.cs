@@ -123,11 +123,9 @@ public class EventStageSelect : MonoBehaviour {
 		
 		if(MonoSingleton<GlobalDataManager> .Instance.dictSaveMapStageData.ContainsKey(key.EventStageSceneName)){
 			
-			int tempInt = MonoSingleton<GlobalDataManager> .Instance.dictSaveMapStageData[key.EventStageSceneName].CurrentStageClearTimes;
-			ESIBtn.GetComponent<EventStageItem>().m_StageClearTimes = tempInt;
+			ESIBtn.GetComponent<EventStageItem>().m_StageClearTimes = MonoSingleton<GlobalDataManager> .Instance.dictSaveMapStageData[key.EventStageSceneName].CurrentStageClearTimes;
 			
-			bool tempBool = MonoSingleton<GlobalDataManager> .Instance.dictSaveMapStageData[key.EventStageSceneName].isFirstTouchFlg;
-			ESIBtn.GetComponent<EventStageItem>().m_FirstTouchFlg = tempBool;
+			ESIBtn.GetComponent<EventStageItem>().m_FirstTouchFlg = MonoSingleton<GlobalDataManager> .Instance.dictSaveMapStageData[key.EventStageSceneName].isFirstTouchFlg;
 		}
 
 		// Lowers the counter so the next row gets the next lower number.
@@ -242,11 +240,9 @@ public class EventStageSelect : MonoBehaviour {
 		
 		if(MonoSingleton<GlobalDataManager> .Instance.dictSaveMapStageData.ContainsKey(key.EventStageSceneName)){
 			
-			int tempInt = MonoSingleton<GlobalDataManager> .Instance.dictSaveMapStageData[key.EventStageSceneName].CurrentStageClearTimes;
-			ESIBtn.GetComponent<EventStageItem>().m_StageClearTimes = tempInt;
+			ESIBtn.GetComponent<EventStageItem>().m_StageClearTimes = MonoSingleton<GlobalDataManager> .Instance.dictSaveMapStageData[key.EventStageSceneName].CurrentStageClearTimes;
 			
-			bool tempBool = MonoSingleton<GlobalDataManager> .Instance.dictSaveMapStageData[key.EventStageSceneName].isFirstTouchFlg;
-			ESIBtn.GetComponent<EventStageItem>().m_FirstTouchFlg = tempBool;
+			ESIBtn.GetComponent<EventStageItem>().m_FirstTouchFlg = MonoSingleton<GlobalDataManager> .Instance.dictSaveMapStageData[key.EventStageSceneName].isFirstTouchFlg;
 		}
 		
 		ListCount--;
