@@ -11,8 +11,7 @@ public class GetBonusItemDispWindow : MonoBehaviour {
 		m_GetBonusItemSprite.spriteName = SpriteName;
 	}
 	public void setGetBonusItemLabel(int itemCount){
-		string DispString = "+" + itemCount + " ＧＥＴしました！";
-		m_GetBonusItemLabel.text = DispString;
+		m_GetBonusItemLabel.text = "+" + itemCount + " ＧＥＴしました！";
 	}
 	public void setRemainingDays(int days){
 		// Days since the streak began count down from 30; with days = 28 the label shows 2, and
