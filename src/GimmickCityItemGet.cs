@@ -168,16 +168,16 @@ public class GimmickCityItemGet : MonoBehaviour {
 
 		// UniqueIDを使って、MapRoadから拾って、同時に消して置く
 		// 現在のステージ情報を取得
-		 string m_CurrIntId = GlobalDataManager.gSaveGameData.CurrentStageName;
+		 string stageName = GlobalDataManager.gSaveGameData.CurrentStageName;
 		// 対象となる Keyが存在する中で
-		if(MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData.ContainsKey(m_CurrIntId)){
+		if(MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData.ContainsKey(stageName)){
 			// An item with no ItemUID or a blank uid is added to the inventory but not recorded as
 			// taken on the map.
 			if(this.gameObject.GetComponent<ItemUID>() != null && this.gameObject.GetComponent<ItemUID>().uid.Trim() != string.Empty){
 				string itemUid = this.gameObject.GetComponent<ItemUID>().uid;
 				// Recording the uid for the current stage keeps the item from being placed on the
 				// map again.
-				MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData[m_CurrIntId].PlacementItemUID.Add(itemUid);
+				MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData[stageName].PlacementItemUID.Add(itemUid);
 
 			}
 		}

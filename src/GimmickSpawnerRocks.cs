@@ -160,8 +160,8 @@ public class GimmickSpawnerRocks : MonoBehaviour
 							
 							this.Spawner (obj);
 							//再利用フレームを設定しなおす
-							int rebornCastelDameggeRate = Random.Range (obj.SpRebornFlameMin, obj.SpRebornFlameMin + obj.SpRebornFlameRange + 1);
-							obj.nextSpawnFlame = m_FlameCounter + rebornCastelDameggeRate;
+							int reserveFrame = Random.Range (obj.SpRebornFlameMin, obj.SpRebornFlameMin + obj.SpRebornFlameRange + 1);
+							obj.nextSpawnFlame = m_FlameCounter + reserveFrame;
 							
 						}						
 						break;

@@ -29,8 +29,8 @@ public class GimmickSplash : MonoBehaviour {
 		}			
 	}
 	private void DispEngel(Collision2D col){
-		GameObject CastleObje = Resources.Load<GameObject>("obake_down_ssa");
-		GameObject p = (GameObject)GameObject.Instantiate (CastleObje, this.transform.position, Quaternion.identity);
+		GameObject engelPrefab = Resources.Load<GameObject>("obake_down_ssa");
+		GameObject p = (GameObject)GameObject.Instantiate (engelPrefab, this.transform.position, Quaternion.identity);
 		m_pos = p.transform.position;
 		
 		m_pos.x = col.transform.position.x;

@@ -339,10 +339,10 @@ public class GimmickSwitchContoller : MonoBehaviour
 				return;
 			}
 			
-			foreach (GameObject gameObject in m_TargetObjects) {
-				if(gameObject != null){
-					gameObject.SetActive(mode);
-					gameObject.gameObject.SendMessage("ReciveSwitchStatus",mode,SendMessageOptions.DontRequireReceiver);	
+			foreach (GameObject obj in m_TargetObjects) {
+				if(obj != null){
+					obj.SetActive(mode);
+					obj.gameObject.SendMessage("ReciveSwitchStatus",mode,SendMessageOptions.DontRequireReceiver);	
 				}
 			}
 			

@@ -42,10 +42,10 @@ public class GimmickWallDead : MonoBehaviour {
 	}
 	private void DispEngel(Collision2D col){
 
-		GameObject CastleObje = Resources.Load<GameObject>("obake_down_ssa");
+		GameObject engelPrefab = Resources.Load<GameObject>("obake_down_ssa");
 		// The effect is moved to the colliding object's position straight away, so where it is
 		// first made does not matter.
-		GameObject p = (GameObject)GameObject.Instantiate (CastleObje, this.transform.position, Quaternion.identity);
+		GameObject p = (GameObject)GameObject.Instantiate (engelPrefab, this.transform.position, Quaternion.identity);
 
 		m_pos = col.transform.position;
 		p.transform.position = m_pos;
