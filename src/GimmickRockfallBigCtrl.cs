@@ -22,7 +22,7 @@ public class GimmickRockfallBigCtrl : MonoBehaviour {
 	private bool isQuitting = false;
 	private bool oneceFlg = false;
 	
-	public SpawnMode m_SpawnMode =0;
+	public SpawnMode m_SpawnMode =SpawnMode.ReSpawnerMode;
 	public enum SpawnMode
 	{
 		ReSpawnerMode =0,

@@ -12,7 +12,7 @@ public class GimmickSpawnerBigRocks : MonoBehaviour {
 	[System.Serializable]
 	public class rocksStatus
 	{
-		public SpawnMode SpawnMode = 0;
+		public SpawnMode SpawnMode = SpawnMode.Nomal;
 		
 		public bool isInfiniteFlg = false;
 		
