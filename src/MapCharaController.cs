@@ -293,8 +293,7 @@ public class MapCharaController : MonoBehaviour
                 string AnimationName = m_DispSprite.Animation.name;
                 dirpata = CharacterDirection.none;
                 //プレイヤーにあったらなら、そっちに立ち向かう気がついたらいなくなるね。Map画面だけ
-                bool flg = m_EventManager.GetComponent<EventManager>().isExecutingEvents();
-                if (!flg)
+                if (!m_EventManager.GetComponent<EventManager>().isExecutingEvents())
                 {
                     isTurnAroundforPlayer = false;
                 }

@@ -22,8 +22,7 @@ public class NaviBtnCtrl : MonoBehaviour
                 break;
             case Mode.SubQuestInfo:
                 // Shown until the first click saves "true", after which it never appears again.
-                bool Flg = bool.Parse(PlayerPrefs.GetString("SubQuestInfo", "false"));
-                if (Flg == false)
+                if (bool.Parse(PlayerPrefs.GetString("SubQuestInfo", "false")) == false)
                 {
                     this.gameObject.SetActive(true);
                 }
