@@ -90,23 +90,23 @@ public class MapMarkCtrl : MonoBehaviour {
 			return;
 		}
 
-		GameDataEditor.GDEStageDataData NextStageData2;
+		GameDataEditor.GDEStageDataData NextStageData;
 		foreach (string pKey in StageData_cKey.NextStageName)
 		{
 
-			GameDataEditor.DictionaryExtensions.TryGetCustom(GameDataEditor.GDEDataManager.DataDictionary, pKey, out NextStageData2);
+			GameDataEditor.DictionaryExtensions.TryGetCustom(GameDataEditor.GDEDataManager.DataDictionary, pKey, out NextStageData);
 			// Set for every next stage, including ones in other chapters, so MonsterJoin uses the
 			// value from the last matching stage.
-			m_JoinMonsterName = NextStageData2.JoinMonsterName;
+			m_JoinMonsterName = NextStageData.JoinMonsterName;
 
-			if(NextStageData2.ChapterName == m_ChapterName){
+			if(NextStageData.ChapterName == m_ChapterName){
 
 					int _CurrentStageClearTimes = 0;
 					if (MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData.ContainsKey (cKey)) {
 						_CurrentStageClearTimes = MonoSingleton<GlobalDataManager>.Instance.dictSaveMapStageData[cKey].CurrentStageClearTimes;
 					}
 				
-					int Events = NextStageData2.Events;
+					int Events = NextStageData.Events;
 					switch (Events) {
 					case EVENTS_NO_EVENTS:
 
@@ -259,9 +259,7 @@ public class MapMarkCtrl : MonoBehaviour {
 			//newCharaAdd 新規追加お知らせ
 		}else{
 			Debug.Log ("★★★★★　newCharaAdd　Err：" + m_JoinMonsterName);
-			int SceneCont = PlayerPrefs.GetInt ("WorldMapNavi_No", 0);
-			
-			if(SceneCont == 4){
+			if(PlayerPrefs.GetInt ("WorldMapNavi_No", 0) == 4){
 				PlayerPrefs.SetInt ("WorldMapNavi_No", 6);
 			}
 			
@@ -272,7 +270,7 @@ public class MapMarkCtrl : MonoBehaviour {
 		
 		// Defaults to false when the key is missing; the navi button shows the join during the
 		// tutorial instead.
-		bool isTutorialComplate  = System.Convert.ToBoolean((string)PlayerPrefs.GetString ("isTutorial_Complate","false"));	//Stringのnullチェック
+		bool isTutorialComplate  = System.Convert.ToBoolean(PlayerPrefs.GetString ("isTutorial_Complate","false"));	//Stringのnullチェック
 
 		if(isTutorialComplate){
 
