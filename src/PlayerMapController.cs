@@ -18,7 +18,7 @@ public class PlayerMapController : MonoBehaviour{
 	public SsSprite boy_ushiro;
 
 
-	private float sin;
+	private float m_angle;
 
 	private EventManager	CtrlTargetObj;					//イベントマネージャー
 
@@ -106,14 +106,14 @@ public class PlayerMapController : MonoBehaviour{
 		dist = Mathf.Clamp(dist, 1.5f, 2.2f);
 
 		//イベントの実行状態
-		bool flg = false;
-		flg = this.CtrlTargetObj.GetComponent<EventManager>().isExecutingEvents();
+		bool executingEvents = false;
+		executingEvents = this.CtrlTargetObj.GetComponent<EventManager>().isExecutingEvents();
 
 		//ポップアップの状態
 		bool popup = m_PopupCityItemOpen.m_isCityItemPopupDisp;
 
 		//イベント中・ポップアップ表示中・ピンチ中
-		if (flg || popup || pinchFlg)
+		if (executingEvents || popup || pinchFlg)
 		{
 			// While an event, the item popup or a pinch is active, movement is switched off and
 			// the sprite is held on frame 0.
@@ -367,7 +367,7 @@ public class PlayerMapController : MonoBehaviour{
 			_angle += 360;
 		}
 
-		sin = _angle;
+		m_angle = _angle;
 
 		//処理を場合分け：右,上,左,下
 		if( ( 0 <= _angle && _angle <= 45) || (315 < _angle && _angle <= 360) ){
