@@ -52,10 +52,10 @@ public class PowerupListItem : MonoBehaviour {
 		else{
 			//Instantiateを使って複製
 			// 空きスロット探し
-			string num = MonoSingleton<GlobalDataManager>.Instance.CharaLineNumbering();
+			string charaLine = MonoSingleton<GlobalDataManager>.Instance.CharaLineNumbering();
 			// An empty result means no free slot number is left, so the selection is refused with
 			// the NG sound.
-			if (num != string.Empty){
+			if (charaLine != string.Empty){
 				// The new button is cloned from the "Item0" prefab and remembers
 				// g_SelectedItemBase as the place it returns to.
 				GameObject buttonGarage = GameObject.Instantiate(Resources.Load<GameObject>("Item0")) as GameObject;
@@ -71,10 +71,10 @@ public class PowerupListItem : MonoBehaviour {
 
 				// The button is named after the slot number so setCharaLine and setCharaLineRetObj
 				// can find it by name later.
-				buttonGarage.name = num;	//Nameの命名規則
+				buttonGarage.name = charaLine;	//Nameの命名規則
 				// このスロットに対応付け
-				MonoSingleton<GlobalDataManager>.Instance.setCharaLine(num, m_KeyCharaName); //今押されたスロットに対応付け
-				MonoSingleton<GlobalDataManager>.Instance.setCharaLineRetObj(MonoSingleton<GlobalDataManager>.Instance.g_SelectedItemBase.name, num); //config番号と押されたスロットネーム対応付け
+				MonoSingleton<GlobalDataManager>.Instance.setCharaLine(charaLine, m_KeyCharaName); //今押されたスロットに対応付け
+				MonoSingleton<GlobalDataManager>.Instance.setCharaLineRetObj(MonoSingleton<GlobalDataManager>.Instance.g_SelectedItemBase.name, charaLine); //config番号と押されたスロットネーム対応付け
 			}
 			else{
 				MonoSingleton<SoundManager>.Instance.PlaySE((int)SoundNumberManager.SE.RECV_NG);
