@@ -73,7 +73,7 @@ public class PowerupNaviCtrl : MonoBehaviour
 
         // The step is read again from the saved preferences here, not from the field, so a value
         // set during the mode setup above is also seen.
-        if (PlayerPrefs.GetInt("PoweupNavi_No", 0) == 0)
+        if (PlayerPrefs.GetInt("PoweupNavi_No", 0) == (int)PowerupNaviManager.POWERNAVI_NUM.NONE)
         {
             Invoke("initDelay", 0.2f);
         }
@@ -141,13 +141,13 @@ public class PowerupNaviCtrl : MonoBehaviour
 
         switch (PoweupNavi_No)
         {
-            case 0:
+            case (int)PowerupNaviManager.POWERNAVI_NUM.NONE:
                 // Steps with m_nextMsg set wait for a tap on this overlay. The other steps show an
                 // arrow and are moved on by some other action.
                 m_NaviLabel.text = "この画面はモンスターや" + System.Environment.NewLine + "設備のパワーアップが" + System.Environment.NewLine + "できるのよ。";
                 m_nextMsg = true;
                 break;
-            case 1:
+            case (int)PowerupNaviManager.POWERNAVI_NUM.POWERUP_CHARA:
                 m_NaviLabel.text = "まずはモンスターの" + System.Environment.NewLine + "パワーアップね！" + System.Environment.NewLine + "モンスターのアイコンを" + System.Environment.NewLine + "タップしてみて！";
                 m_ArrowSprite1.gameObject.SetActive(true);
                 break;
@@ -158,7 +158,7 @@ public class PowerupNaviCtrl : MonoBehaviour
                 if (m_ArrowSprite3 != null)
                     m_ArrowSprite3.gameObject.SetActive(true);
                 break;
-            case 8:
+            case (int)PowerupNaviManager.POWERNAVI_NUM.POWSPEUPGUIDE:
                 m_NaviLabel.text = "「マナチャージ」を" + System.Environment.NewLine + "パワーアップしてみましょう！" + System.Environment.NewLine + "今回はＥＸＰなしで特別よ！";
                 m_ArrowSprite3.gameObject.SetActive(false);
                 if (m_ArrowSprite4 != null)
@@ -173,7 +173,7 @@ public class PowerupNaviCtrl : MonoBehaviour
                 m_OnceClick = false;
 
                 break;
-            case 10:
+            case (int)PowerupNaviManager.POWERNAVI_NUM.POWERUP10:
                 m_NaviLabel.text = "これでパワーアップは覚えたわね" + System.Environment.NewLine + "「戻る」でメイン画面に" + System.Environment.NewLine + "戻りましょう";
                 m_nextMsg = true;
                 m_OnceClick = false;
@@ -216,7 +216,7 @@ public class PowerupNaviCtrl : MonoBehaviour
         m_ArrowNaviSprite.SetActive(false);
         switch (PoweupNavi_No)
         {
-            case 2:
+            case (int)PowerupNaviManager.POWERNAVI_NUM.POWERUP_CHARASTATUS:
                 m_NaviLabel.text = "この画面はモンスターの" + System.Environment.NewLine + "ステータスが確認できるの。" + System.Environment.NewLine + "攻撃の特性から体重" + System.Environment.NewLine + "属性までいろいろあるでしょ。";
                 m_nextMsg = true;
                 break;
@@ -310,11 +310,11 @@ public class PowerupNaviCtrl : MonoBehaviour
     {
         // Moves the flow from 7 to 8 only, so tapping the tab at any other step does not change
         // progress.
-        int query = PlayerPrefs.GetInt("PoweupNavi_No", 0);
-        if (query == 7)
+        int powerupNo = PlayerPrefs.GetInt("PoweupNavi_No", 0);
+        if (powerupNo == 7)
         {
-            query = 8;
-            PlayerPrefs.SetInt("PoweupNavi_No", query);
+            powerupNo = (int)PowerupNaviManager.POWERNAVI_NUM.POWSPEUPGUIDE;
+            PlayerPrefs.SetInt("PoweupNavi_No", powerupNo);
         }
     }
 }
