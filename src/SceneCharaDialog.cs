@@ -362,8 +362,7 @@ public void onClick_CharaToExpExchangeBtn()
       argDic.Add("ProgressMode","CharactorList");
       argDic.Add("CharaName",currentCharaName);
       // The level sent to the server is the level after the increment.
-      string tmpStr =  GlobalDataManager.dictSaveCharaStatus[currentCharaName].Level.ToString();
-      argDic.Add("Level",tmpStr);
+      argDic.Add("Level",GlobalDataManager.dictSaveCharaStatus[currentCharaName].Level.ToString());
       // Rarity is sent only when the master table has the monster, so the server may receive a
       // request without it.
       if(GlobalDataManager.dictCharaStatus.ContainsKey(currentCharaName)){

@@ -121,8 +121,7 @@ public class SceneCharaStatus : MonoBehaviour {
 		if(charaSprite.rigidbody2D != null){
 			// The weight class comes from the rigidbody's mass. Without a rigidbody the label
 			// keeps its old text.
-			float groundCollisionCounter = charaSprite.rigidbody2D.mass;
-			m_weightLabel.text = setCharaWeight(groundCollisionCounter);
+			m_weightLabel.text = setCharaWeight(charaSprite.rigidbody2D.mass);
 		}
 		//属性定義
 		string charaAttribute = GlobalDataManager.dictCharaStatus[currentCharaName].CharaType;
