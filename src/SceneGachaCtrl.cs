@@ -187,7 +187,7 @@ public class SceneGachaCtrl : MonoBehaviour {
 		}else{
 			// Class 1 is passed as the display class, so the First-class sprite and name are
 			// always used here.
-			string SelectCharaSpriteName = selectCharaSprite (1);
+			string SelectCharaSpriteName = selectCharaSprite ((int)GlobalDataManager.enClass.First);
 			if (SelectCharaSpriteName != string.Empty) {
 				try {
 					// Any failure while loading or placing the sprite, including a missing prefab
@@ -209,7 +209,7 @@ public class SceneGachaCtrl : MonoBehaviour {
 					if(this.m_CharaSprite.rigidbody2D != null){
 						this.m_CharaSprite.rigidbody2D.isKinematic = true;
 					}
-					m_NameLabel.text = getCharaName (1);
+					m_NameLabel.text = getCharaName ((int)GlobalDataManager.enClass.First);
 				} catch (System.Exception) {
 					Debug.Log ("☆☆☆☆　GachaNomal selectCharaSpriteName Noting! m_currentCharaName=" + m_currentCharaName);
 					isGachaSucessFlg = false;
@@ -273,7 +273,7 @@ public class SceneGachaCtrl : MonoBehaviour {
 		}
 		// Unlike the normal draw, this path has no power-up check; the N group holding the items
 		// is never drawn here.
-		string SelectCharaSpriteName = selectCharaSprite (1);
+		string SelectCharaSpriteName = selectCharaSprite ((int)GlobalDataManager.enClass.First);
 		if (SelectCharaSpriteName != string.Empty) {
 			try {
 				this.m_CharaSprite = Instantiate (Resources.Load<SsSprite> (SelectCharaSpriteName), transform.position, transform.rotation) as SsSprite;
@@ -290,7 +290,7 @@ public class SceneGachaCtrl : MonoBehaviour {
 				if(this.m_CharaSprite.rigidbody2D != null){
 					this.m_CharaSprite.rigidbody2D.isKinematic = true;
 				}
-				m_NameLabel.text = getCharaName (1);
+				m_NameLabel.text = getCharaName ((int)GlobalDataManager.enClass.First);
 			} catch (System.Exception) {
 				Debug.Log ("☆☆☆☆　GachaRarity selectCharaSpriteName Noting! m_currentCharaName=" + m_currentCharaName);
 				isGachaSucessFlg = false;
@@ -348,7 +348,7 @@ public class SceneGachaCtrl : MonoBehaviour {
 		m_CharaRarityGroupUR = new List<string>();
 		m_LimitGachaCharaGroupUR = new List<string>();
 
-		int num = GlobalDataManager.dictSaveCharaStatus.Count;
+		int saveCharaCount = GlobalDataManager.dictSaveCharaStatus.Count;
 		// Items are added before characters, so the N group holds the ten power-ups even when no N
 		// character exists.
 		addPowerUpItemForNomal ();
