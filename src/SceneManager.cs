@@ -190,23 +190,23 @@ public class SceneManager : MonoSingleton<SceneManager> {
 	/// Same enable and disable rule as UIButtonPauseCtrl, but only for objects tagged "OptionBtn".
 	/// </summary>
 	public void OptionButtonPauseCtrl(bool isPause) {
-		bool isOptionButtonPauseFlg;
+		bool isButtonEnabled;
 
 		if(isPause) {
-			isOptionButtonPauseFlg = false;
+			isButtonEnabled = false;
 		} else {
-			isOptionButtonPauseFlg = true;
+			isButtonEnabled = true;
 
 		}
 		GameObject[] gameObjects = GameObject.FindGameObjectsWithTag("OptionBtn");
 		foreach (GameObject gameObject in gameObjects) {
 
-			UIButton childsCollider = gameObject.GetComponent<UIButton>();
+			UIButton button = gameObject.GetComponent<UIButton>();
 
-			if (childsCollider != null) {
+			if (button != null) {
 
-				childsCollider.enabled = isOptionButtonPauseFlg;
-				childsCollider.collider.enabled = isOptionButtonPauseFlg;
+				button.enabled = isButtonEnabled;
+				button.collider.enabled = isButtonEnabled;
 
 			}
 		}
@@ -217,29 +217,29 @@ public class SceneManager : MonoSingleton<SceneManager> {
 	/// same enabled value, so map marks stop taking touches too.
 	/// </summary>
 	public void UIButtonPauseCtrl (bool isPause) {
-		bool isOptionButtonPauseFlg;
+		bool isButtonEnabled;
 
 		if(isPause) {
-			isOptionButtonPauseFlg = false;
+			isButtonEnabled = false;
 		} else {
-			isOptionButtonPauseFlg = true;
+			isButtonEnabled = true;
 
 		}
 		GameObject[] gameObjects = GameObject.FindGameObjectsWithTag("UIButton");
 		foreach (GameObject gameObject in gameObjects) {
 
-			UIButton childsCollider = gameObject.GetComponent<UIButton>();
+			UIButton button = gameObject.GetComponent<UIButton>();
 			MapMarkCtrl markCtrl = gameObject.GetComponent<MapMarkCtrl>();
 
-			if (childsCollider != null) {
+			if (button != null) {
 
-				childsCollider.enabled = isOptionButtonPauseFlg;
-				childsCollider.collider.enabled = isOptionButtonPauseFlg;
+				button.enabled = isButtonEnabled;
+				button.collider.enabled = isButtonEnabled;
 
 			}
 			if(markCtrl != null) {
 
-				markCtrl.setToutchInvalid (isOptionButtonPauseFlg);
+				markCtrl.setToutchInvalid (isButtonEnabled);
 			}
 		}
 	}
