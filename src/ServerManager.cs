@@ -1377,13 +1377,13 @@ public class ServerManager : MonoSingleton<ServerManager>
     //Androidのバージョン名を返す
     private string GetAppVersionName_Android()
     {
-        string stry_binary = string.Empty;
+        string versionName = string.Empty;
 
         AndroidJavaObject pkgInfo = GetPackageInfo();
-        stry_binary = pkgInfo.Get<string>("versionName");
+        versionName = pkgInfo.Get<string>("versionName");
 
 
-        return stry_binary;
+        return versionName;
     }
     private AndroidJavaObject GetPackageInfo()
     {
