@@ -270,8 +270,7 @@ public class SpawnerEnemy : MonoBehaviour {
 	/// </summary>
 	private void ShockWave(){
 		MonoSingleton<SoundManager>.Instance.StopBGM();
-		string tempSound = GlobalDataManager.BGM_GlobalName[GlobalDataManager.BGMLIST.BattleMainRockBGM];
-		MonoSingleton<SoundManager>.Instance.PlayBGM_Direct(tempSound);
+		MonoSingleton<SoundManager>.Instance.PlayBGM_Direct(GlobalDataManager.BGM_GlobalName[GlobalDataManager.BGMLIST.BattleMainRockBGM]);
 		foreach (GameObject effect in ShockWaveEffects) {
 			if(effect == null)continue;
 	     	effect.SetActive(true);
