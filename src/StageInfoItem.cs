@@ -111,7 +111,7 @@ public class StageInfoItem : MonoBehaviour {
 			if(GlobalDataManager.gSaveGameData.ActionPointNow - m_stageActionPoint >= 0){
 				
 				Time.timeScale = 1;
-				GlobalDataManager.gSaveGameData.ActionPointNow  =  GlobalDataManager.gSaveGameData.ActionPointNow - (int)m_stageActionPoint;
+				GlobalDataManager.gSaveGameData.ActionPointNow  =  GlobalDataManager.gSaveGameData.ActionPointNow - m_stageActionPoint;
 				MonoSingleton<GlobalDataManager>.Instance.g_BattleData.TargetStageActionPoint = m_stageActionPoint;
 				GlobalDataManager.gSaveGameData.CurrentChapterName = m_CurrentChapterName;
 				GlobalDataManager.gSaveGameData.CurrentStageName = m_TargetSceneName;

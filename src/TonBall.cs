@@ -111,7 +111,7 @@ public class TonBall : MonoBehaviour {
 		
 		//爆発風エフェクトと速度無くなり死滅までの差分  MAX1秒
 		GameObject obj = Resources.Load<GameObject>(m_DestryEffectObj.name);
-		GameObject o = (GameObject)GameObject.Instantiate(obj, this.transform.position, Quaternion.identity) as GameObject;
+		GameObject o = (GameObject)GameObject.Instantiate(obj, this.transform.position, Quaternion.identity);
 		
 		Destroy(o, 1f);	
 
