@@ -76,11 +76,11 @@ public class SpawnerSupporter : MonoBehaviour {
 	/// </summary>
 	/// <param name="go"></param>
 	public void selectBtn(GameObject go){
-		int num = 0;
+		int supporterIndex = 0;
 		// The button name must end in a single digit that is the supporter index, e.g. "CharaBtn3"
 		// spawns supporters[3].
-		num = int.Parse(go.name.Substring(go.name.Length - 1,1));
-		Spawn(num);
+		supporterIndex = int.Parse(go.name.Substring(go.name.Length - 1,1));
+		Spawn(supporterIndex);
 	}
 	
 	// 生成処理
