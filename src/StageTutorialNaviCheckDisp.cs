@@ -4,11 +4,11 @@ public class StageTutorialNaviCheckDisp : MonoBehaviour
 {
     void Start()
     {
-        bool tmpbool = bool.Parse(PlayerPrefs.GetString("isTutorial_Complate", "false"));
+        bool isTutorial_Complate = bool.Parse(PlayerPrefs.GetString("isTutorial_Complate", "false"));
         int nCount = PlayerPrefs.GetInt("FirstStageTutorial_No", 0);
         // Hides this object once the game tutorial is complete or the stage tutorial step has
         // reached 14, and shows it otherwise.
-        if (tmpbool || nCount >= 14)
+        if (isTutorial_Complate || nCount >= 14)
         {
             this.gameObject.SetActive(false);
         }
