@@ -515,9 +515,9 @@ public class WorldMapCameraCtrl : MonoBehaviour {
 					
 					//ビューポートのはじを判定して戻させる
 					float tmp_LeftEnd    = Camera.main.ViewportToWorldPoint(new Vector3( 0.0f , 0.0f , 0.0f)).x,
-						  tmp_ViewPtsRightEnd = Camera.main.ViewportToWorldPoint(new Vector3( windowLeftBottmPosition_viewport_tx , 0.0f , 0.0f)).x;
+						  tmp_ViewPtsLeftEnd = Camera.main.ViewportToWorldPoint(new Vector3( windowLeftBottmPosition_viewport_tx , 0.0f , 0.0f)).x;
 					
-					tmp_pos.x -= tmp_drag_move_x_viewport + (tmp_LeftEnd - tmp_ViewPtsRightEnd);
+					tmp_pos.x -= tmp_drag_move_x_viewport + (tmp_LeftEnd - tmp_ViewPtsLeftEnd);
 	
 				}else{
 					tmp_pos.x -= tmp_drag_move_x_viewport;
@@ -527,15 +527,15 @@ public class WorldMapCameraCtrl : MonoBehaviour {
 			//上方向に移動時
 			if( drag_directionUD.Equals(directionUD.up)){
 						
-				float windowRightTopPosition_viewport_tx = windowRightTopPosition_viewport.y;
+				float windowRightTopPosition_viewport_ty = windowRightTopPosition_viewport.y;
 				
 				//マウス位置の上限判定
-				if(windowRightTopPosition_viewport_tx <= 1.0f){
+				if(windowRightTopPosition_viewport_ty <= 1.0f){
 					
 					float tmp_TopEnd    = Camera.main.ViewportToWorldPoint(new Vector3( 1.0f , 1.0f , 0.0f)).y,
-						  tmp_ViewPtsRightEnd = Camera.main.ViewportToWorldPoint(new Vector3( 0.0f , windowRightTopPosition_viewport_tx , 0.0f)).y;
+						  tmp_ViewPtsTopEnd = Camera.main.ViewportToWorldPoint(new Vector3( 0.0f , windowRightTopPosition_viewport_ty , 0.0f)).y;
 					
-					tmp_pos.y -= tmp_drag_move_y_viewport + (tmp_TopEnd - tmp_ViewPtsRightEnd);
+					tmp_pos.y -= tmp_drag_move_y_viewport + (tmp_TopEnd - tmp_ViewPtsTopEnd);
 
 				}else{
 					tmp_pos.y -= tmp_drag_move_y_viewport;
@@ -546,15 +546,15 @@ public class WorldMapCameraCtrl : MonoBehaviour {
 			//下方向に移動
 			if(drag_directionUD.Equals(directionUD.down)){
 				
-				float windowLeftBottmPosition_viewport_tx = windowLeftBottmPosition_viewport.y;
+				float windowLeftBottmPosition_viewport_ty = windowLeftBottmPosition_viewport.y;
 
 				//マウス位置の上限判定
-				if(windowLeftBottmPosition_viewport_tx >= 0.0f){
+				if(windowLeftBottmPosition_viewport_ty >= 0.0f){
 					
 					float tmp_BottomEnd    = Camera.main.ViewportToWorldPoint(new Vector3( 0.0f , 0.0f , 0.0f)).y,
-						  tmp_ViewPtsRightEnd = Camera.main.ViewportToWorldPoint(new Vector3( 0.0f , windowLeftBottmPosition_viewport_tx , 0.0f)).y;
+						  tmp_ViewPtsBottomEnd = Camera.main.ViewportToWorldPoint(new Vector3( 0.0f , windowLeftBottmPosition_viewport_ty , 0.0f)).y;
 					
-					tmp_pos.y -= tmp_drag_move_y_viewport + (tmp_BottomEnd - tmp_ViewPtsRightEnd);
+					tmp_pos.y -= tmp_drag_move_y_viewport + (tmp_BottomEnd - tmp_ViewPtsBottomEnd);
 	
 				}else{
 					tmp_pos.y -= tmp_drag_move_y_viewport;
