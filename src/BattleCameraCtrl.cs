@@ -244,46 +244,46 @@ public class BattleCameraCtrl : MonoBehaviour
 			float windowW = BaseUI.GetComponent<ObjectUtil>().getObjectWidthHerf();
 			float windowH = BaseUI.GetComponent<ObjectUtil>().getObjectHightHerf();
 			Vector3 center  = BaseUI.GetComponent<ObjectUtil>().getCenterPosition();
-			Vector3 UUpRight   = Camera.main.ViewportToWorldPoint (Vector3.zero);
-			Vector3 UDwnRight  = Camera.main.ViewportToWorldPoint ( m_InitPos_1_1_0 );
+			Vector3 ULeftBottom   = Camera.main.ViewportToWorldPoint (Vector3.zero);
+			Vector3 URightTop  = Camera.main.ViewportToWorldPoint ( m_InitPos_1_1_0 );
 
 			m_tmpPos.x = center.x - windowW;
 			m_tmpPos.y = center.y - windowH;
 			m_tmpPos.z = pos.z;
-			Vector3 MUpRight   = Camera.main.WorldToViewportPoint (m_tmpPos );
+			Vector3 MLeftBottom   = Camera.main.WorldToViewportPoint (m_tmpPos );
 			m_tmpPos.x = center.x + windowW;
 			m_tmpPos.y = center.y + windowH;
 			m_tmpPos.z = pos.z;
-			Vector3 MDwnRight  = Camera.main.WorldToViewportPoint (m_tmpPos );
+			Vector3 MRightTop  = Camera.main.WorldToViewportPoint (m_tmpPos );
 			
-			m_tmpPos.x = MUpRight.x;
-			m_tmpPos.y = MUpRight.y;
+			m_tmpPos.x = MLeftBottom.x;
+			m_tmpPos.y = MLeftBottom.y;
 			m_tmpPos.z = 0; 
 			// World offset between each screen corner and the matching map corner; a nonzero part
 			// means that edge has come inside the view.
-			Vector3 newUpPos   = UUpRight  - Camera.main.ViewportToWorldPoint (m_tmpPos);
-			m_tmpPos.x = MDwnRight.x;
-			m_tmpPos.y = MDwnRight.y;
+			Vector3 newLeftBottomPos   = ULeftBottom  - Camera.main.ViewportToWorldPoint (m_tmpPos);
+			m_tmpPos.x = MRightTop.x;
+			m_tmpPos.y = MRightTop.y;
 			m_tmpPos.z = 0; 
-			Vector3 newDownPos = UDwnRight - Camera.main.ViewportToWorldPoint (m_tmpPos); //ワールド座標系の差分
+			Vector3 newRightTopPos = URightTop - Camera.main.ViewportToWorldPoint (m_tmpPos); //ワールド座標系の差分
 			
 			
 			// Left is checked before right and bottom before top, so when the map is smaller than
 			// the view on an axis only the left or bottom edge gets aligned.
-			if 		( MUpRight.x  > 0 ) {	// 左下横判定
-				m_tmpPos.x = pos.x - newUpPos.x;	m_tmpPos.y = pos.y;	m_tmpPos.z = pos.z;
+			if 		( MLeftBottom.x  > 0 ) {	// 左下横判定
+				m_tmpPos.x = pos.x - newLeftBottomPos.x;	m_tmpPos.y = pos.y;	m_tmpPos.z = pos.z;
 				pos		   = m_tmpPos;			m_leftEndFlag   = true;
 			}
-			else if ( MDwnRight.x < 1 ) {	// 右上横判定
-				m_tmpPos.x = pos.x - newDownPos.x;	m_tmpPos.y = pos.y;	m_tmpPos.z = pos.z;
+			else if ( MRightTop.x < 1 ) {	// 右上横判定
+				m_tmpPos.x = pos.x - newRightTopPos.x;	m_tmpPos.y = pos.y;	m_tmpPos.z = pos.z;
 				pos        = m_tmpPos;				m_rightEndFlag  = true;
 			}
-			if 		( MUpRight.y  > 0 ) {   // 左下縦判定
-				m_tmpPos.x = pos.x;	m_tmpPos.y = pos.y - newUpPos.y;	m_tmpPos.z = pos.z;
+			if 		( MLeftBottom.y  > 0 ) {   // 左下縦判定
+				m_tmpPos.x = pos.x;	m_tmpPos.y = pos.y - newLeftBottomPos.y;	m_tmpPos.z = pos.z;
 				pos        = m_tmpPos;	m_bottomEndFlag = true;
 			}
-			else if ( MDwnRight.y < 1 ) {	// 右上縦判定
-				m_tmpPos.x = pos.x;	m_tmpPos.y = pos.y - newDownPos.y;	m_tmpPos.z = pos.z;
+			else if ( MRightTop.y < 1 ) {	// 右上縦判定
+				m_tmpPos.x = pos.x;	m_tmpPos.y = pos.y - newRightTopPos.y;	m_tmpPos.z = pos.z;
 				pos        = m_tmpPos;	m_topEndFlag = true;
 			}
 			transform.position = pos;
