@@ -617,22 +617,22 @@ public class BattleResultDisp : MonoBehaviour
 	/// </summary>
 	private void setStageProgress (string stageName,int clearTimes,int faildTimes) 
 	{
-		Dictionary<string,string> SendNCMB = new Dictionary<string, string> ();
+		Dictionary<string,string> Progressparameters = new Dictionary<string, string> ();
 		
 		//ProductsテーブルにアクセスProgressModeで他叩くメソッドへ振り分ける
-		SendNCMB.Add ("ProgressMode","StageProgress");
+		Progressparameters.Add ("ProgressMode","StageProgress");
 		
 		//ステージ番号。ID
-		SendNCMB.Add ("StageName",stageName);
+		Progressparameters.Add ("StageName",stageName);
 		
 		//クリア回数
-		SendNCMB.Add ("ClearTimes",clearTimes.ToString ());
+		Progressparameters.Add ("ClearTimes",clearTimes.ToString ());
 		
 		//負け回数
-		SendNCMB.Add ("FaildTimes",faildTimes.ToString ());
+		Progressparameters.Add ("FaildTimes",faildTimes.ToString ());
 		
 		
-		MonoSingleton<ServerManager>.Instance.sendProgressInfo (SendNCMB);
+		MonoSingleton<ServerManager>.Instance.sendProgressInfo (Progressparameters);
 	}
 	
 	private void UnLock () {
