@@ -100,7 +100,7 @@ public class WorldMapNaviCtrl : MonoBehaviour {
 			
 		// On a first run, init sets the pause flag again after 0.2 s and moves the object to the
 		// world origin.
-		if (PlayerPrefs.GetInt("WorldMapNavi_No", 0) == 0) 
+		if (PlayerPrefs.GetInt("WorldMapNavi_No", 0) == (int)WorldMapNaviManager.WORLDMAPNAVI_NUM.NONE) 
 		{
 			Invoke("init", 0.2f);	
 		}
@@ -147,11 +147,11 @@ public class WorldMapNaviCtrl : MonoBehaviour {
 				break;
 				
 			case 6: 
-			case 7: 
+			case (int)WorldMapNaviManager.WORLDMAPNAVI_NUM.POWERUPNAVI: 
 				FirstStageTutorialMode();
 				break;
 				
-			case 8: 
+			case (int)WorldMapNaviManager.WORLDMAPNAVI_NUM.OTHERADVISECLEAR: 
 				FirstStageTutorialMode();
 				break;
 				
@@ -197,7 +197,7 @@ public class WorldMapNaviCtrl : MonoBehaviour {
 		}
 		
 		switch (WorldMapNavi_No) {
-			case 0: 
+			case (int)WorldMapNaviManager.WORLDMAPNAVI_NUM.NONE: 
 					m_NaviLabel.text
 						= "モンスターブレイクへようこそ！" + System.Environment.NewLine
 							+ "初めに真ん中の" + System.Environment.NewLine
@@ -233,7 +233,7 @@ public class WorldMapNaviCtrl : MonoBehaviour {
 					
 					// Step 3 shows its message, then rewinds the saved counter to 0, so the
 					// opening steps repeat.
-					WorldMapNavi_No = 0;
+					WorldMapNavi_No = (int)WorldMapNaviManager.WORLDMAPNAVI_NUM.NONE;
 					PlayerPrefs.SetInt("WorldMapNavi_No", WorldMapNavi_No);
 					gameObject.GetComponent<BoxCollider>().enabled = true;
 					m_isBtnRockFlg = false;
@@ -287,14 +287,14 @@ public class WorldMapNaviCtrl : MonoBehaviour {
 					gameObject.GetComponent<BoxCollider>().enabled = true;
 					break;
 					
-				case 7:
+				case (int)WorldMapNaviManager.WORLDMAPNAVI_NUM.POWERUPNAVI:
 					// The panel collider turns off so the panel cannot advance this step.
 					DelayPowerUpBtnEnabled();
 					gameObject.GetComponent<BoxCollider>().enabled = false;
 					
 					break;
 					
-				case 8:
+				case (int)WorldMapNaviManager.WORLDMAPNAVI_NUM.OTHERADVISECLEAR:
 					m_NaviLabel.text
 						= "次はいよいよギミックステージね"
 							+ System.Environment.NewLine
