@@ -156,7 +156,7 @@ public class MapCharaController : MonoBehaviour
             // m_newAddPos is the last step taken, so this reverses the heading that carried the
             // character out of the area. checkDogPileOut skips round characters, which change
             // course through RoundDir below.
-            checkDogPileOut(isCharactorDirection(m_newAddPos));
+            checkDogPileOut(getCharactorDirection(m_newAddPos));
             //ぐるぐる回ってるやつだけ、さらに回転方向を変えなければならないので
             if( m_DirectionProperty == DirectionProperty.round)
             {
@@ -231,7 +231,7 @@ public class MapCharaController : MonoBehaviour
             transform.position += m_newAddPos;
         }
         // Read after DoCollisions, so an axis the tiles blocked no longer decides the facing.
-        CharacterDirection CharaDir = isCharactorDirection(m_newAddPos);
+        CharacterDirection CharaDir = getCharactorDirection(m_newAddPos);
 
         // While facing the player, the sprite stays as TurnAroundforPlayer set it.
         if (!isTurnAroundforPlayer)
@@ -438,7 +438,7 @@ public class MapCharaController : MonoBehaviour
         }
 
         // 現在の方向
-        CharacterDirection currentDir = isCharactorDirection(m_Dir);
+        CharacterDirection currentDir = getCharactorDirection(m_Dir);
         ResidentDirDisp = currentDir;// デバッグ
                                      
         // ターゲットの方向
@@ -510,7 +510,7 @@ public class MapCharaController : MonoBehaviour
     //*****************************************************
     //  方向を求める
     //*****************************************************
-    private CharacterDirection isCharactorDirection(Vector3 dir)
+    private CharacterDirection getCharactorDirection(Vector3 dir)
     {
 
         // A zero vector (no step) has no heading and reports none.
@@ -560,7 +560,7 @@ public class MapCharaController : MonoBehaviour
 
             diffPlayerPos = diffPlayerPos.normalized;
 
-            currentDir = isCharactorDirection(diffPlayerPos);
+            currentDir = getCharactorDirection(diffPlayerPos);
         }
         return currentDir;
     }
@@ -692,7 +692,7 @@ public class MapCharaController : MonoBehaviour
         CharacterDirection nowDir = CharacterDirection.none;
         Vector3 diffPlayerPos = player.transform.position - transform.position;
         diffPlayerPos = diffPlayerPos.normalized;
-        nowDir = isCharactorDirection(diffPlayerPos);
+        nowDir = getCharactorDirection(diffPlayerPos);
         return nowDir;
     }
 }

@@ -316,7 +316,7 @@ public class MapMarkCtrl : MonoBehaviour {
 		/// Sets whether the mark accepts touches.
 		/// </summary>
 		/// <param name="flg">If set to <c>true</c> touches are accepted.</param>
-			public void setToutchInvalid(bool flg){
+			public void setToutchEnable(bool flg){
 
 				isToutchEnableFlg = flg;
 			}

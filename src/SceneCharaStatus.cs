@@ -121,7 +121,7 @@ public class SceneCharaStatus : MonoBehaviour {
 		if(charaSprite.rigidbody2D != null){
 			// The weight class comes from the rigidbody's mass. Without a rigidbody the label
 			// keeps its old text.
-			m_weightLabel.text = setCharaWeight(charaSprite.rigidbody2D.mass);
+			m_weightLabel.text = getCharaWeight(charaSprite.rigidbody2D.mass);
 		}
 		//属性定義
 		string charaAttribute = GlobalDataManager.dictCharaStatus[currentCharaName].CharaType;
@@ -134,7 +134,7 @@ public class SceneCharaStatus : MonoBehaviour {
 	/// Mass below 1, exactly 1, above 1 up to 5, and above 5 map to the four classes. NaN fails
 	/// every comparison and lands in the last.
 	/// </summary>
-	private string setCharaWeight(float weight){
+	private string getCharaWeight(float weight){
 		
 		string returnStr = string.Empty;
 

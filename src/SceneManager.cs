@@ -239,7 +239,7 @@ public class SceneManager : MonoSingleton<SceneManager> {
 			}
 			if(markCtrl != null) {
 
-				markCtrl.setToutchInvalid (isButtonEnabled);
+				markCtrl.setToutchEnable (isButtonEnabled);
 			}
 		}
 	}

@@ -87,14 +87,14 @@ public class StageInfoItem : MonoBehaviour {
 		m_isBattleDialog.setInfoLabel (m_DescriptionLabel.text);
 		m_isBattleDialog.setActionPointLabel (m_SutaminaLabel.text.ToString());
 		
-		int SceneCont = PlayerPrefs.GetInt ("WorldMapNavi_No", 0);
+		int worldMapNaviNo = PlayerPrefs.GetInt ("WorldMapNavi_No", 0);
 		//クエストが無い！
-		if(SceneCont < 2){
+		if(worldMapNaviNo < 2){
 			PlayerPrefs.SetInt ("WorldMapNavi_No", 2);
 			
 		}
 		
-		if(SceneCont == 9){
+		if(worldMapNaviNo == 9){
 			PlayerPrefs.SetInt ("WorldMapNavi_No", 10);
 		}
 		
