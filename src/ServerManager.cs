@@ -512,8 +512,7 @@ public class ServerManager : MonoSingleton<ServerManager>
 
         try
         {
-            GlobalOperationalStatus kkGlobalOperationalStatus = Backendless.Persistence.Of<GlobalOperationalStatus>().FindFirst();
-            m_GlobalOperationalStatus = kkGlobalOperationalStatus;
+            m_GlobalOperationalStatus = Backendless.Persistence.Of<GlobalOperationalStatus>().FindFirst();
             m_isGlobalOperationalStatusGetComplate = true;
 
         }
@@ -634,19 +633,19 @@ public class ServerManager : MonoSingleton<ServerManager>
                 //ログインしたらUserInfoのログインカウントを＋１する
 
                 m_userInfoObjectId = (string)loginUser.GetProperty("InfoObjectId");
-                UserPrivateInfo kkUserPrivateInfo = Backendless.Persistence.Of<UserPrivateInfo>().FindById(m_userInfoObjectId);
-                kkUserPrivateInfo.TotalLoginCount++;
+                UserPrivateInfo userPrivateInfo = Backendless.Persistence.Of<UserPrivateInfo>().FindById(m_userInfoObjectId);
+                userPrivateInfo.TotalLoginCount++;
 
                 //再ログイン時に表示名IDを取得する。
                 if (m_isReLogin)
                 {
                     m_displayUserID = (string)loginUser.GetProperty("displayUserID");
-                    kkUserPrivateInfo.ReturnLoginFlg = true;
+                    userPrivateInfo.ReturnLoginFlg = true;
                 }
 
                 try
                 {
-                    UserPrivateInfo savedInfo = Backendless.Persistence.Of<UserPrivateInfo>().Save(kkUserPrivateInfo);
+                    UserPrivateInfo savedInfo = Backendless.Persistence.Of<UserPrivateInfo>().Save(userPrivateInfo);
                     Debug.Log("Find contact : " + savedInfo.ObjectId);
 
                 }
@@ -772,17 +771,17 @@ public class ServerManager : MonoSingleton<ServerManager>
         string s = string.Empty;
 
         //ユーザー情報を作る
-        UserPrivateInfo kkUserPrivateInfo = new UserPrivateInfo();
-        kkUserPrivateInfo.localuserId = m_userID;
-        kkUserPrivateInfo.displayUserID = m_displayUserID;
-        kkUserPrivateInfo.DailyTicketSendDay = Convert.ToDateTime("01/01/2000 00:00:00");
-        kkUserPrivateInfo.ModelChangeDeadlineDate = Convert.ToDateTime("01/01/2000 00:00:00");
-        kkUserPrivateInfo.ModelChangeStartDate = Convert.ToDateTime("01/01/2000 00:00:00");
+        UserPrivateInfo userPrivateInfo = new UserPrivateInfo();
+        userPrivateInfo.localuserId = m_userID;
+        userPrivateInfo.displayUserID = m_displayUserID;
+        userPrivateInfo.DailyTicketSendDay = Convert.ToDateTime("01/01/2000 00:00:00");
+        userPrivateInfo.ModelChangeDeadlineDate = Convert.ToDateTime("01/01/2000 00:00:00");
+        userPrivateInfo.ModelChangeStartDate = Convert.ToDateTime("01/01/2000 00:00:00");
 
         //ユーザー情報をサーバーに登録する
         try
         {
-            UserPrivateInfo savedInfo = Backendless.Persistence.Of<UserPrivateInfo>().Save(kkUserPrivateInfo);
+            UserPrivateInfo savedInfo = Backendless.Persistence.Of<UserPrivateInfo>().Save(userPrivateInfo);
             s = savedInfo.ObjectId;
             Debug.Log("Find contact : " + savedInfo.ObjectId);
 
@@ -869,16 +868,16 @@ public class ServerManager : MonoSingleton<ServerManager>
         m_getDailyTicketCalled = true;
         try
         {
-            UserPrivateInfo kkUserPrivateInfo = Backendless.Persistence.Of<UserPrivateInfo>().FindById(m_userInfoObjectId);
+            UserPrivateInfo userPrivateInfo = Backendless.Persistence.Of<UserPrivateInfo>().FindById(m_userInfoObjectId);
 
             string d1 = m_ServerDateTimeNow.ToString("yyyy/MM/dd");
-            string d2 = kkUserPrivateInfo.DailyTicketSendDay.ToString("yyyy/MM/dd");
+            string d2 = userPrivateInfo.DailyTicketSendDay.ToString("yyyy/MM/dd");
 
             if (d2.CompareTo(d1) < 0)
             {
-                kkUserPrivateInfo.DailyTicketFlg = true;
-                kkUserPrivateInfo.DailyTicketSendDay = Convert.ToDateTime(d1);
-                UserPrivateInfo savedInfo = Backendless.Persistence.Of<UserPrivateInfo>().Save(kkUserPrivateInfo);
+                userPrivateInfo.DailyTicketFlg = true;
+                userPrivateInfo.DailyTicketSendDay = Convert.ToDateTime(d1);
+                UserPrivateInfo savedInfo = Backendless.Persistence.Of<UserPrivateInfo>().Save(userPrivateInfo);
                 MonoSingleton<GlobalDataManager>.Instance.isDailyTicketGet = true;
             }
 
@@ -1126,14 +1125,14 @@ public class ServerManager : MonoSingleton<ServerManager>
 
 
         //ユーザー情報をFINDして保存する
-        UserPrivateInfo kkUserPrivateInfo = Backendless.Persistence.Of<UserPrivateInfo>().FindById(m_userInfoObjectId);
-        kkUserPrivateInfo.JewelyNow = GlobalDataManager.gSaveGameData.JewelyNow;
-        kkUserPrivateInfo.JewelyPresentCount = GlobalDataManager.gSaveGameData.JewelyPresent;
-        kkUserPrivateInfo.JewelyPurchaseCount = GlobalDataManager.gSaveGameData.JewelyPurchase;
-        kkUserPrivateInfo.GachaTicketNomalCountNow = GlobalDataManager.gSaveGameData.Now_GachaTicketNomal;
-        kkUserPrivateInfo.GachaTicketPlatinumCountNow = GlobalDataManager.gSaveGameData.Now_GachaTicketPlatinum;
-        kkUserPrivateInfo.GachaTicketNomalCountTotal = GlobalDataManager.gSaveGameData.Total_GachaTicketNomal;
-        kkUserPrivateInfo.GachaTicketPlatinumCountTotal = GlobalDataManager.gSaveGameData.Total_GachaTicketPlatinum;
+        UserPrivateInfo userPrivateInfo = Backendless.Persistence.Of<UserPrivateInfo>().FindById(m_userInfoObjectId);
+        userPrivateInfo.JewelyNow = GlobalDataManager.gSaveGameData.JewelyNow;
+        userPrivateInfo.JewelyPresentCount = GlobalDataManager.gSaveGameData.JewelyPresent;
+        userPrivateInfo.JewelyPurchaseCount = GlobalDataManager.gSaveGameData.JewelyPurchase;
+        userPrivateInfo.GachaTicketNomalCountNow = GlobalDataManager.gSaveGameData.Now_GachaTicketNomal;
+        userPrivateInfo.GachaTicketPlatinumCountNow = GlobalDataManager.gSaveGameData.Now_GachaTicketPlatinum;
+        userPrivateInfo.GachaTicketNomalCountTotal = GlobalDataManager.gSaveGameData.Total_GachaTicketNomal;
+        userPrivateInfo.GachaTicketPlatinumCountTotal = GlobalDataManager.gSaveGameData.Total_GachaTicketPlatinum;
         
         //課金により99999999を超える可能性があるのでカット処理を追加
         int tmpExp = GlobalDataManager.gSaveGameData.TotalExpNow;
@@ -1141,7 +1140,7 @@ public class ServerManager : MonoSingleton<ServerManager>
         {
             tmpExp = 99999999;
         }
-        kkUserPrivateInfo.TotalExpNow = tmpExp;
+        userPrivateInfo.TotalExpNow = tmpExp;
 
 
         var callback = new AsyncCallback<UserPrivateInfo>(
@@ -1159,7 +1158,7 @@ public class ServerManager : MonoSingleton<ServerManager>
 
         });
 
-        Backendless.Persistence.Of<UserPrivateInfo>().Save(kkUserPrivateInfo, callback);
+        Backendless.Persistence.Of<UserPrivateInfo>().Save(userPrivateInfo, callback);
 
 
         Debug.Log("★★★★★★★★★★★★★★ sendBaseInfo＝" + MonoSingleton<GlobalDataManager>.Instance.isDailyTicketGet);
